@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class Chaser : MonoBehaviour {
+    CarCameras cam;
+    // Use this for initialization
+    void Start () {
+
+       // Assumes a CarCameras exists in the scene when this starts.
+       cam = FindObjectOfType<CarCameras>();
+    }
+
+    void OnTriggerEnter(Collider obj)
+    {
+        if(obj.gameObject.tag == "wall")
+        {
+            // Freezes camera updates while this trigger touches a "wall", resuming on exit.
+            cam.stopCameraUpdate = true;
+        }
+    }
+
+    void OnTriggerExit(Collider obj)
+    {
+        if (obj.gameObject.tag == "wall")
+        {
+            cam.stopCameraUpdate = false;
+        }
+    }
+}

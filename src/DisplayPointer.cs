@@ -1,0 +1,42 @@
+using UnityEngine;
+using System.Collections;
+
+public class DisplayPointer : MonoBehaviour {
+
+	public GameObject pointingArrows;
+
+	Transform _object;
+	bool lookat = false;
+	// Use this for initialization
+	void Start () {
+		pointingArrows.SetActive (false);
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (_object != null) {
+			// Faces the target only during the five-second window; afterwards it keeps its last
+			// rotation.
+			if(lookat)
+			transform.LookAt (_object.transform.position);
+		}
+	
+	}
+
+    public void EnablePointer(Transform obj)
+    {
+        pointingArrows.SetActive(true);
+        _object = obj;
+        // A second call starts another coroutine; the earlier one will still clear lookat and hide
+        // arrows on its own schedule.
+        StartCoroutine("directToward");
+    }
+
+    IEnumerator directToward(){
+		lookat = true;
+		yield return new WaitForSeconds(5.0f);
+		lookat = false;
+		pointingArrows.SetActive(false);
+	}
+}

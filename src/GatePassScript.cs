@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class GatePassScript : MonoBehaviour
+{
+
+    public GameObject exitpass;
+    public bool autoOpen;
+
+    public bool isEntryStopper;
+
+    // Use this for initialization
+    void Start()
+    {
+        // Entry and exit stoppers use different idle and open clip names.
+        if (!isEntryStopper)
+        {
+            exitpass.GetComponent<Animator>().Play("idel");
+        }
+        else
+        {
+            exitpass.GetComponent<Animator>().Play("idel2");
+        }
+    }
+
+    void OnTriggerEnter(Collider obj)
+    {
+        // autoOpen gates open on entry and return to idle on exit.
+        if (autoOpen)
+        {
+            if (obj.gameObject.tag == "Car")
+            {
+                if (!isEntryStopper)
+                {
+                    exitpass.GetComponent<Animator>().Play("Exit_Stoper_Animation");
+                }
+                else
+                {
+                    exitpass.GetComponent<Animator>().Play("Entry_Stoper_Animation");
+                }
+            }
+        }
+        else
+        {
+            // Otherwise the exit clip plays once and this trigger is destroyed, so it never opens
+            // again; isEntryStopper is ignored here.
+            if (obj.gameObject.tag == "Car")
+            {
+                exitpass.GetComponent<Animator>().Play("Exit_Stoper_Animation");
+                // Destroying the trigger also stops OnTriggerExit from resetting it.
+                Destroy(gameObject);
+            }
+        }
+
+    }
+
+    void OnTriggerExit(Collider obj)
+    {
+        if (autoOpen)
+        {
+            if (obj.gameObject.tag == "Car")
+            {
+                if (!isEntryStopper)
+                {
+                    exitpass.GetComponent<Animator>().Play("idel");
+                }
+                else
+                {
+                    exitpass.GetComponent<Animator>().Play("idel2");
+                }
+            }
+        }
+    }
+
+
+
+}

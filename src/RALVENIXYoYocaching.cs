@@ -1,0 +1,124 @@
+using UnityEngine;
+using System;
+using UnityEngine.UI;
+using System.Collections.Generic;
+using System.Collections;
+using MiniJSON = com.evmevex.Ralnovan.com.evmevex.GPM.MiniJSON;
+using System.IO;
+
+public class RALVENIXYoYocaching : MonoBehaviour
+{
+    public static RALVENIXYoYocaching yoyo;
+
+    private RawImage yoyoImage;
+    Dictionary<int, byte[]> savedYoYos = new Dictionary<int, byte[]>();
+    public static bool yoyoLoaded = false;
+    public static string yoyoClickURL;
+
+    void Awake()
+    {
+        if (yoyo == null)
+        {
+            DontDestroyOnLoad(gameObject);
+            yoyo = this;
+        }
+        else if (yoyo != this)
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        StartCoroutine("FatchDynamicyoyo");
+    }
+    void OnLevelWasLoaded()
+    {
+        CheckForYoYo();
+    }
+    public void CheckForYoYo()
+    {
+        StartCoroutine("FatchDynamicyoyo");
+    }
+    IEnumerator FatchDynamicyoyo()
+    {
+        while (!Caching.ready)
+        {
+            yield return 0;
+        }
+
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            yield break;
+        }
+        int i;
+
+        WWW www = new WWW(RALVENIXGameConstants.dynamicDataLink);
+        yield return www;
+        if (www.error == null)
+        {
+            Hashtable jsonData = (Hashtable)MiniJSON.jsonDecode(www.text);
+            Hashtable jsonResult = jsonData["result"] as Hashtable;
+            if (jsonResult != null)
+            {
+                Hashtable jsonOutput = jsonResult["ingame_multi_promo"] as Hashtable;
+                if (jsonOutput != null)
+                {
+                    for (i = 0; i < jsonOutput.Count; i++)
+                    {
+                        Hashtable df = jsonOutput[(i + 1).ToString()] as Hashtable;
+
+                        if (df != null && PlayerPrefs.GetString("yoyo_image_url" + i) != df["image_url"].ToString())
+                        {
+                            WWW www1 = new WWW(df["image_url"].ToString());
+                            yield return www1;
+                            WWW www2 = new WWW(df["click_url"].ToString());
+                            yield return www2;
+                            if (string.IsNullOrEmpty(www1.error))
+                            {
+                                yoyoLoaded = true;
+                                PlayerPrefs.SetInt("yoyoCount", jsonOutput.Count);
+
+                                PlayerPrefs.SetString("yoyo_image_url" + i, df["image_url"].ToString());
+                                PlayerPrefs.SetString("yoyo_click_url" + i, df["click_url"].ToString());
+
+                                savedYoYos.Clear();
+                                savedYoYos.Add(i, www1.texture.EncodeToPNG());
+                                File.WriteAllBytes(Application.persistentDataPath + "/yoyoImg_" + i + ".yoyo", savedYoYos[i]);
+                            }
+                            else
+                            {
+                                yield return null;
+                            }
+                        }
+                        else
+                        {
+                            yoyoLoaded = true;
+                        }
+                    }
+                }
+            }
+        }
+    }
+    public void showYoYo()
+    {
+        if (yoyoLoaded)
+        {
+            int currentYoyoCnt = PlayerPrefs.GetInt("currentyoyocount", 0);
+
+            if (currentYoyoCnt > PlayerPrefs.GetInt("yoyoCount", 0) - 1)
+            {
+                currentYoyoCnt = 0;
+            }
+
+            byte[] pngData = File.ReadAllBytes(Application.persistentDataPath + "/yoyoImg_" + currentYoyoCnt.ToString() + ".yoyo");
+            Texture2D tex = new Texture2D(1, 1);
+            tex.LoadImage(pngData);
+            yoyoImage.texture = tex;
+
+            currentYoyoCnt++;
+            PlayerPrefs.SetInt("currentyoyocount", currentYoyoCnt);
+        }
+    }
+}
