@@ -370,7 +370,8 @@ public class GameConstants : MonoBehaviour
 				Free,
 				New_City1,
 				New_City2,
-				New_City3
+				New_City3,
+				Default
 		}
 
 		public enum Scenes

@@ -735,7 +735,7 @@ public class InterimScreen : MonoBehaviour
         }
     }
 
-    private void OpenChapter(string mode)
+    public static void OpenChapter(string mode)
     {
         RALVENIXGameConstants.GameMode = mode;
         if (mode == "License")

@@ -15,8 +15,8 @@ public class Orbit : MonoBehaviour {
     public float distanceMin = .5f;
     public float distanceMax = 15f;
 
-    private float x = 0.0f;
-    private float y = 0.0f;
+    protected float x = 0.0f;
+    protected float y = 0.0f;
     private bool click = false;
     private float curDist;
 

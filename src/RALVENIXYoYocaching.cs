@@ -3,7 +3,6 @@ using System;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Collections;
-using MiniJSON = com.evmevex.Ralnovan.com.evmevex.GPM.MiniJSON;
 using System.IO;
 
 public class RALVENIXYoYocaching : MonoBehaviour

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the "stars required" label that RateUsButton hides.
+/// </summary>
+public class StarsRequired : MonoBehaviour
+{
+}
