@@ -169,6 +169,11 @@ public class Player
 		Say(key + " = " + s);
 	}
 
+	Type FindAnyType(string name)
+	{
+		return assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(x => x.Name == name);
+	}
+
 	Type FindType(string name)
 	{
 		foreach (Assembly a in assemblies)
@@ -200,7 +205,9 @@ public class Player
 		JsonArray entries = Entries(data["scenes"].AsObject(), scene, out string n);
 		if (entries == null) { Say("[player] scene " + scene + " is not in the table: it loads empty"); return; }
 		var built = new List<(GameObject go, JsonObject e)>();
-		foreach (JsonNode e in entries) Make(e, n, null, built);
+		foreach (JsonNode e in entries)
+			try { Make(e, n, null, built); }
+			catch (Exception ex) { Say("[player] " + scene + ": " + e.ToJsonString() + ": " + ex.Message); }
 		foreach (var b in built) Fill(b.go, b.e, built, 0);
 		foreach (var b in built) if (b.e["active"] is JsonNode a && !(bool)a) b.go.SetActive(false);
 	}
@@ -254,8 +261,8 @@ public class Player
 		for (int i = 1; i <= Math.Max(copies, 1); i++)
 		{
 			JsonObject one = copies > 0 ? (JsonObject)Subst(e.DeepClone(), i.ToString(), "$i") : e;
-			string script = (string)one["script"];
-			var go = NewObject((string)one["name"] ?? script ?? "GameObject");
+			string script = one["script"]?.ToString();
+			var go = NewObject(one["name"]?.ToString() ?? script ?? "GameObject");
 			if (parent != null) go.transform.SetParent(parent, false);
 			if (one["tag"] is JsonNode tag) go.tag = (string)tag;
 			foreach (string s in Scripts(one)) AddScript(go, s);
@@ -388,7 +395,7 @@ public class Player
 			if (e == null && depth >= 3) return null;
 			Type ct = Concrete(t);
 			if (ct == null && t != typeof(GameObject)) return null;
-			var go = NewObject(e?["name"] is JsonNode nm ? (string)nm : field);
+			var go = NewObject(e?["name"]?.ToString() ?? field);
 			go.transform.SetParent(holder.transform, false);
 			if (e?["tag"] is JsonNode tag) go.tag = (string)tag;
 			Component c = ct == null || ct == typeof(Transform) ? null : go.GetComponent(ct) ?? go.AddComponent(ct);
@@ -446,11 +453,17 @@ public class Player
 		throw new Exception("cannot read " + v.ToJsonString());
 	}
 
-	// ---- prefabs (Resources.Load) ----
+	// ---- prefabs and art (Resources.Load) ----
 
 	Object LoadAsset(string path, Type type)
 	{
 		if (prefabs.TryGetValue(path, out Object cached)) return cached;
+		if (data["assets"] is JsonObject assets && Entries(assets, path, out _) is JsonArray kind && FindAnyType((string)kind[0]) is Type at)
+		{
+			var asset = (Object)Activator.CreateInstance(at);
+			asset.name = Path.GetFileName(path);
+			return prefabs[path] = asset;
+		}
 		JsonArray entries = Entries(data["prefabs"].AsObject(), path, out string n);
 		if (entries == null) return null;
 		var built = new List<(GameObject go, JsonObject e)>();

@@ -21,7 +21,6 @@ namespace UnityEngine
 		internal static void RaiseLog(string condition, LogType type) { logMessageReceived?.Invoke(condition, "", type); }
 
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 
 		public static NetworkReachability internetReachability
 		{
@@ -73,7 +72,5 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(int index) { return SceneManager.LoadSceneAsync(index); }
 
 		public static AsyncOperation LoadLevelAsync(string name) { return SceneManager.LoadSceneAsync(name); }
-
-		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return SceneManager.LoadSceneAsync(name, LoadSceneMode.Additive); }
 	}
 }

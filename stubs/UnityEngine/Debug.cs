@@ -14,20 +14,10 @@ namespace UnityEngine
 
 		public static void Log(object message) { Write(message, LogType.Log); }
 
-		public static void Log(object message, Object context) { Write(message, LogType.Log); }
-
-		public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Log); }
-
 		public static void LogWarning(object message) { Write(message, LogType.Warning); }
-
-		public static void LogWarning(object message, Object context) { Write(message, LogType.Warning); }
 
 		public static void LogError(object message) { Write(message, LogType.Error); }
 
-		public static void LogError(object message, Object context) { Write(message, LogType.Error); }
-
 		public static void LogException(Exception exception) { Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception); }
-
-		public static bool isDebugBuild { get { return true; } }
 	}
 }

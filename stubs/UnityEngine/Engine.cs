@@ -33,6 +33,7 @@ namespace UnityEngine
 		static int suspended;
 		internal static List<GameObject> Capture;
 		static float fixedAccumulator;
+		static bool focusSent;
 
 		internal sealed class PendingInvoke
 		{
@@ -86,6 +87,7 @@ namespace UnityEngine
 			suspended = 0;
 			Capture = null;
 			fixedAccumulator = 0f;
+			focusSent = false;
 			OpenedUrls.Clear();
 			QuitRequested = false;
 			SceneManager.ResetAll();
@@ -111,6 +113,13 @@ namespace UnityEngine
 					mb.started = true;
 					Call(mb, "Start");
 				}
+			if (!focusSent && SceneManager.sceneCount > 0)
+			{
+				// the app has focus once its first scene runs, as Unity reports at startup
+				focusSent = true;
+				foreach (MonoBehaviour mb in Behaviours.ToArray())
+					if (!mb.destroyed && mb.awoken && !mb.go.IsAsset && mb.go.activeInHierarchy) Call(mb, "OnApplicationFocus", true);
+			}
 
 			fixedAccumulator += Time.deltaTime;
 			while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
@@ -267,8 +276,6 @@ namespace UnityEngine
 			foreach (Transform child in g.transform.Children.ToArray()) RefreshTree(child.go);
 		}
 
-		internal static void ActivateTree(GameObject g) { RefreshTree(g); }
-
 		internal static void ActivateCaptured(List<GameObject> created)
 		{
 			foreach (GameObject g in created)
@@ -410,7 +417,7 @@ namespace UnityEngine
 			return Invoke(mb, m, hasValue ? new[] { value } : new object[0], false);
 		}
 
-		internal static void SendMessage(GameObject g, string method, object value, bool hasValue, bool requireReceiver = true)
+		internal static void SendMessage(GameObject g, string method, object value, bool hasValue)
 		{
 			bool received = false;
 			if (Object.IsAlive(g) && g.activeInHierarchy)
@@ -422,7 +429,7 @@ namespace UnityEngine
 					received = true;
 					Invoke(mb, m, hasValue ? new[] { value } : new object[0]);
 				}
-			if (!received && requireReceiver) Debug.LogError("SendMessage " + method + " has no receiver!");
+			if (!received) Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 
 		internal static void ReportException(Exception e, MonoBehaviour mb, string method)

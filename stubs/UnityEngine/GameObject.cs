@@ -14,7 +14,6 @@ namespace UnityEngine
 		string tagName = "Untagged";
 
 		public int layer;
-		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -164,11 +163,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
 
 		public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
-
-		public void BroadcastMessage(string methodName)
-		{
-			foreach (Transform t in tr.GetComponentsInChildren<Transform>()) Engine.SendMessage(t.go, methodName, null, false, false);
-		}
 
 		// ---- finding ----
 

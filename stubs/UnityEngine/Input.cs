@@ -67,10 +67,6 @@ namespace UnityEngine
 
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
-		public static bool anyKey { get { return held.Count > 0; } }
-
-		public static bool anyKeyDown { get { return down.Count > 0; } }
-
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
@@ -88,7 +84,5 @@ namespace UnityEngine
 		public static Vector3 acceleration { get { return new Vector3(tiltX, 0f, -1f); } }
 
 		public static float GetAxis(string axisName) { return 0f; }
-
-		public static float GetAxisRaw(string axisName) { return 0f; }
 	}
 }

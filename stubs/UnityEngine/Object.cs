@@ -46,8 +46,6 @@ namespace UnityEngine
 
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -102,7 +100,7 @@ namespace UnityEngine
 				if (position.HasValue) t.position = position.Value;
 				if (rotation.HasValue) t.rotation = rotation.Value;
 			}
-			Engine.ActivateTree(copy);
+			Engine.RefreshTree(copy);
 			return original is GameObject ? copy : map[original];
 		}
 

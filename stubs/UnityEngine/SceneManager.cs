@@ -10,19 +10,15 @@ namespace UnityEngine
 		internal bool done;
 		internal float prog;
 		public bool allowSceneActivation = true;
-		public int priority;
 
 		public bool isDone { get { return done; } }
 
 		public float progress { get { return prog; } }
 
-		public event Action<AsyncOperation> completed;
-
 		internal void Finish()
 		{
 			done = true;
 			prog = 1f;
-			completed?.Invoke(this);
 		}
 	}
 }
@@ -41,13 +37,9 @@ namespace UnityEngine.SceneManagement
 
 		public string name { get { return Data?.name; } }
 
-		public string path { get { return Data == null ? null : "Assets/Scenes/" + Data.name + ".unity"; } }
-
 		public int buildIndex { get { return Data?.buildIndex ?? -1; } }
 
 		public bool isLoaded { get { return Data != null && Data.loaded; } }
-
-		public int rootCount { get { return GetRootGameObjects().Length; } }
 
 		public bool IsValid() { return Data != null; }
 
@@ -97,7 +89,6 @@ namespace UnityEngine.SceneManagement
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static event UnityAction<Scene> sceneUnloaded;
-		public static event UnityAction<Scene, Scene> activeSceneChanged;
 
 		static SceneManager() { ResetAll(); }
 
@@ -110,7 +101,6 @@ namespace UnityEngine.SceneManagement
 			loading = null;
 			sceneLoaded = null;
 			sceneUnloaded = null;
-			activeSceneChanged = null;
 			all[DontDestroyHandle] = new SceneData { handle = DontDestroyHandle, name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
 		}
 
@@ -123,8 +113,6 @@ namespace UnityEngine.SceneManagement
 
 		public static int sceneCount { get { return loadedScenes.Count; } }
 
-		public static int sceneCountInBuildSettings { get { return Engine.BuildScenes.Length; } }
-
 		public static Scene GetSceneAt(int index) { return new Scene(loadedScenes[index].handle); }
 
 		public static Scene GetActiveScene() { return new Scene(activeHandle); }
@@ -136,20 +124,11 @@ namespace UnityEngine.SceneManagement
 			return new Scene(0);
 		}
 
-		public static Scene GetSceneByBuildIndex(int buildIndex)
-		{
-			foreach (SceneData d in loadedScenes)
-				if (d.buildIndex == buildIndex) return new Scene(d.handle);
-			return new Scene(0);
-		}
-
 		public static bool SetActiveScene(Scene scene)
 		{
 			SceneData d = Data(scene.handle);
 			if (d == null || !d.loaded || d.handle < 0) return false;
-			Scene old = GetActiveScene();
 			activeHandle = d.handle;
-			activeSceneChanged?.Invoke(old, scene);
 			return true;
 		}
 
@@ -200,8 +179,6 @@ namespace UnityEngine.SceneManagement
 
 		/// <summary>Unity's old synchronous unload: the scene and its objects go at once.</summary>
 		public static bool UnloadScene(string sceneName) { return Unload(GetSceneByName(sceneName)); }
-
-		public static bool UnloadScene(int sceneBuildIndex) { return Unload(GetSceneByBuildIndex(sceneBuildIndex)); }
 
 		public static bool UnloadScene(Scene scene) { return Unload(scene); }
 

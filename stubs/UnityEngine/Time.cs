@@ -18,8 +18,6 @@ namespace UnityEngine
 
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 
-		public static float smoothDeltaTime { get { return deltaTime; } }
-
 		internal static void Advance(float step)
 		{
 			frameCount++;

@@ -56,12 +56,6 @@ namespace UnityEngine
 
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
-		public int GetSiblingIndex() { return parentT != null ? parentT.Children.IndexOf(this) : 0; }
-
-		public void SetAsLastSibling() { if (parentT != null) { parentT.Children.Remove(this); parentT.Children.Add(this); } }
-
-		public void SetAsFirstSibling() { if (parentT != null) { parentT.Children.Remove(this); parentT.Children.Insert(0, this); } }
-
 		public Transform Find(string n)
 		{
 			Transform t = this;

@@ -78,8 +78,6 @@ namespace UnityEngine
 
 		public override bool keepWaiting { get { return !isDone; } }
 
-		public float progress { get { return isDone ? 1f : 0f; } }
-
 		public string error { get { Wait(); return err; } }
 
 		public byte[] bytes { get { Wait(); return body; } }
@@ -103,8 +101,6 @@ namespace UnityEngine
 		public void Dispose() { }
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
-
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace("+", " ")); }
 	}
 
 	public class WWWForm
@@ -116,8 +112,6 @@ namespace UnityEngine
 			if (fields.Length > 0) fields.Append('&');
 			fields.Append(WWW.EscapeURL(fieldName)).Append('=').Append(WWW.EscapeURL(value));
 		}
-
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
 		public byte[] data { get { return Encoding.UTF8.GetBytes(fields.ToString()); } }
 
