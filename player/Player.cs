@@ -44,9 +44,12 @@ public class Player
 	}
 
 	/// <summary>Resets the engine, installs the scene table and the prefab loader, loads "Intro" and runs one second.</summary>
-	public void Boot()
+	/// <summary>Starts the game at build index 0 and returns what it printed.</summary>
+	public string Boot()
 	{
+		output.Clear();
 		Engine.Reset();
+		ResetStatics();
 		Engine.Output = Say;
 		Engine.BuildScenes = data["build"].AsArray().Select(n => (string)n).ToArray();
 		Engine.SceneBuilder = BuildScene;
@@ -56,6 +59,7 @@ public class Player
 		Quit = false;
 		SceneManager.LoadScene(Engine.BuildScenes[0]);
 		Engine.Run(1f);
+		return output.ToString();
 	}
 
 	void Say(string line)
@@ -65,6 +69,38 @@ public class Player
 	}
 
 	// ---- commands ----
+
+	/// <summary>A new run of the game starts with the static fields of the scripts and the outside
+	/// stand-ins as the program first had them (the engine's own are reset by Engine.Reset).</summary>
+	static void ResetStatics()
+	{
+		if (initialStatics == null)
+		{
+			initialStatics = new Dictionary<FieldInfo, object>();
+			var types = typeof(Intro).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()
+				.Where(t => t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")));
+			foreach (var t in types.Where(t => !t.ContainsGenericParameters))
+			{
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly)
+						initialStatics[f] = Copy(f.GetValue(null));
+			}
+		}
+		foreach (var kv in initialStatics)
+			kv.Key.SetValue(null, Copy(kv.Value));
+	}
+
+	static Dictionary<FieldInfo, object> initialStatics;
+
+	/// <summary>A copy of a starting value that the game may change in place (arrays, lists, dictionaries).</summary>
+	static object Copy(object v)
+	{
+		if (v is Array a) return a.Clone();
+		if (v != null && v.GetType().IsGenericType && v is IEnumerable && !(v is string))
+			return Activator.CreateInstance(v.GetType(), v);
+		return v;
+	}
 
 	/// <summary>Runs one command line and returns everything printed meanwhile.</summary>
 	public string Exec(string line)
