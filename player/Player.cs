@@ -83,12 +83,17 @@ public class Player
 			{
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
 				foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsLiteral && !f.IsInitOnly)
+					if (!f.IsLiteral)
 						initialStatics[f] = Copy(f.GetValue(null));
 			}
 		}
 		foreach (var kv in initialStatics)
-			kv.Key.SetValue(null, Copy(kv.Value));
+		{
+			// A read-only list or dictionary (a stand-in's record) gets its first content back in place.
+			if (!kv.Key.IsInitOnly) kv.Key.SetValue(null, Copy(kv.Value));
+			else if (kv.Key.GetValue(null) is IList l && !(l is Array)) { l.Clear(); foreach (var x in (IList)kv.Value) l.Add(x); }
+			else if (kv.Key.GetValue(null) is IDictionary d) { d.Clear(); foreach (DictionaryEntry x in (IDictionary)kv.Value) d[x.Key] = x.Value; }
+		}
 	}
 
 	static Dictionary<FieldInfo, object> initialStatics;
