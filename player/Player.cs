@@ -125,7 +125,7 @@ public class Player
 				case "touch": Engine.Touch(a2 != null ? new Vector2(Num(a1), Num(a2)) : Vector2.zero); break;
 				case "tilt": Engine.Tilt(Num(a1)); break;
 				case "wait": Engine.Run(Num(a1)); act = false; break;
-				case "trigger": Contact(a2, o => Engine.Trigger(Car(), o, char.ToUpper(a1[0]) + a1.Substring(1).ToLower())); break;
+				case "trigger": Trigger(a1, a2.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries)); break;
 				case "collide": Contact(a1, o => Engine.Collide(Car(), o, new Vector3(0, 0, a2 != null ? Num(a2) : 10f))); break;
 				case "alert": Prime31.EtceteraAndroid.NextAlertButton = a1; break;
 				case "show": Show(); act = false; break;
@@ -177,6 +177,14 @@ public class Player
 		if (car == null) car = Object.FindObjectOfType<CustomPlayerController>()?.gameObject;
 		if (car == null) throw new Exception("no player car (tag Player or CustomPlayerController)");
 		return car;
+	}
+
+	/// <summary>`trigger PHASE NAME [OTHER]`: NAME's trigger with the player's car, or with the live object OTHER (an AI car's sensor...).</summary>
+	void Trigger(string phase, string[] names)
+	{
+		GameObject other = names.Length > 1 ? GameObject.Find(names[1]) : Car();
+		if (other == null) Say("error: no live object named " + names[1]);
+		else Contact(names[0], o => Engine.Trigger(other, o, char.ToUpper(phase[0]) + phase.Substring(1).ToLower()));
 	}
 
 	void Contact(string name, Action<GameObject> act)
@@ -251,6 +259,7 @@ public class Player
 			catch (Exception ex) { Say("[player] " + scene + ": " + e.ToJsonString() + ": " + ex.Message); }
 		foreach (var b in built) Fill(b.go, b.e, built, 0);
 		foreach (var b in built) if (b.e["active"] is JsonNode a && !(bool)a) b.go.SetActive(false);
+		foreach (var b in built) if (b.e["enabled"] is JsonNode en && !(bool)en && b.go.GetComponent(FindType((string)b.e["script"])) is Behaviour bh) bh.enabled = false;
 	}
 
 	/// <summary>An entry as an object: a plain string is a template name or a script name; "base" merges a template.</summary>
@@ -285,7 +294,8 @@ public class Player
 		if (node is JsonObject o) { foreach (var kv in o.ToList()) o[kv.Key] = Subst(kv.Value?.DeepClone(), n, token); return o; }
 		if (node is JsonArray a) { var na = new JsonArray(); foreach (var x in a) na.Add(Subst(x?.DeepClone(), n, token)); return na; }
 		if (node is JsonValue v && v.TryGetValue(out string s) && s.Contains(token))
-			return s == token && int.TryParse(n, out int i) ? JsonValue.Create(i) : JsonValue.Create(s.Replace(token, n));
+			return s == token && int.TryParse(n, out int i) ? JsonValue.Create(i) : s == token + "+1" && int.TryParse(n, out int j) ? JsonValue.Create(j + 1)
+				: JsonValue.Create(s.Replace(token, n));
 		return node;
 	}
 
@@ -350,6 +360,11 @@ public class Player
 		foreach (Component c in go.GetComponents<Component>())
 			if (c is MonoBehaviour && !(c.GetType().Namespace ?? "").StartsWith("UnityEngine"))
 				FillObject(c, c.GetType(), go, values, scene, depth);
+			else
+				// An engine component's own serialized settings (Renderer.sharedMaterials, Slider.maxValue...) by property name.
+				foreach (var kv in values)
+					if (c.GetType().GetProperty(kv.Key) is PropertyInfo p && p.CanWrite && p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(Object))
+						p.SetValue(c, Value(p.PropertyType, kv.Key, kv.Value, go, scene, depth));
 	}
 
 	void FillObject(object target, Type type, GameObject holder, JsonObject values, List<(GameObject go, JsonObject e)> scene, int depth)
@@ -430,7 +445,7 @@ public class Player
 	{
 		if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 		{
-			if (e == null && typeof(MonoBehaviour).IsAssignableFrom(t))
+			if (e == null && typeof(MonoBehaviour).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("UnityEngine"))
 				foreach (var b in scene)
 					if (b.go.GetComponent(t) is Component own) return own;
 			if (e == null && depth >= 3) return null;
@@ -449,7 +464,7 @@ public class Player
 		}
 		if (t.IsAbstract || t.GetConstructor(Type.EmptyTypes) == null) return null;
 		var asset = (Object)Activator.CreateInstance(t);
-		asset.name = field;
+		asset.name = e?["name"]?.ToString() ?? field;
 		return asset;
 	}
 

@@ -610,12 +610,12 @@ public class BaseGarage : MonoBehaviour
     {
         if (PlayerPrefs.GetString("CurrentCar") == LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName && LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._IsCarUnlocked && RALVENIXGameConstants.comingFromCarUnlockPopUp == false)
         {
-            SelectCurrentCar.GetComponentInChildren<Text>().text = RALVENIXGameConstants.GarageFromFreeDrive ? "DRIVE" : "OWNED";
+            SelectCurrentCar.GetComponentInChildren<Text>(true).text = RALVENIXGameConstants.GarageFromFreeDrive ? "DRIVE" : "OWNED";
             SelectCurrentCar.GetComponent<Image>().sprite = WhiteSelected;
         }
         else
         {
-            SelectCurrentCar.GetComponentInChildren<Text>().text = RALVENIXGameConstants.GarageFromFreeDrive ? "DRIVE" : "OWNED";
+            SelectCurrentCar.GetComponentInChildren<Text>(true).text = RALVENIXGameConstants.GarageFromFreeDrive ? "DRIVE" : "OWNED";
             SelectCurrentCar.GetComponent<Image>().sprite = WhiteSelected;
         }
 

@@ -173,7 +173,7 @@ public class Cars : MonoBehaviour {
 					// A near plane of 0.01 keeps nearby interior geometry from being clipped.
 					Camera.main.nearClipPlane=0.01f;
 					if(steeringWheel!=null && tempSteering!=null && GameManager.gameManager.currentDriveLocal==GameManager.allDrivesLocal.STEERING){
-						// The wheel mesh turns with input only when the left-hand drive is active.
+						// The wheel mesh turns with input only in steering-wheel drive.
 						steeringWheel.localEulerAngles=new Vector3(steeringWheel.localEulerAngles.x,   steeringWheel.localEulerAngles.y  ,  - tempSteering.GetAngle()*tempSteering.maximumSteeringAngle);
 					}
 					Camera.main.fieldOfView=camFOV;

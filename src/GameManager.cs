@@ -221,12 +221,6 @@ public class GameManager : MonoBehaviour
             GameConstants.constants.currentScene = GameConstants.Scenes.LEVEL_SELECT;
         }
 
-        // Parents the rain object to myCar so the rain follows the car. myCar must already be set
-        // when isRaining is true, because the car is spawned only later, in Start.
-        if (isRaining)
-        {
-            GameObject.Find("Rain").transform.parent = myCar.transform;
-        }
         pedestrianFallDownAnimatorController = Resources.Load("FallDown") as RuntimeAnimatorController;
 
     }
@@ -310,6 +304,12 @@ public class GameManager : MonoBehaviour
         else
         {
             RALVENIXGameConstants.lastPlayedLevel = thisLevelNumber.ToString();
+        }
+
+        // Parents the rain object to myCar so the rain follows the car, now that the car exists.
+        if (isRaining)
+        {
+            GameObject.Find("Rain").transform.parent = myCar.transform;
         }
 
         // Each car's health becomes the damage budget. For example, a car with health 3 starts
@@ -521,7 +521,7 @@ public class GameManager : MonoBehaviour
 						// With 2·deltaTime below 1, Lerp reduces to
 						// buttonSensitivity·10·2·deltaTime. For example, sensitivity 1 at 60 fps
 						// gives about 0.33 per frame, scaled by the sensitivity entry.
-						myCar.CarSteer(Mathf.Lerp(0, buttonSensitivity * 10f, 2f * Time.deltaTime) * RALVENIXGameConstants.sensitivity[RALVENIXGameConstants.tiltSensitivity]);
+						myCar.CarSteer(Mathf.Lerp(0, buttonSensitivity * 10f, 2f * Time.deltaTime) * RALVENIXGameConstants.sensitivity[f]);
                         if (curCar != null && curCar.steeringWheel != null)
                         {
                             curCar.steeringWheel.localEulerAngles = new Vector3(curCar.steeringWheel.localEulerAngles.x,

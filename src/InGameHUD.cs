@@ -132,8 +132,8 @@ public class InGameHUD : MonoBehaviour
 			UIManager.ui.UpdateDrive();
         }
 
-        // Control 2 means flipped controls; any other value clears the flag.
-        if(num == 2)
+        // Control 1 means flipped controls, as in Settings; any other value clears the flag.
+        if(num == 1)
         {
             RALVENIXGameConstants.ControlsFlipped = true;
         }

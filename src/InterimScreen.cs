@@ -288,6 +288,10 @@ public class InterimScreen : MonoBehaviour
 
                         if (ScoreManager.GetCoinBalance() >= CarProperties._instance.Cars[i].CoinValue && !_CarPopUpshown[i] && CarProperties._instance.Cars[i].CoinValue == value)
                         {
+                            RALVENIXGameConstants.CarUnlockPopUpNumber = CarProperties._instance.Cars[i]._CarNumbInGarage;
+                            carCamera.SetActive(false);
+                            SceneManager.LoadScene("CarUnlocked", LoadSceneMode.Additive);
+                            break;
                         }
 
                     }

@@ -127,12 +127,27 @@ public class LoadDynamicData : MonoBehaviour
 			
 				LoadCrazyTownData ();
 				LoadCrazyVehicleData ();
+				loadTargetsCityDriving ();
 			
 		}
 		
 
+		/// <summary>
+		/// The Academy win pays from these per-level tables (GameManager reads them by level number
+		/// minus one): each level's stars are worth the Sedan's star coins, and every star earns a
+		/// bonus of half the first star's coins.
+		/// </summary>
 		void loadTargetsCityDriving ()
 		{
+				string[] keys = { "academy_star_1", "academy_star_2", "academy_star_3", "academy_bonus" };
+				int[] sedan = RALVENIXGameConstants.SedanStarCoins;
+				int[] coins = { sedan [0], sedan [1], sedan [2], sedan [0] / 2 };
+				for (int k = 0; k < keys.Length; k++) {
+					int[] table = new int[GameConstants.CrazyCarName.Length];
+					for (int i = 0; i < table.Length; i++)
+						table [i] = coins [k];
+					PlayerPrefsX.SetIntArray (keys [k], table);
+				}
 		}
 
 		void loadTargetsLicenseTest ()

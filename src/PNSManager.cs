@@ -14,9 +14,9 @@ public class PNSManager : MonoBehaviour
 	public static PNSManager instance;
 
     /// <summary>
-    /// PNS IOS Script object.
+    /// PNS script object (the Android one: this build registers through Google Cloud Messaging).
     /// </summary>
-	public G2WPNSIOS pnsScript;
+	public G2WPNSAndroid pnsScript;
 
     /// <summary>
     /// Awake this instance.

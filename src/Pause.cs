@@ -91,14 +91,14 @@ public class Pause : MonoBehaviour
         {
             FindObjectOfType<Cars>().PoliceSiren.Stop();
         }
-        // Passing a default of 1 treats a missing "drive" key as value 1, so the non-flipped
+        // Passing a default of 2 treats a missing "drive" key as value 2, so the non-flipped
         // layout is the default.
-        SelectControl(PlayerPrefs.GetInt("drive", 1));
+        SelectControl(PlayerPrefs.GetInt("drive", 2));
 
         // This repeats the button states already set by SelectControl. Without the default, a
         // missing key reads as 0 and shows the left-hand selected layout, overriding the call
         // above.
-        if (PlayerPrefs.GetInt("drive") == 1)
+        if (PlayerPrefs.GetInt("drive") == 2)
         {
             lhcSelectBtn.SetActive(true);
             lhcSelectedBtn.SetActive(false);
@@ -116,12 +116,12 @@ public class Pause : MonoBehaviour
         }
     }
     /// <summary>
-    /// A value of 2 flips the controls, and any other value counts as the standard layout. The
+    /// A value of 1 flips the controls (left hand, as in Settings), and any other value counts as the standard layout. The
     /// choice is written to PlayerPrefs and pushed to the on-screen UI when it exists.
     /// </summary>
     public void SelectControl(int num)
     {
-        if (num == 1)
+        if (num == 2)
         {
             lhcSelectBtn.SetActive(true);
             lhcSelectedBtn.SetActive(false);
@@ -144,7 +144,7 @@ public class Pause : MonoBehaviour
 
         }
 
-        if (num == 2)
+        if (num == 1)
         {
             RALVENIXGameConstants.ControlsFlipped = true;
         }

@@ -151,7 +151,8 @@ public class UIManager : MonoBehaviour
 	/// <summary>
 	/// Shows the lives left. The rule triggers (DoubleLine, MinSpeedLimit, StopSign) only raise
 	/// GameConstants.signaldemage before calling this and then test currentDamage for the loss, so
-	/// each rule break not yet counted costs one life here (none in free drive). Crashes lower
+	/// each rule break not yet counted costs one life here (none in free drive), and the last one
+	/// loses the level also for DoubleLine, which makes no test of its own. Crashes lower
 	/// currentDamage themselves.
 	/// </summary>
 	public void UpdateDamage()
@@ -163,6 +164,8 @@ public class UIManager : MonoBehaviour
 		rulesCounted = GameConstants.signaldemage;
 		if (broken > 0 && !gm.isFreeMode)
 			gm.currentDamage -= broken;
+		if (broken > 0 && gm.currentDamage <= 0 && !GameConstants.isReviveOn)
+			gm.currentGameState = GameManager.AllGameStates.GAMELOSE;
 		damageText.text = Mathf.Max(gm.currentDamage, 0) + "/" + gm.maxDamage;
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the ironSource ads SDK (IronSource.Agent, IronSourceEvents, IronSourceAdUnits, IronSourceError, IronSourcePlacement): after init a rewarded video is available, after loadInterstitial an interstitial is ready, and showing one raises the SDK's own events at once.
+// Stand-in for the ironSource ads SDK (IronSource.Agent, IronSourceEvents, IronSourceAdUnits, IronSourceError, IronSourcePlacement): after init a rewarded video is available (while online), after loadInterstitial an interstitial is ready, and showing one raises the SDK's own events at once.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -40,11 +40,11 @@ public class IronSource
 		}
 	}
 
-	public bool isRewardedVideoAvailable() { return videoAvailable; }
+	public bool isRewardedVideoAvailable() { return videoAvailable && Engine.Online; }
 
 	public void showRewardedVideo()
 	{
-		if (!videoAvailable)
+		if (!isRewardedVideoAvailable())
 		{
 			Engine.Output("[Ads] no rewarded video to show");
 			return;

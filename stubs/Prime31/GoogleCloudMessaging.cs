@@ -1,4 +1,4 @@
-// Stand-in for Prime31's Google Cloud Messaging plugin: register() succeeds at once with a generated registration id; no notification is ever pending.
+// Stand-in for Prime31's Google Cloud Messaging plugin: register() succeeds at once with a generated registration id; checkForNotifications hands over the notifications waiting in Pending.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,9 +10,17 @@ namespace Prime31
 		/// <summary>The id handed out by the last register() call.</summary>
 		public static string RegistrationId;
 
+		/// <summary>Notifications received while the game was not running ({badge, message, open_url}); tests may add some.</summary>
+		public static readonly List<Dictionary<string, object>> Pending = new List<Dictionary<string, object>>();
+
 		public static void checkForNotifications()
 		{
-			Engine.Output("[Push] checkForNotifications: none");
+			Engine.Output("[Push] checkForNotifications: " + Pending.Count);
+			Dictionary<string, object>[] waiting = Pending.ToArray();
+			Pending.Clear();
+			foreach (Dictionary<string, object> n in waiting)
+				if (GoogleCloudMessagingManager.notificationReceivedEvent != null)
+					GoogleCloudMessagingManager.notificationReceivedEvent(n);
 		}
 
 		public static void register(string gcmSenderId)

@@ -1,4 +1,4 @@
-// Stand-in for Simple Waypoint System (SWS.PathManager, SWS.bezierMove, SWS.minimalMove): while enabled a mover walks its transform from waypoint to waypoint of its path at `speed`, looping; ChangeSpeed changes the speed (0 stops it).
+// Stand-in for Simple Waypoint System (SWS.PathManager, SWS.bezierMove, SWS.minimalMove): while enabled a mover walks its transform from waypoint to waypoint of its path, looping: minimalMove at `speed` metres per second, bezierMove in SWS's time mode (as AIController drives it: `speed` is the seconds for one lap, so lower is faster); ChangeSpeed changes the value (0 stops it).
 using UnityEngine;
 
 namespace SWS
@@ -27,7 +27,7 @@ namespace SWS
 			currentPoint %= pathContainer.waypoints.Length;
 			Vector3 target = pathContainer.waypoints[currentPoint].position;
 			Vector3 toTarget = target - transform.position;
-			float step = speed * Time.deltaTime;
+			float step = MetresPerSecond() * Time.deltaTime;
 			if (toTarget.magnitude <= step)
 			{
 				transform.position = target;
@@ -37,10 +37,23 @@ namespace SWS
 			transform.LookAt(target);
 			transform.position = transform.position + toTarget.normalized * step;
 		}
+
+		protected virtual float MetresPerSecond()
+		{
+			return speed;
+		}
 	}
 
 	public class bezierMove : WaypointMover
 	{
+		protected override float MetresPerSecond()
+		{
+			float lap = 0f;
+			Transform[] points = pathContainer.waypoints;
+			for (int i = 0; i < points.Length; i++)
+				lap += Vector3.Distance(points[i].position, points[(i + 1) % points.Length].position);
+			return lap / speed;
+		}
 	}
 
 	public class minimalMove : WaypointMover

@@ -1,0 +1,300 @@
+using System.IO;
+using System.Linq;
+using Prime31;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Gameplay damage, traffic rules, losing and reviving, city life, and the Pause and Settings overlays.</summary>
+public class DamagePauseSettingsTests : GameTest
+{
+	static GameManager Gm { get { return GameManager.gameManager; } }
+
+	/// <summary>License level 1 with the given car, driving (INGAME).</summary>
+	void StartLevel(string car, string server = null)
+	{
+		Boot(server);
+		PlayerPrefs.SetString("CurrentCar", car);
+		Run("tap LevelDataManager.RestartLevel 1", "wait 3", "touch");
+		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
+	}
+
+	[Fact]
+	public void CrashCostsALifeAfterItsCooldownsButNotAgainstTheStreetOrWithCombo()
+	{
+		StartLevel("Bus");
+		Assert.Equal(5, Gm.currentDamage);
+		Run("collide Street", "collide Wall");
+		Assert.Equal(4, Gm.currentDamage);
+		Assert.True(UIManager.ui.notificationPanel.activeSelf);
+		Assert.Equal("4/5", UIManager.ui.damageText.text);
+		Run("collide Wall", "wait 0.1", "collide Wall");
+		Assert.Equal(4, Gm.currentDamage);
+		Run("wait 0.5", "collide Wall");
+		Assert.Equal(3, Gm.currentDamage);
+		PlayerPrefs.SetInt("Combo", 1);
+		Run("wait 1.1", "collide Wall");
+		Assert.Equal(3, Gm.currentDamage);
+	}
+
+	[Fact]
+	public void SedanLosesEveryOtherCrashAndWithoutVideoOrCoinsTheLevelIsLostAtOnce()
+	{
+		StartLevel("Sedan");
+		int[] left = { 3, 2, 2, 1, 1 };
+		foreach (int l in left)
+		{
+			Run("collide Wall", "wait 1");
+			Assert.Equal(l, Gm.currentDamage);
+		}
+		Run("collide Wall", "wait 0.2");
+		Assert.True(SceneLoaded("GameOver"));
+		Assert.False(RALVENIXGameConstants.Level_win_lose);
+	}
+
+	[Fact]
+	public void HittingAPedestrianLosesTheLevel()
+	{
+		StartLevel("Tank");
+		Run("trigger enter Pedestrian", "collide Pedestrian");
+		Assert.True(RALVENIXGameConstants.gameOverByPedestrian);
+		Assert.Null(GameObject.Find("Pedestrian"));
+		Run("wait 1");
+		Assert.True(SceneLoaded("GameOver"));
+	}
+
+	[Fact]
+	public void TrafficRulesShowThePenaltyCostALifeOncePerOffenceAndLoseAtNone()
+	{
+		StartLevel("Sedan");
+		Run("trigger stay MinSpeedZone", "trigger stay MinSpeedZone");
+		Assert.Equal(2, Gm.currentDamage);
+		Assert.Equal("-" + RALVENIXGameConstants.RoadSignsCoinsPenalty + " Don't break the speed limit! max", UIManager.ui.rewardPenaltyText.text);
+		Assert.Equal(0, ScoreManager.GetCoinBalance());
+		Run("trigger exit MinSpeedZone", "tap UIManager.Accelerator 1", "wait 1.5", "trigger stay MaxSpeedZone", "trigger stay MinSpeedZone", "tap UIManager.Accelerator 0");
+		Assert.Equal(1, Gm.currentDamage);
+		Run("trigger enter StopWrongSide", "trigger enter StopSign", "trigger exit StopSign");
+		Assert.Equal(1, Gm.currentDamage);
+		Assert.False(Object.FindObjectOfType<StopSign>().collidedWithWrongSide);
+		Run("trigger enter DoubleLine", "wait 0.2");
+		Assert.Null(GameObject.Find("DoubleLine"));
+		Assert.True(SceneLoaded("GameOver"));
+	}
+
+	[Fact]
+	public void StopSignCostsALifeUnlessTheCarStops()
+	{
+		StartLevel("Bus");
+		Run("trigger enter StopSign", "trigger stay StopSign", "trigger exit StopSign");
+		Assert.Equal(5, Gm.currentDamage);
+		Run("tap UIManager.Accelerator 1", "wait 1", "trigger enter StopSign", "trigger stay StopSign", "trigger exit StopSign");
+		Assert.Equal(4, Gm.currentDamage);
+		Assert.Equal("-" + RALVENIXGameConstants.RoadSignsCoinsPenalty + " Stop at the stop sign!", UIManager.ui.rewardPenaltyText.text);
+	}
+
+	[Fact]
+	public void AIParkingFirstTimeTrialAndTimeUpLoseTheLevel()
+	{
+		StartLevel("Bus");
+		Run("trigger enter Spot1Zone AIRacer", "wait 1");
+		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
+		Run("wait 1");
+		Assert.True(SceneLoaded("GameOver"));
+
+		StartLevel("Bus");
+		Gm.isTimetrial = true;
+		Gm.maxTimeInSeconds = 2;
+		Gm.timer = 0;
+		Run("wait 1.2");
+		Assert.Equal("1", UIManager.ui.timer.text);
+		Run("wait 1.5");
+		Assert.True(SceneLoaded("GameOver"));
+
+		StartLevel("Bus");
+		Run("tap GameManager.TimeUp");
+		Assert.True(SceneLoaded("GameOver"));
+	}
+
+	[Fact]
+	public void RevivePanelThenVideoRefillsLivesAndTimeoutLoadsGameOver()
+	{
+		var server = new GameServer(Path.Combine(DataPath, "server"));
+		string url = server.Start();
+		StartLevel("Sedan", url);
+		Gm.currentDamage = 1;
+		Run("trigger enter DoubleLine");
+		Assert.Equal(GameManager.AllGameStates.REVIVE, Gm.currentGameState);
+		Assert.True(UIManager.ui.revivePanel.activeSelf);
+		Assert.True(UIManager.ui.reviveVideoButton.interactable);
+		Assert.False(UIManager.ui.reviveCoinsButton.interactable);
+		Run("tap UIManager.ReviveByVideo");
+		Assert.Equal(new[] { "rewarded" }, IronSource.Shown);
+		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
+		Assert.Equal(Gm.maxDamage, Gm.currentDamage);
+		Assert.False(UIManager.ui.revivePanel.activeSelf);
+
+		Gm.currentDamage = 1;
+		Run("trigger stay MinSpeedZone", "wait 6");
+		Assert.False(SceneLoaded("GameOver"));
+		Run("wait 1");
+		Assert.True(SceneLoaded("GameOver"));
+		server.Stop();
+	}
+
+	[Fact]
+	public void ReviveByCoinsPaysAndPlayGoesOn()
+	{
+		StartLevel("Bus");
+		P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, RALVENIXGameConstants.Revive_Coins_1 + 5);
+		Gm.currentDamage = 1;
+		Run("collide Wall");
+		Assert.Equal(GameManager.AllGameStates.REVIVE, Gm.currentGameState);
+		Assert.True(UIManager.ui.reviveCoinsButton.interactable);
+		Run("tap UIManager.ReviveByCoins");
+		Assert.Equal(5, ScoreManager.GetCoinBalance());
+		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
+		Assert.Equal(5, Gm.currentDamage);
+	}
+
+	[Fact]
+	public void CityLifeMovesStopsAndOpens()
+	{
+		StartLevel("Bus");
+		var ai = GameObject.Find("AICar");
+		Run("wait 1");
+		Assert.Equal(Vector3.zero, ai.transform.position);
+		Run("trigger exit AIStop FrontDetector", "wait 1");
+		Assert.True(ai.transform.position.z > 5f);
+		Run("trigger enter AIStop FrontDetector");
+		Vector3 stopped = ai.transform.position;
+		Run("wait 1");
+		Assert.Equal(stopped, ai.transform.position);
+
+		var traffic = GameObject.Find("TrafficCar");
+		Run("key S", "wait 11");
+		Assert.InRange(traffic.transform.position.z, 1f, 80f);
+		Run("trigger enter TrafficStopSign StopSensor");
+		Assert.True(traffic.GetComponent<TSSimpleCar>().stopped);
+
+		var bus = GameObject.Find("AIBus").GetComponent<SWS.minimalMove>();
+		Run("trigger enter AIBus");
+		Assert.Equal(0f, bus.speed);
+		Run("trigger exit AIBus", "wait 1");
+		Assert.Equal(5f, bus.speed);
+
+		var racer = GameObject.Find("AIRacer").GetComponent<SWS.bezierMove>();
+		Assert.Equal(1f, racer.speed);
+		Assert.True(GameObject.Find("AIRacer").transform.position.z > 0f);
+
+		Assert.True(GameObject.Find("Pedestrian").transform.position.x > 1f);
+		Run("trigger enter CattleZone", "trigger enter Gate");
+		Assert.Equal("Move", Object.FindObjectOfType<Cattle>().myAnimator.lastTrigger);
+		Assert.Equal("Exit_Stoper_Animation", GameObject.Find("Barrier").GetComponent<Animator>().lastPlayed);
+
+	}
+
+	[Fact]
+	public void PauseStopsTimeResumesAndRestartsTheLevel()
+	{
+		StartLevel("Bus");
+		Run("key Escape");
+		Assert.True(SceneLoaded("Pause"));
+		Assert.Equal(0f, Time.timeScale);
+		Run("tap Pause.Resume");
+		Assert.False(SceneLoaded("Pause"));
+		Assert.Equal(1f, Time.timeScale);
+
+		Run("collide Wall", "tap UIManager._Pause", "tap Pause.Restart", "tap Pause.RestartNo");
+		Assert.True(Pause.pause.pausePanel.activeSelf);
+		Run("tap Pause.Restart", "tap Pause.RestartYes", "wait 3");
+		Assert.True(SceneLoaded("Level_1_1"));
+		Assert.False(SceneLoaded("Pause"));
+		Assert.Equal(5, Gm.currentDamage);
+	}
+
+	[Fact]
+	public void PauseHomeLevelSelectAndGarageAskFirst()
+	{
+		StartLevel("Bus");
+		Run("key Escape", "tap Pause.Home");
+		Assert.True(Pause.pause.reallyWantToQuitPanel.activeSelf);
+		Run("tap Pause.No", "tap Pause.LevelSelect", "tap Pause.Yes");
+		Assert.True(SceneLoaded("LevelSelectLicenseTest"));
+		Assert.Equal(1f, Time.timeScale);
+
+		StartLevel("Bus");
+		Run("key Escape", "tap Pause.GarageBtn", "tap Pause.Yes");
+		Assert.True(SceneLoaded("Garage"));
+		Assert.True(RALVENIXGameConstants.GarageFromPauseScreen);
+
+		StartLevel("Bus");
+		Run("key Escape", "tap Pause.Home", "tap Pause.Yes");
+		Assert.True(SceneLoaded("ChapterSelect"));
+	}
+
+	[Fact]
+	public void PauseSettingsAudioControlsAndSensitivity()
+	{
+		StartLevel("Bus");
+		Run("key Escape", "tap Pause.toggleMusic", "tap Pause.toggleSFX", "tap Pause.SelectControl 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("MUSIC_STATE"));
+		Assert.Equal(1, PlayerPrefs.GetInt("SFX_STATE"));
+		Assert.Equal(1, PlayerPrefs.GetInt("drive"));
+		Assert.Equal(-1f, UIManager.ui.controlsPanel.transform.localScale.x);
+		Pause.pause.musicSlider.value = 3;
+		Pause.pause.sensitivitySlider.value = 5;
+		Run("tap Pause.UpdateMusic", "tap Pause.ChangeSensitivity");
+		Assert.Equal(3f, RALVENIXGameConstants.music);
+		Assert.Equal(0.5f, Gm.GetComponent<AudioSource>().volume);
+		Assert.Equal(5f, PlayerPrefs.GetFloat("sensitivityBus"));
+		Run("tap Pause.OpenSettings");
+		Assert.True(SceneLoaded("Settings"));
+		Assert.False(SceneLoaded("Pause"));
+		Run("tap Settings.GoBack");
+		Assert.True(SceneLoaded("Pause"));
+		Assert.False(SceneLoaded("Settings"));
+	}
+
+	[Fact]
+	public void SettingsControlsFlipSensitivityAudioAndTransmission()
+	{
+		StartLevel("Bus");
+		Run("key Escape", "tap Pause.OpenSettings", "wait 1");
+		Assert.Equal(0f, Time.timeScale);
+		Run("tap Settings.SelectButtons");
+		Assert.Equal(GameManager.allDrivesLocal.BUTTONS, Gm.currentDriveLocal);
+		Assert.True(UIManager.ui.steerButtons.activeSelf);
+		Run("tap Settings.SelectAccelerometer");
+		Assert.Equal(GameManager.allDrivesLocal.ACCELEROMETER, Gm.currentDriveLocal);
+		Run("tap Settings.SelectLHC");
+		Assert.Equal(1, PlayerPrefs.GetInt("drive"));
+		Assert.True(UIManager.ui.steeringWheel.activeSelf);
+		Settings.settings.flipControlsToggle.isOn = false;
+		Run("tap Settings.FlipControls");
+		Assert.Equal(2, PlayerPrefs.GetInt("drive"));
+		Assert.False(RALVENIXGameConstants.ControlsFlipped);
+		Settings.settings.tiltSensitivitySlider.value = 4;
+		Run("tap Settings.ChangeSensitivity");
+		Assert.Equal(4f, PlayerPrefs.GetFloat("sensitivityBus"));
+		Run("tap Settings.MuteMusic", "tap Settings.MuteSFX", "tap Settings.ShowAudioPanel", "tap Settings.MaultransmissionBtn");
+		Assert.Equal(1, PlayerPrefs.GetInt("MUSIC_STATE"));
+		Assert.Equal(1, PlayerPrefs.GetInt("SFX_STATE"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.True(UIManager.ui.gearPanel.activeSelf);
+		Run("tap Settings.ShowTutorials");
+		Assert.True(Settings.settings.tutorialsPanel.activeSelf);
+		Assert.False(Settings.settings.controlsPanel.activeSelf);
+	}
+
+	[Fact]
+	public void SettingsLinksAlertOfflineAndPrivacyOpens()
+	{
+		StartLevel("Bus");
+		Run("key Escape", "tap Pause.OpenSettings", "tap Settings.MoreGames", "tap Settings.WhatsappShare", "tap Settings.OnGameCenter", "tap Settings.PrivacyPolicy");
+		Assert.Equal(3, EtceteraAndroid.Alerts.Count(a => a.StartsWith("NO INTERNET CONNECTION.")));
+		Assert.Equal(new[] { RALVENIXGameConstants.PrivacyPolicyUrl }, Engine.OpenedUrls);
+		Run("key Escape");
+		Assert.True(SceneLoaded("Pause"));
+		Assert.False(RALVENIXGameConstants.SettingsOpen);
+	}
+}

@@ -1,0 +1,220 @@
+using System;
+using Prime31;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Gameplay: level set-up, the HUD, driving, cameras, parking and the win payout.</summary>
+public class DrivingAndParkingTests : GameTest
+{
+	/// <summary>Boots and starts License level 1 (Sedan) from the map, through the tutorial start.</summary>
+	void StartLicenseLevel()
+	{
+		Boot();
+		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter License", "tap LevelSelect.StartLevel Level_1_1",
+			"tap LevelSelect.BeginCrazyTownLevel", "tap CrazyTutorial.StartGame", "wait 1");
+	}
+
+	/// <summary>Intro pages, control panel, first touch: the car is ready to drive.</summary>
+	void ReadyToDrive()
+	{
+		Run("tap InGameIntro.Continue", "tap InGameIntro.Continue", "tap InGameHUD.StartGame", "tap ControlSelect.OnContinue",
+			"tap InGameHUD.ContinuePressedSelectControlScreen", "touch");
+	}
+
+	static GameManager Gm => GameManager.gameManager;
+
+	static int Coins => P31Prefs.getInt(RALVENIXGameConstants.KEY_COINBALANCE, 0);
+
+	/// <summary>Passes the checkpoint, stops, and enters the four zones of the parking spot.</summary>
+	string ParkAtTheEnd()
+	{
+		return Run("tap UIManager.Accelerator 1", "wait 0.5", "trigger enter Spot1Zone", "tap UIManager.Accelerator 0", "tap UIManager.Brake 1", "wait 1", "trigger enter Spot2Zone1", "trigger enter Spot2Zone2",
+			"trigger enter Spot2Zone3", "trigger enter Spot2Zone4", "wait 0.5");
+	}
+
+	[Fact]
+	public void LevelSetUpSpawnsTheLevelCarGivesItsLivesAndPlaysTheHudIntro()
+	{
+		StartLicenseLevel();
+		Assert.True(SceneLoaded("City") && SceneLoaded("Level_1_1") && SceneLoaded("HUD"));
+		Assert.Equal("Sedan", Gm.myCar.GetComponent<Cars>().carName);
+		Assert.Equal(3, Gm.maxDamage);
+		Assert.Equal(3, Gm.currentDamage);
+		Assert.Equal(1, PlayerPrefs.GetInt("playcount"));
+		Assert.Equal(GameManager.AllGameStates.WAITING, Gm.currentGameState);
+		var intro = UnityEngine.Object.FindObjectOfType<InGameIntro>();
+		Run("tap InGameIntro.Continue", "tap InGameIntro.Continue");
+		Assert.False(intro.gameObject.activeSelf);
+		// the first time the control layout is asked for, then never again
+		Run("tap InGameHUD.StartGame");
+		Assert.True(GameObject.Find("ControlSelect") != null);
+		Assert.Equal(1, PlayerPrefs.GetInt("InitalControlSetup"));
+		Run("tap ControlSelect.OnContinue", "tap InGameHUD.ContinuePressedSelectControlScreen", "wait 3");
+		Assert.True(UIManager.ui.onScreenUIPanel.activeSelf);
+		Assert.Equal("3/3", UIManager.ui.damageText.text);
+	}
+
+	[Fact]
+	public void DrivingStartsOnTouchAndSteersByWheelButtonsOrTiltScaledBySensitivity()
+	{
+		StartLicenseLevel();
+		ReadyToDrive();
+		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
+		Run("tap UIManager.Accelerator 1", "wait 1");
+		Assert.True(Gm.myCar.speed > 20f);
+		Assert.Equal(Convert.ToInt16(Gm.myCar.speed).ToString(), UIManager.ui.speedText.text);
+		Run("tap UIManager.Brake 1", "wait 1");
+		Assert.Equal(0f, Gm.myCar.speed);
+
+		// wheel (CurrentControl 0): half a turn steers half, at the default sensitivity 1
+		Assert.Equal(GameManager.allDrivesLocal.STEERING, Gm.currentDriveLocal);
+		UIManager.ui.steering.angle = 100f;
+		Run("wait 0.1");
+		Assert.Equal(0.5f, Gm.myCar.steer, 3);
+		// tilt (CurrentControl 2): x·|x|·sensitivity·2
+		RALVENIXGameConstants.CurrentControl = 2;
+		Run("tap UIManager.UpdateDrive", "tilt 0.5");
+		Assert.Equal(0.5f, Gm.myCar.steer, 3);
+		PlayerPrefs.SetFloat("sensitivitySedan", 0);
+		Run("tilt 0.5");
+		Assert.Equal(0.2f, Gm.myCar.steer, 3);
+		// buttons (CurrentControl 1): a sensitivity past the table is clamped, not an error
+		RALVENIXGameConstants.CurrentControl = 1;
+		PlayerPrefs.SetFloat("sensitivitySedan", 9);
+		Run("tap UIManager.UpdateDrive");
+		UIManager.ui.rightButton.isPressed = true;
+		string output = Run("wait 0.1");
+		Assert.DoesNotContain("IndexOutOfRange", output);
+		Assert.True(Gm.myCar.steer > 0f);
+	}
+
+	[Fact]
+	public void BlinkersSwitchOffAfterEightSecondsAndTheHornSounds()
+	{
+		StartLicenseLevel();
+		ReadyToDrive();
+		Run("tap Blinkers.StartBlinker");
+		Assert.True(Gm.myCar.isLeftBlinkerOn);
+		Run("wait 8");
+		Assert.False(Gm.myCar.isLeftBlinkerOn);
+		AudioManager.aud.fx.PlayOneShot(null);
+		Run("tap Cars.Honk");
+		Assert.Same(AudioManager.aud.honkAudio, AudioManager.aud.fx.lastOneShot);
+	}
+
+	[Fact]
+	public void BackCamCyclesAndSavesTheViewAndNormalCamTogglesReverse()
+	{
+		StartLicenseLevel();
+		ReadyToDrive();
+		var cam = Camera.main.GetComponent<CarCameras>();
+		int before = GameConstants.camCounter;
+		Run("tap CarCameras.BackCam");
+		Assert.NotEqual(before, GameConstants.camCounter);
+		Assert.Equal(GameConstants.camCounter, PlayerPrefs.GetInt("cam"));
+		Run("tap CarCameras.NormalCam");
+		Assert.True(cam.isForcedBackCam);
+		Run("tap CarCameras.NormalCam");
+		Assert.False(cam.isForcedBackCam);
+	}
+
+	[Fact]
+	public void ParkingTooFastDoesNotCountUntilTheCarStopsThenTheLastSpotWins()
+	{
+		StartLicenseLevel();
+		ReadyToDrive();
+		var spot1 = GameObject.Find("Spot1").GetComponent<MainParker>();
+		Run("tap UIManager.Accelerator 1", "wait 1", "trigger enter Spot1Zone");
+		// the checkpoint counts at any speed and lights the next spot for arrow and compass
+		Assert.False(spot1.enabled);
+		var spot2 = GameObject.Find("Spot2").GetComponent<MainParker>();
+		Assert.Same(spot2.gameObject, Gm.currentParkingspot);
+		Run("trigger enter Spot2Zone1", "trigger enter Spot2Zone2", "trigger enter Spot2Zone3", "trigger enter Spot2Zone4", "wait 0.5");
+		Assert.Equal(4, spot2.checks);
+		Assert.True(spot2.enabled);
+		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
+		Run("tap UIManager.Accelerator 0", "tap UIManager.Brake 1", "wait 1");
+		Assert.True(SceneLoaded("InterimScreen"));
+	}
+
+	[Theory]
+	[InlineData(3, 30)]
+	[InlineData(2, 20)]
+	[InlineData(1, 10)]
+	public void LicenseWinPaysTheCarsStarCoinsByLivesLeftKeepsBestStarsAndUnlocksTheNextLevel(int lives, int coins)
+	{
+		StartLicenseLevel();
+		ReadyToDrive();
+		PlayerPrefs.SetInt(RALVENIXGameConstants.KEY_LEVELSTARS + "License_1_1", 2);
+		Gm.currentDamage = lives;
+		ParkAtTheEnd();
+		Assert.Equal(coins, Coins);
+		Assert.Equal(Math.Max(lives, 2), PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_LEVELSTARS + "License_1_1"));
+		Assert.Equal(2, PlayerPrefs.GetInt("LastUnlockedLevel"));
+		Assert.Equal(1, PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_ISLEVELUNLOCKED + "License_1_2"));
+		Assert.True(SceneLoaded("InterimScreen"));
+	}
+
+	[Fact]
+	public void AcademyWinPaysFromTheStarAndBonusTables()
+	{
+		Boot();
+		RALVENIXGameConstants.IsAcademyModeUnlocked = 1;
+		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter Academy", "tap LevelSelect.StartLevel Level_1_1", "wait 1");
+		ReadyToDrive();
+		string output = ParkAtTheEnd();
+		Assert.DoesNotContain("IndexOutOfRange", output);
+		// three new stars: 10 + 20 + 30, and a bonus of 5 for each star
+		Assert.Equal(75, Coins);
+		Assert.Equal(3, PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_LEVELSTARS + "Level_1_1"));
+		Assert.True(SceneLoaded("InterimScreen"));
+	}
+
+	[Fact]
+	public void FreeDrivePaysEachCheckpointEntrySpawnsStarsAndSwapsCitySections()
+	{
+		Boot();
+		RALVENIXGameConstants.IsFreeDriveModeUnlocked = 1;
+		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter FreeDrive", "tap LevelSelect.StartLevel Day", "wait 1");
+		Assert.True(SceneLoaded("Level_0_Freedrive") && SceneLoaded("StarSpawn"));
+		ReadyToDrive();
+		Run("trigger enter CoinGate1Zone", "trigger exit CoinGate1Zone", "trigger enter CoinGate1Zone");
+		Assert.Equal(2 * RALVENIXGameConstants.FreeDriveCoins, Coins);
+		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
+		// the compass points at the star, which expires and respawns
+		GameObject star = StarSpawner.starSpawn.spawnedStars[0];
+		Assert.NotNull(star);
+		Assert.Same(star.transform, UnityEngine.Object.FindObjectOfType<Compass>().T);
+		Run("wait " + (GameConstants.StarSelfDestructTime + GameConstants.StarsRespawnTime + 0.5f));
+		Assert.NotNull(StarSpawner.starSpawn.spawnedStars[0]);
+		Assert.NotSame(star, StarSpawner.starSpawn.spawnedStars[0]);
+		// city gate
+		SceneManagerLoad("FreeDriveCity1");
+		Run("trigger enter CityGate", "wait 2");
+		Assert.False(SceneLoaded("FreeDriveCity1"));
+		Assert.True(SceneLoaded("FreeDriveCity2"));
+	}
+
+	static void SceneManagerLoad(string scene)
+	{
+		UnityEngine.SceneManagement.SceneManager.LoadScene(scene, UnityEngine.SceneManagement.LoadSceneMode.Additive);
+	}
+
+	[Fact]
+	public void MultiCarLevelSwitchesToTheNextCarAtEachCheckpoint()
+	{
+		StartLicenseLevel();
+		ReadyToDrive();
+		GameObject first = Gm.myCar.gameObject;
+		GameObject second = UnityEngine.Object.Instantiate(first);
+		var holder = new GameObject("Cars");
+		holder.SetActive(false);
+		var switcher = holder.AddComponent<SwitchCar>();
+		switcher.cars = new[] { first, second };
+		holder.SetActive(true);
+		Gm.multiParkingLevel = true;
+		Gm.switchCar = switcher;
+		Run("trigger enter Spot1Zone");
+		Assert.Same(second, Gm.myCar.gameObject);
+	}
+}

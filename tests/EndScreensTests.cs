@@ -1,0 +1,346 @@
+using System;
+using System.IO;
+using System.Linq;
+using Prime31;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The screens after a level: interim screen, game over and their popups and overlays.</summary>
+public class EndScreensTests : GameTest
+{
+	/// <summary>
+	/// Leaves what a finished level leaves behind (its GameManager and HUD gone but still referenced,
+	/// the result statics, the coins already paid) and opens the screen that follows it.
+	/// </summary>
+	void EndLevel(bool won, int balance, int stars = 3, int coins = 30)
+	{
+		var gm = Engine.NewAsset("Game Manager").AddComponent<GameManager>();
+		gm.thisLevelNumber = 1;
+		gm.nextLevelNumber = 2;
+		gm.totalCoinEarned = won ? coins : 0;
+		GameManager.gameManager = gm;
+		var hud = Engine.NewAsset("HUD").AddComponent<UIManager>();
+		hud.feedbackPanel = Engine.NewAsset("feedbackPanel");
+		UIManager.ui = hud;
+		UnityEngine.Object.DestroyImmediate(gm.gameObject);
+		UnityEngine.Object.DestroyImmediate(hud.gameObject);
+		RALVENIXGameConstants.Level_win_lose = GameData.levelWon = won;
+		RALVENIXGameConstants.currentStarCount = won ? stars : 0;
+		RALVENIXGameConstants.bonusCoinsEarned = won ? coins : 0;
+		RALVENIXGameConstants.startLevelNo = 1;
+		PlayerPrefs.SetInt(RALVENIXGameConstants.KEY_COINBALANCE, balance);
+		SceneManager.LoadScene(won ? "InterimScreen" : "GameOver");
+		Run("wait 0.5");
+	}
+
+	static int Balance { get { return PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_COINBALANCE); } }
+
+	static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+	[Fact]
+	public void InterimCountsTheGameAddsStarsAndShowsTheCharactersLine()
+	{
+		Boot();
+		Engine.Online = true;
+		GameServicesHelper.SignIn();
+		EndLevel(true, 0, stars: 2);
+		Assert.Equal(1, RALVENIXGameConstants.gamesCompleted);
+		Assert.Contains(RALVENIXGameConstants.Ach_DrivingHero, PlayGameServices.Achievements);
+		Assert.Equal(2, RALVENIXGameConstants.TotalStarCount);
+		Assert.Equal(GameConstants.CrazyCharacterDialogue3[0], Find<InterimScreen>().characterInterimText.text);
+		Assert.Equal(0, PNSManager.PNSActivated);
+
+		// The 50th game: its achievement, and push is turned on after the fourth game.
+		PlayerPrefs.SetInt("gamesCompleted", 49);
+		EndLevel(true, 0, stars: 3);
+		Assert.Equal(50, RALVENIXGameConstants.gamesCompleted);
+		Assert.Contains(RALVENIXGameConstants.Ach_MostWanted, PlayGameServices.Achievements);
+		Assert.Equal(5, RALVENIXGameConstants.TotalStarCount);
+		Assert.Equal(1, PNSManager.PNSActivated);
+	}
+
+	[Fact]
+	public void AffordableChapterIsOfferedPaidAndOpened()
+	{
+		Boot();
+		RALVENIXGameConstants.TotalStarCount = RALVENIXGameConstants.FreeDriveUnlockStarCount;
+		EndLevel(true, 6000);
+		InterimScreen interim = Find<InterimScreen>();
+		Assert.True(RALVENIXGameConstants.FreeDriveUnlockPopupShown);
+		Assert.False(interim.carCamera.activeSelf);
+		Assert.False(SceneLoaded("CarUnlocked"));
+
+		Run("tap InterimScreen.UnlockChapter", "tap InterimScreen.ChapterUnlockedOpenChapter", "wait 0.2");
+		Assert.Equal(1000, Balance);
+		Assert.Equal(1, RALVENIXGameConstants.IsFreeDriveModeUnlocked);
+		Assert.True(SceneLoaded("LevelSelectFreeDrive"));
+	}
+
+	[Fact]
+	public void InterimButtonsOpenTheirScreens()
+	{
+		Boot();
+		EndLevel(true, 0);
+		Run("tap InterimScreen.OpenGarage true");
+		Assert.False(SceneLoaded("Garage"));   // taps of the first 3 s are ignored
+		Run("tap InterimScreen.OpenStore", "wait 0.2");
+		Assert.True(SceneLoaded("Store"));
+		Run("wait 3", "tap InterimScreen.OpenGarage true", "wait 0.2");
+		Assert.True(SceneLoaded("Garage"));
+		Assert.True(RALVENIXGameConstants.GarageFromInterimScreen);
+
+		EndLevel(true, 0);
+		Run("tap InterimScreen.ShowEndScreen", "wait 0.2");
+		Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
+
+		EndLevel(true, 0);
+		Run("tap InterimScreen.OpenLevelSelect", "wait 0.2");
+		Assert.Equal("LevelSelectFreeDrive", SceneManager.GetActiveScene().name);
+		Assert.Equal("FreeDrive", RALVENIXGameConstants.GameMode);
+	}
+
+	[Fact]
+	public void RetryTakesBackTheLevelsCoinsAndRestarts()
+	{
+		Boot();
+		EndLevel(true, 530, coins: 30);
+		Run("tap InterimScreen.Retry", "wait 0.3");
+		Assert.Equal(500, Balance);
+		Assert.True(SceneLoaded("City") && SceneLoaded("Level_1_1"));
+
+		// Free drive keeps its coins and reloads the other city.
+		RALVENIXGameConstants.GameMode = "FreeDrive";
+		EndLevel(true, 530, coins: 30);
+		Run("tap InterimScreen.Retry", "wait 0.3");
+		Assert.Equal(530, Balance);
+		Assert.Equal(2, RALVENIXGameConstants.FreeDriveCurrentCityDay);
+		Assert.True(SceneLoaded("City") && SceneLoaded("FreeDriveCity2"));
+	}
+
+	[Fact]
+	public void RateUsShowsOnceADayAfterTheDaysWins()
+	{
+		Boot();
+		// The game was last played yesterday, with three wins counted for day 1.
+		PlayerPrefs.SetString("LastPlayDate", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+		PlayerPrefs.SetInt("RateUs_3_StarCountDay_1", 3);
+		PlayerPrefs.Save();
+		Boot();
+		EndLevel(true, 0);
+		Assert.True(Find<InterimScreen>().RateUsPanel.activeSelf);
+		Run("tap InterimScreen.RateUsNow");
+		Assert.Contains("NO INTERNET CONNECTION.: YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", EtceteraAndroid.Alerts);
+		Assert.True(RALVENIXGameConstants.RateUsDone);
+		Assert.Empty(Engine.OpenedUrls);
+
+		EndLevel(true, 0);
+		Assert.False(Find<InterimScreen>().RateUsPanel.activeSelf);
+
+		// Online the store page opens.
+		Engine.Online = true;
+		RALVENIXGameConstants.RateUs_3_StarPopupShownDay_1 = false;
+		EndLevel(true, 0);
+		Run("tap InterimScreen.RateUsNow");
+		Assert.Contains(RALVENIXGameConstants.RateUsLink, Engine.OpenedUrls);
+	}
+
+	[Fact]
+	public void GameOverShowsTheRateButtonOnlineAndThePurchaseButtonOffline()
+	{
+		Boot();
+		EndLevel(false, 0);
+		DynamicRateUs buttons = Find<DynamicRateUs>();
+		Assert.True(buttons.puchaseButton.activeSelf);
+		Assert.False(buttons.rateUsButton.activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("dynamic_rateus"));
+
+		Boot();
+		Engine.Online = true;
+		PlayerPrefs.SetInt("dynamic_rateus", 1);
+		EndLevel(false, 0);
+		buttons = Find<DynamicRateUs>();
+		Assert.True(buttons.rateUsButton.activeSelf);
+		Assert.False(buttons.puchaseButton.activeSelf);
+	}
+
+	[Fact]
+	public void FeedbackNeedsTextAndIsPostedOnline()
+	{
+		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"));
+		try
+		{
+			Boot(server.Start());
+			EndLevel(true, 0);
+			FeedbackScript form = Find<FeedbackScript>();
+			Assert.False(form.submitButton.interactable);
+			form.feedbackText.text = "   ";
+			Run("wait 0.1");
+			Assert.False(form.submitButton.interactable);
+			Run("tap InputField.set_text Great game");
+			Assert.True(form.submitButton.interactable);
+
+			Run("tap FeedbackScript.feedback", "wait 0.5");
+			Assert.False(form.gameObject.activeSelf);
+			Assert.Contains("SUCCESS: YOUR FEEDBACK IS SUCCESSFULLY SUBMITTED.", EtceteraAndroid.Alerts);
+			Assert.Contains(server.Requests, r => r.Method == "POST" && r.Path.StartsWith("/feedback/submit") && r.Body.Contains("Great"));
+
+			// Offline the form stays and says so; "later" closes it.
+			Engine.Online = false;
+			EndLevel(true, 0);
+			Run("tap FeedbackScript.feedback");
+			Assert.Contains("NO INTERNET CONNECTION.: YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", EtceteraAndroid.Alerts);
+			Assert.True(Find<FeedbackScript>().gameObject.activeSelf);
+			Run("tap FeedbackScript.HideFeedBackPanel");
+			Assert.Null(Find<FeedbackScript>());
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void LossUpsellsTheChapterOnceThenTheBestAffordableCar()
+	{
+		Boot();
+		// Cars the table gives no coin price would be offered free: they count as offered already.
+		RALVENIXGameConstants.CarsUpsold = Enumerable.Range(0, 21).Select(i => i >= 15).ToArray();
+		EndLevel(false, 6000);
+		CarUpsell upsell = Find<CarUpsell>();
+		Assert.True(upsell.chapterUpsellPopup.activeSelf);
+		Assert.False(upsell.upsellPopup.activeSelf);
+		Run("tap CarUpsell.BuyChapter");
+		Assert.Equal(1000, Balance);
+		Assert.Equal(1, RALVENIXGameConstants.IsFreeDriveModeUnlocked);
+		Assert.Equal("1000", Find<GameOver>().coinBalance.text);
+
+		EndLevel(false, 1000);
+		upsell = Find<CarUpsell>();
+		Assert.False(upsell.chapterUpsellPopup.activeSelf);
+		Assert.True(upsell.upsellPopup.activeSelf);
+		Assert.Equal("1000", upsell.carCoins.text);   // CopCar, the dearest car within reach
+		Run("tap CarUpsell.BuyLater", "tap CarUpsell.BuyCrazyVehicle");
+		Assert.Equal(0, Balance);
+		Assert.True(P31Prefs.getBool("CarIsUnlock_CopCar"));
+		Assert.True(upsell.purchasedPopup.activeSelf);
+
+		// Nothing within reach: nothing is offered.
+		EndLevel(false, 400);
+		upsell = Find<CarUpsell>();
+		Assert.False(upsell.upsellPopup.activeSelf || upsell.chapterUpsellPopup.activeSelf);
+	}
+
+	[Fact]
+	public void DoubleCoinsVideoPaysTheLevelsCoinsAgain()
+	{
+		Boot();
+		Engine.Online = true;
+		EndLevel(true, 530, coins: 30);
+		Run("tap InterimScreen.ShowEndScreen", "wait 0.2");
+		Assert.Equal("30", Find<GameOver>().coinsEarned.text);
+		Run("tap GameOver.DoubleCoins");
+		Assert.Equal(560, Balance);
+		Assert.Equal("60", Find<GameOver>().coinsEarned.text);
+		Assert.False(Find<GameOver>().doubleCoinsButton.activeSelf);
+		Assert.False(RALVENIXGameConstants.isDoubleCoin);
+	}
+
+	[Fact]
+	public void CarUnlockedPopupShowsOncePerCarAndDrivesTheCar()
+	{
+		Boot();
+		EndLevel(true, 1200);
+		Assert.True(SceneLoaded("CarUnlocked"));
+		Assert.Equal(3, RALVENIXGameConstants.CarUnlockPopUpNumber);   // CopCar, 1000 coins
+		Assert.Equal("Unlock the car with 1000 coins.", Find<NewCarUnlocked>().NewCarCoinsText.text);
+		// It cycles through all the cars and starts over.
+		int cars = CarProperties._instance.Cars.Length;
+		Assert.DoesNotContain("Exception", Run(Enumerable.Repeat("tap NewCarUnlocked.ForceDisplayCar", cars + 1).ToArray()));
+		Run("tap NewCarUnlocked.OK", "wait 0.2");
+		Assert.False(SceneLoaded("CarUnlocked"));
+		Assert.True(RALVENIXGameConstants.CarUnlockBlip);
+		Assert.True(Find<InterimScreen>().carCamera.activeSelf);
+
+		// The same cars are not offered again.
+		EndLevel(true, 1200);
+		Assert.False(SceneLoaded("CarUnlocked"));
+
+		EndLevel(true, 2100);
+		Assert.Equal(5, RALVENIXGameConstants.CarUnlockPopUpNumber);   // TowTruck, 2000 coins
+		Run("tap NewCarUnlocked.DriveNow", "wait 0.3");
+		Assert.Equal(100, Balance);
+		Assert.True(P31Prefs.getBool("CarIsUnlock_TowTruck"));
+		Assert.Equal("TowTruck", PlayerPrefs.GetString("CurrentCar"));
+		Assert.True(SceneLoaded("Level_1_2"));
+	}
+
+	[Fact]
+	public void DailyRewardOpensPaysOnceADayAndClosesOnline()
+	{
+		Boot();
+		EndLevel(true, 0);
+		Assert.False(Find<InterimScreen>().dailyRewardButton.activeSelf);   // offline
+
+		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"));
+		try
+		{
+			Boot(server.Start());
+			Run("wait 1");
+			EndLevel(true, 0);
+			InterimScreen interim = Find<InterimScreen>();
+			Assert.True(interim.dailyRewardButton.activeSelf);
+			bool refreshed = false;
+			NiobiumStudios.DailyRewardsInterface.interimScreenCameraEvent.AddListener(() => refreshed = true);
+			Run("tap InterimScreen.DailyRewardButton", "wait 0.2", "tap DailyRewardsInterface.OnClaimClick", "tap DailyRewardsInterface.OnClaimClick");
+			Assert.Equal(50, Balance);
+			Assert.Equal(1, PlayerPrefs.GetInt("currentDay"));
+			Run("tap DailyRewardsInterface.OnCloseClick");
+			Assert.True(refreshed);
+			Assert.False(Find<NiobiumStudios.DailyRewardsInterface>().canvas.gameObject.activeSelf);
+			Run("tap InterimScreen.DailyRewardButton");
+			Assert.True(Find<NiobiumStudios.DailyRewardsInterface>().canvas.gameObject.activeSelf);
+
+			// Day 30 is the last.
+			PlayerPrefs.SetInt("currentDay", 30);
+			EndLevel(true, 0);
+			Assert.False(Find<InterimScreen>().dailyRewardButton.activeSelf);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void FreeStarsOfferAddsThreeStarsAndEscCloses()
+	{
+		Boot();
+		SceneManager.LoadScene("Offers", LoadSceneMode.Additive);
+		Run("wait 0.1", "tap EarnFreeStars.ShowAd");
+		Assert.Equal(3, GameConstants.collectedStars);
+		Run("tap EarnFreeStars.ShowThankYou 3");
+		Assert.Equal("You have earned 3 stars!", Find<EarnFreeStars>().starsText.text);
+		Run("tap EarnFreeStars.CloseThankYouPopUp");
+		Assert.False(Find<EarnFreeStars>().congratsPopUp.activeSelf);
+		Run("key Escape", "wait 0.5");
+		Assert.False(SceneLoaded("Offers"));
+	}
+
+	[Fact]
+	public void LevelEndPanelShowsTheResultAndLeadsHome()
+	{
+		Boot();
+		EndLevel(false, 0);
+		LevelEnd panel = Find<LevelEnd>();
+		Assert.True(panel.loseScreen.activeSelf);
+		Assert.False(panel.winScreen.activeSelf);
+		Run("tap LevelEnd.GotoChapterSelect", "wait 0.2");
+		Assert.True(SceneLoaded("Intro") && SceneLoaded("Garage"));
+
+		// After a win the game over screen shows the win panel; Home from the car-unlocked popup
+		// over it leads the same way.
+		EndLevel(true, 0);
+		Run("tap InterimScreen.ShowEndScreen", "wait 0.2");
+		Assert.True(Find<LevelEnd>().winScreen.activeSelf);
+		SceneManager.LoadScene("CarUnlocked", LoadSceneMode.Additive);
+		Run("wait 0.1", "tap NewCarUnlocked.Home", "wait 0.2");
+		Assert.True(SceneLoaded("Intro") && SceneLoaded("Garage"));
+		Assert.True(GameConstants.homeFromLevelEnd);
+	}
+}
