@@ -202,8 +202,6 @@ public class EndScreensTests : GameTest
 	public void LossUpsellsTheChapterOnceThenTheBestAffordableCar()
 	{
 		Boot();
-		// Cars the table gives no coin price would be offered free: they count as offered already.
-		RALVENIXGameConstants.CarsUpsold = Enumerable.Range(0, 21).Select(i => i >= 15).ToArray();
 		EndLevel(false, 6000);
 		CarUpsell upsell = Find<CarUpsell>();
 		Assert.True(upsell.chapterUpsellPopup.activeSelf);
