@@ -112,6 +112,7 @@ public class Player
 	{
 		output.Clear();
 		line = line.Trim();
+		if (line.IndexOf(" #", StringComparison.Ordinal) is int c && c >= 0) line = line.Substring(0, c).TrimEnd();	// a comment after the command
 		if (line.Length == 0 || line.StartsWith("#")) return "";
 		string[] w = line.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
 		string a1 = w.Length > 1 ? w[1] : null, a2 = w.Length > 2 ? w[2] : null;
@@ -169,9 +170,11 @@ public class Player
 		return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>The player's car: the object tagged "Player", else the one with CustomPlayerController.</summary>
+	/// <summary>The player's car: GameManager's car in a level (it changes in time trials and multi-car levels),
+	/// else the object tagged "Player", else the one with CustomPlayerController.</summary>
 	static GameObject Car()
 	{
+		if (GameManager.gameManager != null && GameManager.gameManager.myCar != null) return GameManager.gameManager.myCar.gameObject;
 		GameObject car = null;
 		try { car = GameObject.FindWithTag("Player"); } catch (Exception) { }
 		if (car == null) car = Object.FindObjectOfType<CustomPlayerController>()?.gameObject;

@@ -222,7 +222,10 @@ public static class RALVENIXGameConstants
 	public static bool HasBeenAskedToLogin = false;
 	public static bool isLevelDynamicDataLoaded = false;
 	public static bool isPNSURLOpened = false;
-	public static bool isRewardAvailable = false;
+	/// <summary>True until today's daily reward is claimed (the daily-reward asset keeps the claim date in "LastRewardTime").</summary>
+	public static bool isRewardAvailable {
+		get { DateTime last; return !DateTime.TryParse(PlayerPrefs.GetString("LastRewardTime"), out last) || last.Date < DateTime.Today; }
+	}
 
 	// Ads: what the next rewarded video pays (store coins, double coins, else a revive).
 	public static bool isInterstitialLoaded = false;

@@ -9,12 +9,12 @@ public class DamagePauseSettingsTests : GameTest
 {
 	static GameManager Gm { get { return GameManager.gameManager; } }
 
-	/// <summary>License level 1 with the given car, driving (INGAME).</summary>
-	void StartLevel(string car, string server = null)
+	/// <summary>License level 1 (or the given one) with the given car, driving (INGAME).</summary>
+	void StartLevel(string car, string server = null, int level = 1)
 	{
 		Boot(server);
 		PlayerPrefs.SetString("CurrentCar", car);
-		Run("tap LevelDataManager.RestartLevel 1", "wait 3", "touch");
+		Run("tap LevelDataManager.RestartLevel " + level, "wait 3", "touch");
 		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
 	}
 
@@ -100,13 +100,11 @@ public class DamagePauseSettingsTests : GameTest
 		Run("wait 1");
 		Assert.True(SceneLoaded("GameOver"));
 
-		StartLevel("Bus");
-		Gm.isTimetrial = true;
-		Gm.maxTimeInSeconds = 2;
-		Gm.timer = 0;
-		Run("wait 1.2");
+		// level 3 is a time trial of 30 s
+		StartLevel("Sedan", level: 3);
+		Run("wait 29");
 		Assert.Equal("1", UIManager.ui.timer.text);
-		Run("wait 1.5");
+		Run("wait 1");
 		Assert.True(SceneLoaded("GameOver"));
 
 		StartLevel("Bus");

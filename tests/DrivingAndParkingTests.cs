@@ -68,8 +68,7 @@ public class DrivingAndParkingTests : GameTest
 
 		// wheel (CurrentControl 0): half a turn steers half, at the default sensitivity 1
 		Assert.Equal(GameManager.allDrivesLocal.STEERING, Gm.currentDriveLocal);
-		UIManager.ui.steering.angle = 100f;
-		Run("wait 0.1");
+		Run("tap Steering.Turn 0.5");
 		Assert.Equal(0.5f, Gm.myCar.steer, 3);
 		// tilt (CurrentControl 2): x·|x|·sensitivity·2
 		RALVENIXGameConstants.CurrentControl = 2;
@@ -201,20 +200,22 @@ public class DrivingAndParkingTests : GameTest
 	}
 
 	[Fact]
-	public void MultiCarLevelSwitchesToTheNextCarAtEachCheckpoint()
+	public void TimeTrialAndMultiCarLevelsSwitchToTheNextCarAtEachSpot()
 	{
-		StartLicenseLevel();
-		ReadyToDrive();
-		GameObject first = Gm.myCar.gameObject;
-		GameObject second = UnityEngine.Object.Instantiate(first);
-		var holder = new GameObject("Cars");
-		holder.SetActive(false);
-		var switcher = holder.AddComponent<SwitchCar>();
-		switcher.cars = new[] { first, second };
-		holder.SetActive(true);
-		Gm.multiParkingLevel = true;
-		Gm.switchCar = switcher;
+		// multi-car level 5 brings its own cars: each checkpoint hands over to the next one
+		Boot();
+		Run("tap LevelDataManager.RestartLevel 5", "wait 3", "touch");
+		Assert.Equal("Car1", Gm.myCar.name);
 		Run("trigger enter Spot1Zone");
-		Assert.Same(second, Gm.myCar.gameObject);
+		Assert.Equal("Car2", Gm.myCar.name);
+
+		// time trial level 3: once the level's car is parked, its second car takes over and parks in the last spot
+		Boot();
+		Run("tap LevelDataManager.RestartLevel 3", "wait 3", "touch",
+			"trigger enter Spot1Zone1", "trigger enter Spot1Zone2", "trigger enter Spot1Zone3", "trigger enter Spot1Zone4", "wait 0.5");
+		Assert.Equal("TrialTaxi", Gm.myCar.name);
+		Assert.True(Gm.myCar.gameObject.activeSelf);
+		Run("trigger enter Spot2Zone1", "trigger enter Spot2Zone2", "trigger enter Spot2Zone3", "trigger enter Spot2Zone4", "wait 0.5");
+		Assert.True(SceneLoaded("InterimScreen"));
 	}
 }

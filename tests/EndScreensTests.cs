@@ -286,11 +286,13 @@ public class EndScreensTests : GameTest
 			EndLevel(true, 0);
 			InterimScreen interim = Find<InterimScreen>();
 			Assert.True(interim.dailyRewardButton.activeSelf);
+			Assert.True(interim.dailyRewardBlip.activeSelf);   // today's reward is waiting
 			bool refreshed = false;
 			NiobiumStudios.DailyRewardsInterface.interimScreenCameraEvent.AddListener(() => refreshed = true);
 			Run("tap InterimScreen.DailyRewardButton", "wait 0.2", "tap DailyRewardsInterface.OnClaimClick", "tap DailyRewardsInterface.OnClaimClick");
 			Assert.Equal(50, Balance);
 			Assert.Equal(1, PlayerPrefs.GetInt("currentDay"));
+			Assert.False(interim.dailyRewardBlip.activeSelf);
 			Run("tap DailyRewardsInterface.OnCloseClick");
 			Assert.True(refreshed);
 			Assert.False(Find<NiobiumStudios.DailyRewardsInterface>().canvas.gameObject.activeSelf);

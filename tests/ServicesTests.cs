@@ -224,6 +224,21 @@ public class ServicesTests : GameTest, IDisposable
 		Assert.EndsWith(" car_state=unlocked", batch);
 	}
 
+	[Fact]
+	public void CityBannerFollowsTheFlagUnlessAdFreeWasBought()
+	{
+		Boot();
+		Assert.Contains("OnLevelWasLoaded sceneName City show banner", Run("tap LevelDataManager.RestartLevel 1"));
+		RALVENIXGameConstants.IsInGameBannerOn = 0;
+		Assert.Contains("OnLevelWasLoaded sceneName City hide banner", Run("tap LevelDataManager.RestartLevel 1"));
+
+		// Ad-free: the scene's banners are left alone.
+		RALVENIXGameConstants.NoAdsPurchased = true;
+		string run = Run("tap LevelDataManager.RestartLevel 1");
+		Assert.Contains("Max damage", run);   // the level started
+		Assert.DoesNotContain("OnLevelWasLoaded sceneName", run);
+	}
+
 	public new void Dispose()
 	{
 		server?.Stop();
