@@ -175,6 +175,19 @@ public class UIManager : MonoBehaviour
 		starsText.text = GameConstants.collectedStars.ToString();
 	}
 
+	/// <summary>Free drive's garage button: the garage offers DRIVE, and SelectCar drives on with the chosen car.</summary>
+	public void Garage()
+	{
+		RALVENIXGameConstants.GarageFromFreeDrive = true;
+		SceneManager.LoadScene("Garage");
+	}
+
+	/// <summary>The free-stars button: the "Offers" scene over the level, whose video adds stars shown here.</summary>
+	public void FreeStars()
+	{
+		SceneManager.LoadScene("Offers", LoadSceneMode.Additive);
+	}
+
 	/// <summary>Lights the first count star images of the level-end panel.</summary>
 	public void UpdateStars(int count)
 	{

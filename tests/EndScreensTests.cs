@@ -311,9 +311,9 @@ public class EndScreensTests : GameTest
 	public void FreeStarsOfferAddsThreeStarsAndEscCloses()
 	{
 		Boot();
-		SceneManager.LoadScene("Offers", LoadSceneMode.Additive);
-		Run("wait 0.1", "tap EarnFreeStars.ShowAd");
+		Run("tap LevelDataManager.RestartLevel 1", "wait 3", "tap UIManager.FreeStars", "tap EarnFreeStars.ShowAd");
 		Assert.Equal(3, GameConstants.collectedStars);
+		Assert.Equal("3", UIManager.ui.starsText.text);
 		Run("tap EarnFreeStars.ShowThankYou 3");
 		Assert.Equal("You have earned 3 stars!", Find<EarnFreeStars>().starsText.text);
 		Run("tap EarnFreeStars.CloseThankYouPopUp");

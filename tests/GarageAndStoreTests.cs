@@ -184,11 +184,13 @@ public class GarageAndStoreTests : GameTest, IDisposable
 		Run("tap LevelSelect.GarageBtn", "tap BaseGarage.OpenDeals");
 		Assert.True(SceneLoaded("Deals"));
 
-		// From free drive (the flag has no writer in src: the free-drive map would set it).
-		Run("key Escape");
-		RALVENIXGameConstants.GarageFromFreeDrive = true;
-		Run("tap BaseGarage._Next", "tap BaseGarage.SelectCar");
-		Assert.Equal("Taxi", PlayerPrefs.GetString("CurrentCar"));
+		// From free drive's HUD: DRIVE goes on with the chosen car.
+		Boot();
+		RALVENIXGameConstants.IsFreeDriveModeUnlocked = 1;
+		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter FreeDrive", "tap LevelSelect.StartLevel Day", "wait 2", "tap UIManager.Garage");
+		Assert.Equal("DRIVE", UnityEngine.Object.FindObjectOfType<BaseGarage>().SelectCurrentCar.GetComponentInChildren<UnityEngine.UI.Text>(true).text);
+		Run("tap BaseGarage._Previous", "tap BaseGarage.SelectCar");
+		Assert.Equal("Sedan", PlayerPrefs.GetString("CurrentCar")); // free drive began on its default Taxi
 		Assert.True(SceneLoaded("City") && SceneLoaded("Level_0_Freedrive"));
 	}
 
