@@ -114,6 +114,12 @@ public class ChapterAndMapTests : GameTest
 		Assert.Equal(map.allBlipLocations[2].position, map.allLevelBlips[0].GetComponent<RectTransform>().position);
 		// Bundled data beyond the 41 cleared levels.
 		Assert.Equal("DumpTruck", GameConstants.CrazyCarName[41]);
+		// Once level 1 is played, level 2 takes its place on the Sedan.
+		Stars("License", 1, 1);
+		Run("tap LevelSelect.BackFunctionality", "tap ChapterSelect.OpenChapter License");
+		map = Find<GameMap>();
+		Assert.Equal(new[] { "", "Sedan" }, GameConstants.CrazyCarName.Take(2));
+		Assert.Equal(map.allBlipLocations[2].position, map.allLevelBlips[1].GetComponent<RectTransform>().position);
 	}
 
 	[Fact]

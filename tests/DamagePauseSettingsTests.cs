@@ -23,7 +23,9 @@ public class DamagePauseSettingsTests : GameTest
 	{
 		StartLevel("Bus");
 		Assert.Equal(5, Gm.currentDamage);
-		Run("collide Street", "collide Wall");
+		Run("collide Street");
+		Assert.Equal(5, Gm.currentDamage);
+		Run("collide Wall");
 		Assert.Equal(4, Gm.currentDamage);
 		Assert.True(UIManager.ui.notificationPanel.activeSelf);
 		Assert.Equal("4/5", UIManager.ui.damageText.text);

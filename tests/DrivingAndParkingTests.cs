@@ -128,6 +128,8 @@ public class DrivingAndParkingTests : GameTest
 		Assert.False(spot1.enabled);
 		var spot2 = GameObject.Find("Spot2").GetComponent<MainParker>();
 		Assert.Same(spot2.gameObject, Gm.currentParkingspot);
+		Assert.Equal(spot2.transform.position + Vector3.up * 5, GameObject.Find("CheckpointArrow").transform.position);
+		Assert.Same(spot2.transform, UnityEngine.Object.FindObjectOfType<Compass>().T.root);
 		Run("trigger enter Spot2Zone1", "trigger enter Spot2Zone2", "trigger enter Spot2Zone3", "trigger enter Spot2Zone4", "wait 0.5");
 		Assert.Equal(4, spot2.checks);
 		Assert.True(spot2.enabled);

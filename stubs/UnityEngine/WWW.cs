@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's WWW and WWWForm: real HTTP (HttpClient) sent to Engine.ServerUrl keeping path and query; no server => error "offline".
+// Stand-in for UnityEngine's WWW and WWWForm: real HTTP (HttpClient) sent to Engine.ServerUrl keeping path and query; no server (or one not on this machine) => error "offline".
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false, AllowAutoRedirect = false }) { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<(byte[] body, string error)> request;
 		byte[] body = new byte[0];
 		string err;
@@ -24,8 +24,8 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
-			if (Engine.ServerUrl == null) { err = "offline"; finished = true; return; }
-			string target = Rewrite(url);
+			string target = Engine.ServerUrl == null ? null : Rewrite(url);
+			if (target == null || !Uri.TryCreate(target, UriKind.Absolute, out Uri t) || !t.IsLoopback) { err = "offline"; finished = true; return; }
 			request = Task.Run(() => Send(target, postData, headers));
 		}
 

@@ -9,8 +9,8 @@ using System.Threading;
 
 /// <summary>
 /// Serves the files under dataDir by URL path ("/games/init" also finds games/init.json), answers
-/// 404 for anything else, and records and prints every POST. The feedback form and the push
-/// registration answer {"status":"ok"}.
+/// 404 for anything else, and records and prints every POST before answering it the same way
+/// (the feedback form and the push registration have their answer files under dataDir).
 /// </summary>
 public class GameServer
 {
@@ -96,18 +96,12 @@ public class GameServer
 			lock (Requests)
 				Requests.Add (r);
 			Console.WriteLine ("[server] " + r);
-			if (path == "/feedback/submit" || path == "/android_devices/add") {
-				status = 200;
-				answer = Encoding.UTF8.GetBytes ("{\"status\":\"ok\"}");
-				type = "application/json";
-			}
-		} else {
-			string file = FindFile (path);
-			if (file != null) {
-				status = 200;
-				answer = File.ReadAllBytes (file);
-				type = file.EndsWith (".png") ? "image/png" : file.EndsWith (".json") ? "application/json" : "application/octet-stream";
-			}
+		}
+		string file = FindFile (path);
+		if (file != null) {
+			status = 200;
+			answer = File.ReadAllBytes (file);
+			type = file.EndsWith (".png") ? "image/png" : file.EndsWith (".json") ? "application/json" : "application/octet-stream";
 		}
 
 		HttpListenerResponse res = context.Response;
