@@ -42,6 +42,8 @@ public class UIManager : MonoBehaviour
 	void Awake()
 	{
 		ui = this;
+		// A new level starts unpaused, however the last one was left.
+		IsEscapePause = false;
 		if (steering == null)
 			steering = steeringWheel.GetComponent<Steering>();
 		// The HUD stays hidden during the camera intro; CarCameras raises this event when it ends.

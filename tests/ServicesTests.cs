@@ -133,21 +133,18 @@ public class ServicesTests : GameTest, IDisposable
 	public void InterstitialShowsAfterTimerUnlessAdFreeWasBought()
 	{
 		BootOnline();
-		RALVENIXAdHelper.interstitialTimer = 44;
-		RALVENIXAdHelper.CheckForInterstitial();
+		Run("tap LevelDataManager.RestartLevel 1", "wait 3", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
+		Assert.True(SceneLoaded("ChapterSelect"));
 		Assert.Empty(IronSource.Shown);
-
-		Run("wait 1.2");
-		RALVENIXAdHelper.CheckForInterstitial();
+		Run("tap LevelDataManager.RestartLevel 1", "wait 45", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
 		Assert.Equal(new[] { "interstitial" }, IronSource.Shown);
-		Assert.Equal(0, RALVENIXAdHelper.interstitialTimer);
+		Assert.True(RALVENIXAdHelper.interstitialTimer < 1);
 
-		OpenStore();
+		Run("tap ChapterSelect.OpenChapter License", "tap LevelSelect.OpenStore 0");
 		IAP.TestPurchasesSucceed = true;
 		Run("tap Store.BuyNoAds");
 		Assert.True(RALVENIXGameConstants.NoAdsPurchased);
-		RALVENIXAdHelper.interstitialTimer = 100;
-		RALVENIXAdHelper.CheckForInterstitial();
+		Run("tap LevelDataManager.RestartLevel 1", "wait 46", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
 		Assert.Single(IronSource.Shown);
 	}
 
