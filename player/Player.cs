@@ -43,8 +43,8 @@ public class Player
 			documentOptions: new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }).AsObject();
 	}
 
-	/// <summary>Resets the engine, installs the scene table and the prefab loader, loads "Intro" and runs one second.</summary>
-	/// <summary>Starts the game at build index 0 and returns what it printed.</summary>
+	/// <summary>Resets the engine, installs the scene table and the prefab loader, loads build index 0 ("Intro"),
+	/// runs one second and returns what the game printed.</summary>
 	public string Boot()
 	{
 		output.Clear();
@@ -67,8 +67,6 @@ public class Player
 		output.AppendLine(line);
 		if (Echo) Console.WriteLine(line);
 	}
-
-	// ---- commands ----
 
 	/// <summary>A new run of the game starts with the static fields of the scripts and the outside
 	/// stand-ins as the program first had them (the engine's own are reset by Engine.Reset).</summary>
@@ -106,6 +104,8 @@ public class Player
 			return Activator.CreateInstance(v.GetType(), v);
 		return v;
 	}
+
+	// ---- commands ----
 
 	/// <summary>Runs one command line and returns everything printed meanwhile.</summary>
 	public string Exec(string line)
@@ -256,13 +256,20 @@ public class Player
 	{
 		JsonArray entries = Entries(data["scenes"].AsObject(), scene, out string n);
 		if (entries == null) { Say("[player] scene " + scene + " is not in the table: it loads empty"); return; }
+		Build(entries, n, scene);
+	}
+
+	/// <summary>Makes the entries' objects, fills their fields, then switches off the inactive objects and disabled scripts.</summary>
+	List<(GameObject go, JsonObject e)> Build(JsonArray entries, string n, string where)
+	{
 		var built = new List<(GameObject go, JsonObject e)>();
 		foreach (JsonNode e in entries)
 			try { Make(e, n, null, built); }
-			catch (Exception ex) { Say("[player] " + scene + ": " + e.ToJsonString() + ": " + ex.Message); }
+			catch (Exception ex) { Say("[player] " + where + ": " + e.ToJsonString() + ": " + ex.Message); }
 		foreach (var b in built) Fill(b.go, b.e, built, 0);
 		foreach (var b in built) if (b.e["active"] is JsonNode a && !(bool)a) b.go.SetActive(false);
 		foreach (var b in built) if (b.e["enabled"] is JsonNode en && !(bool)en && b.go.GetComponent(FindType((string)b.e["script"])) is Behaviour bh) bh.enabled = false;
+		return built;
 	}
 
 	/// <summary>An entry as an object: a plain string is a template name or a script name; "base" merges a template.</summary>
@@ -525,14 +532,9 @@ public class Player
 		}
 		JsonArray entries = Entries(data["prefabs"].AsObject(), path, out string n);
 		if (entries == null) return null;
-		var built = new List<(GameObject go, JsonObject e)>();
+		List<(GameObject go, JsonObject e)> built;
 		buildingPrefab = true;
-		try
-		{
-			foreach (JsonNode e in entries) Make(e, n, null, built);
-			foreach (var b in built) Fill(b.go, b.e, built, 0);
-			foreach (var b in built) if (b.e["active"] is JsonNode a && !(bool)a) b.go.SetActive(false);
-		}
+		try { built = Build(entries, n, path); }
 		finally { buildingPrefab = false; }
 		return prefabs[path] = built.Count > 0 ? built[0].go : null;
 	}

@@ -325,10 +325,7 @@ public static class RALVENIXGameConstants
 	/// </summary>
 	public static int tiltSensitivity {
 		get { return (int)PlayerPrefs.GetFloat("sensitivity" + CurrentCar, 3); }
-		set {
-			PlayerPrefs.SetFloat("sensitivity" + CurrentCar, value);
-			PlayerPrefs.Save();
-		}
+		set { SetFloat("sensitivity" + CurrentCar, value); }
 	}
 
 	/// <summary>

@@ -212,10 +212,8 @@ namespace UnityEngine
 
 		static Collider ColliderOf(GameObject g)
 		{
-			var c = g.GetComponent<Collider>();
-			if (c != null) return c;
-			Type t = typeof(Collider).IsAbstract ? typeof(Collider).Assembly.GetType("UnityEngine.BoxCollider") : typeof(Collider);
-			return (Collider)g.AddComponent(t);
+			Collider c = g.GetComponent<Collider>();
+			return c != null ? c : g.AddComponent<BoxCollider>();
 		}
 
 		static void SendContact(GameObject g, string message, object arg)
