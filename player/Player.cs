@@ -146,16 +146,18 @@ public class Player
 
 	static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+	/// <summary>`tap [Object/]Script.Method [arg]`: the first live instance of the script, or the one on the object so named.</summary>
 	void Tap(string target, string arg)
 	{
-		int dot = target.LastIndexOf('.');
-		Type type = FindType(target.Substring(0, dot));
+		int slash = target.IndexOf('/'), dot = target.LastIndexOf('.');
+		string holder = slash > 0 ? target.Substring(0, slash) : null;
+		Type type = FindType(target.Substring(slash + 1, dot - slash - 1));
 		string method = target.Substring(dot + 1);
-		if (type == null) { Say("error: no script " + target.Substring(0, dot)); return; }
-		Object[] live = Object.FindObjectsOfType(type);
+		if (type == null) { Say("error: no script " + target.Substring(slash + 1, dot - slash - 1)); return; }
+		Object[] live = Object.FindObjectsOfType(type).Where(o => holder == null || ((Component)o).name == holder).ToArray();
 		Component c = (live.FirstOrDefault(o => o is Behaviour b ? b.isActiveAndEnabled : ((Component)o).gameObject.activeInHierarchy)
-			?? live.FirstOrDefault() ?? made.FirstOrDefault(m => m != null && type.IsInstanceOfType(m))) as Component;
-		if (c == null) { Say("error: no " + type.Name + " in the loaded scenes"); return; }
+			?? live.FirstOrDefault() ?? made.FirstOrDefault(m => m != null && type.IsInstanceOfType(m) && (holder == null || m.name == holder))) as Component;
+		if (c == null) { Say("error: no " + type.Name + (holder != null ? " on " + holder : "") + " in the loaded scenes"); return; }
 		MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
 			.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
 		if (m == null) { Say("error: " + type.Name + " has no public method " + method + (arg == null ? "()" : "(arg)")); return; }
@@ -207,6 +209,8 @@ public class Player
 		}
 		foreach (Text t in Object.FindObjectsOfType<Text>())
 			if (t.gameObject.activeInHierarchy && !string.IsNullOrEmpty(t.text)) Say("text " + t.name + ": " + t.text);
+		foreach (Button b in Object.FindObjectsOfType<Button>())
+			if (b.gameObject.activeInHierarchy && !b.interactable) Say("button " + b.name + ": disabled");
 	}
 
 	void Prefs(string key)

@@ -26,9 +26,12 @@ public class ChapterAndMapTests : GameTest
 	{
 		Boot();
 		Run("tap Intro.TapToContinue");
-		ChapterStatus tile = Object.FindObjectsOfType<ChapterStatus>().First();
+		// offline the rate-us button gives way to the purchase button
+		Assert.NotNull(GameObject.Find("puchaseButton"));
+		Assert.Null(GameObject.Find("rateUsButton"));
+		ChapterStatus tile = GameObject.Find("FreeDrive").GetComponent<ChapterStatus>();
 		Assert.True(tile.lockImage.activeSelf);
-		Run("tap ChapterStatus.toastedMsg");
+		Run("tap FreeDrive/ChapterStatus.toastedMsg");
 		Assert.True(tile.toast.activeSelf);
 		Run("wait 1.2");
 		Assert.False(tile.toast.activeSelf);

@@ -33,9 +33,13 @@ public class DamagePauseSettingsTests : GameTest
 		Assert.Equal(4, Gm.currentDamage);
 		Run("wait 0.5", "collide Wall");
 		Assert.Equal(3, Gm.currentDamage);
+		// AI and traffic cars are crashes like any other
+		Run("wait 1.1", "collide AICar", "wait 1.1", "collide TrafficCar");
+		Assert.Equal(1, Gm.currentDamage);
+		Assert.True(Gm.gotHitwithAi);
 		PlayerPrefs.SetInt("Combo", 1);
 		Run("wait 1.1", "collide Wall");
-		Assert.Equal(3, Gm.currentDamage);
+		Assert.Equal(1, Gm.currentDamage);
 	}
 
 	[Fact]

@@ -81,8 +81,7 @@ public class DrivingAndParkingTests : GameTest
 		RALVENIXGameConstants.CurrentControl = 1;
 		PlayerPrefs.SetFloat("sensitivitySedan", 9);
 		Run("tap UIManager.UpdateDrive");
-		UIManager.ui.rightButton.isPressed = true;
-		string output = Run("wait 0.1");
+		string output = Run("tap SteerRight/DrivingButtons.isDown", "wait 0.1");
 		Assert.DoesNotContain("IndexOutOfRange", output);
 		Assert.True(Gm.myCar.steer > 0f);
 	}
@@ -107,6 +106,9 @@ public class DrivingAndParkingTests : GameTest
 		StartLicenseLevel();
 		ReadyToDrive();
 		var cam = Camera.main.GetComponent<CarCameras>();
+		// the camera follows the level's car, from the default view
+		Assert.Same(Gm.myCar.transform, cam.target);
+		Assert.Equal(Cars.allCamPos.normal, Gm.myCar.GetComponent<Cars>().currentCamPos);
 		int before = GameConstants.camCounter;
 		Run("tap CarCameras.BackCam");
 		Assert.NotEqual(before, GameConstants.camCounter);
@@ -115,6 +117,10 @@ public class DrivingAndParkingTests : GameTest
 		Assert.True(cam.isForcedBackCam);
 		Run("tap CarCameras.NormalCam");
 		Assert.False(cam.isForcedBackCam);
+		// a restart applies the saved view (1: dash) again
+		Assert.Equal(1, GameConstants.camCounter);
+		Run("key Escape", "tap Pause.Restart", "tap Pause.RestartYes", "wait 3");
+		Assert.Equal(Cars.allCamPos.interior, Gm.myCar.GetComponent<Cars>().currentCamPos);
 	}
 
 	[Fact]

@@ -62,7 +62,7 @@ public class GarageAndStoreTests : GameTest, IDisposable
 		Assert.Equal("1/15", Text("CarNumber"));
 		Assert.True(Garage.SelectCurrentCar.gameObject.activeSelf);
 		Assert.False(Garage.CoinsButton.gameObject.activeSelf);
-		Assert.False(Garage.PreviousButton.interactable);
+		Assert.Contains("button PreviousButton: disabled", Run("show"));
 
 		for (int i = 0; i < 9; i++) Run("tap BaseGarage._Next");
 		// Tank (real money): neither coins nor select.
