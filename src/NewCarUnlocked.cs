@@ -95,7 +95,8 @@ public class NewCarUnlocked : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each call swaps the shown car for the next index and wraps back to 0 after the last car.
+    /// Each call swaps the shown car for the next index and wraps back to 0 after index 24, so it
+    /// needs at least 25 entries in Cars.
     /// </summary>
     public void ForceDisplayCar()
     {
@@ -103,7 +104,7 @@ public class NewCarUnlocked : MonoBehaviour {
         CarToDisplay = Instantiate(Resources.Load("CarsPrefab/" + CarProperties._instance.Cars[forced_CarNumb]._CarName.ToString()), CarPos_Ros.position, CarPos_Ros.rotation) as GameObject;
         CarToDisplay.transform.FindChild("Interior").gameObject.SetActive(false);
         CarToDisplay.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-        if (forced_CarNumb >= CarProperties._instance.Cars.Length - 1)
+        if (forced_CarNumb >= 24)
         {
             forced_CarNumb = 0;
         }

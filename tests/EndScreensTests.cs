@@ -215,7 +215,7 @@ public class EndScreensTests : GameTest
 		upsell = Find<CarUpsell>();
 		Assert.False(upsell.chapterUpsellPopup.activeSelf);
 		Assert.True(upsell.upsellPopup.activeSelf);
-		Assert.Equal("1000", upsell.carCoins.text);   // CopCar, the dearest car within reach
+		Assert.Equal("1000", upsell.carCoins.text);   // CopCar, the dearest car within reach (a real-money car never is)
 		Run("tap CarUpsell.BuyLater", "tap CarUpsell.BuyCrazyVehicle");
 		Assert.Equal(0, Balance);
 		Assert.True(P31Prefs.getBool("CarIsUnlock_CopCar"));
@@ -250,7 +250,7 @@ public class EndScreensTests : GameTest
 		Assert.True(SceneLoaded("CarUnlocked"));
 		Assert.Equal(3, RALVENIXGameConstants.CarUnlockPopUpNumber);   // CopCar, 1000 coins
 		Assert.Equal("Unlock the car with 1000 coins.", Find<NewCarUnlocked>().NewCarCoinsText.text);
-		// It cycles through all the cars and starts over.
+		// It cycles through the cars from the first and starts over after the 25th.
 		int cars = CarProperties._instance.Cars.Length;
 		Assert.DoesNotContain("Exception", Run(Enumerable.Repeat("tap NewCarUnlocked.ForceDisplayCar", cars + 1).ToArray()));
 		Run("tap NewCarUnlocked.OK", "wait 0.2");

@@ -43,7 +43,7 @@ public class GarageAndStoreTests : GameTest, IDisposable
 		Boot();
 		PlayerPrefs.SetString("CurrentCar", "CopCar");
 		OpenGarage();
-		Assert.Equal("3/15", Text("CarNumber"));
+		Assert.Equal("3/30", Text("CarNumber"));
 		Assert.Equal("90kph", Text("CarSpeed"));
 		Assert.Equal(4, Garage.healthBars.Count(b => b.GetComponent<Image>().sprite == Garage.barON));
 		Assert.Equal("CopCar", UnityEngine.Object.FindObjectOfType<Cars>().carName);
@@ -53,25 +53,30 @@ public class GarageAndStoreTests : GameTest, IDisposable
 		Assert.Equal("1000", Text("CoinButtonText"));
 
 		Run("tap BaseGarage._Next");
-		Assert.Equal("4/15", Text("CarNumber"));
+		Assert.Equal("4/30", Text("CarNumber"));
 		Assert.Equal("FireTruck", UnityEngine.Object.FindObjectOfType<Cars>().carName);
 		Assert.Equal(RALVENIXGameConstants.FireAverageCoins.ToString(), Text("averageCoins"));
 
 		Run("tap BaseGarage._Previous", "tap BaseGarage._Previous", "tap BaseGarage._Previous");
 		// Sedan, owned: select, no price, and no way further back.
-		Assert.Equal("1/15", Text("CarNumber"));
+		Assert.Equal("1/30", Text("CarNumber"));
 		Assert.True(Garage.SelectCurrentCar.gameObject.activeSelf);
 		Assert.False(Garage.CoinsButton.gameObject.activeSelf);
 		Assert.False(Garage.PreviousButton.interactable);
 
 		for (int i = 0; i < 9; i++) Run("tap BaseGarage._Next");
 		// Tank (real money): neither coins nor select.
-		Assert.Equal("10/15", Text("CarNumber"));
+		Assert.Equal("10/30", Text("CarNumber"));
 		Assert.False(Garage.CoinsButton.gameObject.activeSelf || Garage.SelectCurrentCar.gameObject.activeSelf);
 		Run("tap BaseGarage._Next", "tap BaseGarage._Next");
 		// CuteCar (level unlock): neither either.
 		Assert.Equal("CuteCar", UnityEngine.Object.FindObjectOfType<Cars>().carName);
 		Assert.False(Garage.CoinsButton.gameObject.activeSelf || Garage.SelectCurrentCar.gameObject.activeSelf);
+		for (int i = 0; i < 18; i++) Run("tap BaseGarage._Next");
+		// Monster_Bus, the last car, sold in the deals only: neither coins nor select.
+		Assert.Equal("30/30", Text("CarNumber"));
+		Assert.Equal("Monster_Bus", UnityEngine.Object.FindObjectOfType<Cars>().carName);
+		Assert.False(Garage.CoinsButton.gameObject.activeSelf || Garage.SelectCurrentCar.gameObject.activeSelf || Garage.NextButton.interactable);
 	}
 
 	[Fact]
@@ -207,14 +212,15 @@ public class GarageAndStoreTests : GameTest, IDisposable
 		Run("tap Deals.ViewCarIn3D Bmw_PoliceCar");
 		Assert.True(SceneLoaded("DealsCarsView"));
 		Assert.Equal("Bmw_PoliceCar", UnityEngine.Object.FindObjectOfType<Cars>().carName);
-		// Deal cars are not in the garage list: stats and palette stay those of the view's car index (0, the Sedan).
-		Assert.Equal("60mph", Text("CarSpeed"));
+		// The car's own speed, health and palette from the garage list.
+		Assert.Equal("100mph", Text("CarSpeed"));
 		DealsCarView view = DealsCarView._inst;
-		Assert.Equal(CarProperties._instance.Cars[0]._PalleteColor[1], view.ColorButton_2.GetComponent<Image>().color);
+		Assert.Equal(4, view.healthBars.Count(b => b.GetComponent<Image>().sprite == view.barON));
+		Assert.Equal(CarProperties._instance.Cars.First(c => c._CarName == "Bmw_PoliceCar")._PalleteColor[1], view.ColorButton_2.GetComponent<Image>().color);
 		Run("tap DealsCarView.ColorButton_MultipleColor_func 1");
 		// A trial colour, kept under that car's name; the garage colour stays as it was.
-		Assert.Equal(1, PlayerPrefs.GetInt("TempCurrentColorOf_Sedan"));
-		Assert.Equal(0, PlayerPrefs.GetInt("CurrentColorOf_Sedan"));
+		Assert.Equal(1, PlayerPrefs.GetInt("TempCurrentColorOf_Bmw_PoliceCar"));
+		Assert.Equal(0, PlayerPrefs.GetInt("CurrentColorOf_Bmw_PoliceCar"));
 
 		Run("tap DealsCarView.BackToDeals");
 		Assert.True(SceneLoaded("Deals"));
@@ -223,7 +229,7 @@ public class GarageAndStoreTests : GameTest, IDisposable
 		Assert.False(RALVENIXGameConstants.PoliceCars_DealPurchased);
 		Run("key Escape");
 		Assert.True(SceneLoaded("Garage"));
-		Assert.Equal("2/15", Text("CarNumber"));
+		Assert.Equal("2/30", Text("CarNumber"));
 	}
 
 	[Fact]
