@@ -30,6 +30,34 @@ public abstract class GameTest : IDisposable
 		return string.Concat(commands.Select(c => Game.Exec(c)));
 	}
 
+	/// <summary>
+	/// From the title screen, plays License level 1 as a player does (the map, the level's popup, the tutorial,
+	/// intro pages and control panel when they show) and wins it by parking or loses it to a pedestrian,
+	/// up to the screen that follows (InterimScreen or GameOver). Returns what it printed.
+	/// </summary>
+	protected string PlayLevelOne(bool win)
+	{
+		string output = Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter License", "tap LevelSelect.StartLevel Level_1_1",
+			"tap LevelSelect.BeginCrazyTownLevel");
+		if (SceneLoaded("CrazyTutorial")) output += Run("tap CrazyTutorial.StartGame");
+		output += Run("wait 1");
+		if (Shown<InGameIntro>()) output += Run("tap InGameIntro.Continue", "tap InGameIntro.Continue");
+		output += Run("tap InGameHUD.StartGame");
+		if (Shown<ControlSelect>()) output += Run("tap ControlSelect.OnContinue", "tap InGameHUD.ContinuePressedSelectControlScreen");
+		output += Run("touch");
+		output += win ? Run("tap UIManager.Accelerator 1", "wait 0.5", "trigger enter Spot1Zone", "tap UIManager.Accelerator 0", "tap UIManager.Brake 1",
+				"wait 1", "trigger enter Spot2Zone1", "trigger enter Spot2Zone2", "trigger enter Spot2Zone3", "trigger enter Spot2Zone4")
+			: Run("trigger enter Pedestrian", "collide Pedestrian", "wait 1", "collide Pedestrian");
+		for (int i = 0; i < 100 && !SceneLoaded(win ? "InterimScreen" : "GameOver"); i++) output += Run("wait 0.1");
+		return output + Run("wait 0.2");
+	}
+
+	static bool Shown<T>() where T : Behaviour
+	{
+		T c = UnityEngine.Object.FindObjectOfType<T>();
+		return c != null && c.isActiveAndEnabled;
+	}
+
 	protected static bool SceneLoaded(string name)
 	{
 		for (int i = 0; i < UnityEngine.SceneManagement.SceneManager.sceneCount; i++)
