@@ -31,23 +31,32 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// From the title screen, plays License level 1 as a player does (the map, the level's popup, the tutorial,
-	/// intro pages and control panel when they show) and wins it by parking or loses it to a pedestrian,
+	/// From the title screen, starts a level as a player does: the chapter's tile (License, or Academy and FreeDrive
+	/// through their lock), the map's level ("Day" in free drive), the level's popup and the tutorial when they show,
+	/// then the intro pages and control panel when they show, and the first touch. Returns what it printed.
+	/// </summary>
+	protected string StartLevel(string chapter = "License", int level = 1)
+	{
+		string output = Run("tap Intro.TapToContinue", chapter == "License" ? "tap ChapterSelect.OpenChapter License" : "tap ChapterUnlock.OpenChapter " + chapter,
+			"tap LevelSelect.StartLevel " + (chapter == "FreeDrive" ? "Day" : "Level_1_" + level));
+		if (chapter == "License") output += Run("tap LevelSelect.BeginCrazyTownLevel");
+		if (SceneLoaded("CrazyTutorial")) output += Run("tap CrazyTutorial.StartGame");
+		output += Run("wait 3");
+		if (Shown<InGameIntro>()) output += Run("tap InGameIntro.Continue", "tap InGameIntro.Continue");
+		output += Run("tap InGameHUD.StartGame");
+		if (Shown<ControlSelect>()) output += Run("tap ControlSelect.OnContinue", "tap InGameHUD.ContinuePressedSelectControlScreen");
+		return output + Run("touch");
+	}
+
+	/// <summary>
+	/// From the title screen, plays License level 1 (StartLevel) and wins it by parking or loses it to a pedestrian,
 	/// up to the screen that follows (InterimScreen or GameOver). Returns what it printed.
 	/// </summary>
 	protected string PlayLevelOne(bool win)
 	{
-		string output = Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter License", "tap LevelSelect.StartLevel Level_1_1",
-			"tap LevelSelect.BeginCrazyTownLevel");
-		if (SceneLoaded("CrazyTutorial")) output += Run("tap CrazyTutorial.StartGame");
-		output += Run("wait 1");
-		if (Shown<InGameIntro>()) output += Run("tap InGameIntro.Continue", "tap InGameIntro.Continue");
-		output += Run("tap InGameHUD.StartGame");
-		if (Shown<ControlSelect>()) output += Run("tap ControlSelect.OnContinue", "tap InGameHUD.ContinuePressedSelectControlScreen");
-		output += Run("touch");
-		output += win ? Run("tap UIManager.Accelerator 1", "wait 0.5", "trigger enter Spot1Zone", "tap UIManager.Accelerator 0", "tap UIManager.Brake 1",
-				"wait 1", "trigger enter Spot2Zone1", "trigger enter Spot2Zone2", "trigger enter Spot2Zone3", "trigger enter Spot2Zone4")
-			: Run("trigger enter Pedestrian", "collide Pedestrian", "wait 1", "collide Pedestrian");
+		string output = StartLevel() + (win ? Run("tap UIManager.Accelerator 1", "wait 0.5", "trigger enter Spot1Zone", "tap UIManager.Accelerator 0",
+				"tap UIManager.Brake 1", "wait 1", "trigger enter Spot2Zone1", "trigger enter Spot2Zone2", "trigger enter Spot2Zone3", "trigger enter Spot2Zone4")
+			: Run("trigger enter Pedestrian", "collide Pedestrian", "wait 1", "collide Pedestrian"));
 		for (int i = 0; i < 100 && !SceneLoaded(win ? "InterimScreen" : "GameOver"); i++) output += Run("wait 0.1");
 		return output + Run("wait 0.2");
 	}
