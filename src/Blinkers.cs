@@ -111,6 +111,7 @@ public class Blinkers : MonoBehaviour
         VehicleControl vCtr=GameManager.gameManager.myCar.GetComponent<VehicleControl>();
         print(vCtr.name);
 		Cars myCar=GameManager.gameManager.myCar.GetComponent<Cars>();
+		myCar.BlinkerOn=true;
 
 		
 		if (!myChild.activeSelf)

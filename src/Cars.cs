@@ -48,6 +48,7 @@ public class Cars : MonoBehaviour {
 
 	AudioSource honk;
 	AudioSource blinkerAudio;
+	public bool BlinkerOn;
 
 	float originalFov;
 
