@@ -612,6 +612,7 @@ public class RALVENIXAdHelper : MonoBehaviour
             if (GameManager.gameManager != null)
                 GameManager.gameManager.myCarRigidbody.velocity = Vector3.zero;
             GameManager.gameManager.currentDamage = GameManager.gameManager.maxDamage;
+            RALVENIXGameConstants.reviveCounter++;
             UIManager.ui.onScreenUIPanel.SetActive(true);
             UIManager.ui.revivePanel.SetActive(false);
             UIManager.ui.UpdateDamage();

@@ -194,7 +194,12 @@ public static class RALVENIXGameConstants
 	/// True when the last level was won.
 	/// </summary>
 	public static bool Level_win_lose = false;
+	/// <summary>Revives of this level so far, by video or coins; GameManager.Awake resets it.</summary>
 	public static int reviveCounter = 0;
+	/// <summary>The coin price of the next revive: Revive_Coins_1, _2, then _3 for the third and any later one.</summary>
+	public static int ReviveCoins {
+		get { return reviveCounter == 0 ? Revive_Coins_1 : reviveCounter == 1 ? Revive_Coins_2 : Revive_Coins_3; }
+	}
 	public static DateTime levelStartTime = DateTime.Now;
 	/// <summary>
 	/// Stars of the level just played, 0 to 3.

@@ -261,12 +261,12 @@ public class UIManager : MonoBehaviour
 		reviveText.text = message;
 	}
 
-	/// <summary>Offers the video when one is ready, and coins when the balance covers Revive_Coins_1.</summary>
+	/// <summary>Offers the video when one is ready, and coins when the balance covers this revive's price.</summary>
 	public void UpdateRevivePanel(bool videoAvailable)
 	{
 		reviveVideoButton.interactable = videoAvailable;
-		reviveCoinsButton.interactable = ScoreManager.GetCoinBalance() >= RALVENIXGameConstants.Revive_Coins_1;
-		reviveCoinsText.text = RALVENIXGameConstants.Revive_Coins_1.ToString();
+		reviveCoinsButton.interactable = ScoreManager.GetCoinBalance() >= RALVENIXGameConstants.ReviveCoins;
+		reviveCoinsText.text = RALVENIXGameConstants.ReviveCoins.ToString();
 	}
 
 	public void ShowRevivePanel(bool show)
@@ -284,14 +284,15 @@ public class UIManager : MonoBehaviour
 		RALVENIXAdHelper.ShowRewardedVideo();
 	}
 
-	/// <summary>Pays Revive_Coins_1 and revives as the video reward does.</summary>
+	/// <summary>Pays this revive's price and revives as the video reward does.</summary>
 	public void ReviveByCoins()
 	{
 		GameManager gm = GameManager.gameManager;
 		int balance = ScoreManager.GetCoinBalance();
-		if (gm == null || gm.currentGameState != GameManager.AllGameStates.REVIVE || balance < RALVENIXGameConstants.Revive_Coins_1)
+		if (gm == null || gm.currentGameState != GameManager.AllGameStates.REVIVE || balance < RALVENIXGameConstants.ReviveCoins)
 			return;
-		P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, balance - RALVENIXGameConstants.Revive_Coins_1);
+		P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, balance - RALVENIXGameConstants.ReviveCoins);
+		RALVENIXGameConstants.reviveCounter++;
 		gm.myCarRigidbody.velocity = Vector3.zero;
 		gm.currentDamage = gm.maxDamage;
 		revivePanel.SetActive(false);

@@ -133,7 +133,9 @@ public class DamagePauseSettingsTests : GameTest
 		Assert.False(UIManager.ui.revivePanel.activeSelf);
 
 		Gm.currentDamage = 1;
-		Run("trigger stay MinSpeedZone", "wait 6");
+		Run("trigger stay MinSpeedZone");
+		Assert.Equal(RALVENIXGameConstants.Revive_Coins_2.ToString(), UIManager.ui.reviveCoinsText.text);
+		Run("wait 6");
 		Assert.False(SceneLoaded("GameOver"));
 		Run("wait 1");
 		Assert.True(SceneLoaded("GameOver"));
@@ -141,18 +143,30 @@ public class DamagePauseSettingsTests : GameTest
 	}
 
 	[Fact]
-	public void ReviveByCoinsPaysAndPlayGoesOn()
+	public void ReviveByCoinsPaysTheFirstSecondThenThirdPriceAndPlayGoesOn()
 	{
 		StartLevel("Bus");
-		P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, RALVENIXGameConstants.Revive_Coins_1 + 5);
+		foreach (int price in new[] { RALVENIXGameConstants.Revive_Coins_1, RALVENIXGameConstants.Revive_Coins_2, RALVENIXGameConstants.Revive_Coins_3, RALVENIXGameConstants.Revive_Coins_3 })
+		{
+			P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, price + 5);
+			Gm.currentDamage = 1;
+			Run("wait 2", "collide Wall");
+			Assert.Equal(GameManager.AllGameStates.REVIVE, Gm.currentGameState);
+			Assert.Equal(price.ToString(), UIManager.ui.reviveCoinsText.text);
+			Assert.True(UIManager.ui.reviveCoinsButton.interactable);
+			Run("tap UIManager.ReviveByCoins");
+			Assert.Equal(5, ScoreManager.GetCoinBalance());
+			Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
+			Assert.Equal(5, Gm.currentDamage);
+		}
+		// too few coins for this revive's price, though more than the first one
+		P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, RALVENIXGameConstants.Revive_Coins_3 - 1);
 		Gm.currentDamage = 1;
-		Run("collide Wall");
-		Assert.Equal(GameManager.AllGameStates.REVIVE, Gm.currentGameState);
-		Assert.True(UIManager.ui.reviveCoinsButton.interactable);
+		Run("wait 2", "collide Wall");
+		Assert.False(UIManager.ui.reviveCoinsButton.interactable);
 		Run("tap UIManager.ReviveByCoins");
-		Assert.Equal(5, ScoreManager.GetCoinBalance());
-		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
-		Assert.Equal(5, Gm.currentDamage);
+		Assert.Equal(RALVENIXGameConstants.Revive_Coins_3 - 1, ScoreManager.GetCoinBalance());
+		Assert.Equal(GameManager.AllGameStates.REVIVE, Gm.currentGameState);
 	}
 
 	[Fact]
