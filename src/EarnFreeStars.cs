@@ -28,6 +28,7 @@ public class EarnFreeStars : MonoBehaviour
     public void CloseOffers()
     {
         SceneManager.UnloadScene("Offers");
+        UIManager.IsEscapePause = false;
     }
     public void ShowOffers()
     {

@@ -12,7 +12,7 @@ using Prime31;
 public class UIManager : MonoBehaviour
 {
 	public static UIManager ui;
-	/// <summary>True while the Pause scene opened by _Pause is up; Pause.Resume clears it.</summary>
+	/// <summary>True while the Pause scene opened by _Pause (Pause.Resume clears it), the free-stars offer or the level end holds the back key.</summary>
 	public static bool IsEscapePause;
 
 	public Steering steering;
@@ -184,9 +184,10 @@ public class UIManager : MonoBehaviour
 		SceneManager.LoadScene("Garage");
 	}
 
-	/// <summary>The free-stars button: the "Offers" scene over the level, whose video adds stars shown here.</summary>
+	/// <summary>The free-stars button: the "Offers" scene over the level, whose video adds stars shown here; the back key closes it alone.</summary>
 	public void FreeStars()
 	{
+		IsEscapePause = true;
 		SceneManager.LoadScene("Offers", LoadSceneMode.Additive);
 	}
 

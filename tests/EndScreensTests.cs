@@ -308,10 +308,10 @@ public class EndScreensTests : GameTest
 	}
 
 	[Fact]
-	public void FreeStarsOfferAddsThreeStarsAndEscCloses()
+	public void FreeStarsOfferAddsThreeStarsAndEscClosesItAlone()
 	{
 		Boot();
-		Run("tap LevelDataManager.RestartLevel 1", "wait 3", "tap UIManager.FreeStars", "tap EarnFreeStars.ShowAd");
+		Run("tap LevelDataManager.RestartLevel 1", "wait 3", "touch", "tap UIManager.FreeStars", "tap EarnFreeStars.ShowAd");
 		Assert.Equal(3, GameConstants.collectedStars);
 		Assert.Equal("3", UIManager.ui.starsText.text);
 		Run("tap EarnFreeStars.ShowThankYou 3");
@@ -320,6 +320,10 @@ public class EndScreensTests : GameTest
 		Assert.False(Find<EarnFreeStars>().congratsPopUp.activeSelf);
 		Run("key Escape", "wait 0.5");
 		Assert.False(SceneLoaded("Offers"));
+		Assert.False(SceneLoaded("Pause"));
+		Assert.Equal(1f, Time.timeScale);
+		Run("key Escape");
+		Assert.True(SceneLoaded("Pause"));
 	}
 
 	[Fact]
