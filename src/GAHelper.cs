@@ -36,8 +36,9 @@ public class GAHelper
         {
             Debug.Log("Firebase Send List " + listOfParams);
             FirebaseAnalytics.LogEvent(currentEvent, listOfParams.ToArray());
-            currentEvent = string.Empty;
+            currentEvent = eventCategory;
             listOfParams.Clear();
+            listOfParams.Add(new Parameter(eventAction, eventLabel));
         }
     }
     public static void LogEvent(string eventCategory, string eventAction, int eventLabel)
@@ -53,8 +54,9 @@ public class GAHelper
         {
             Debug.Log("Firebase Send List " + listOfParams);
             FirebaseAnalytics.LogEvent(currentEvent, listOfParams.ToArray());
-            currentEvent = string.Empty;
+            currentEvent = eventCategory;
             listOfParams.Clear();
+            listOfParams.Add(new Parameter(eventAction, (long)eventLabel));
         }
     }
     public static void LogScreen(string screenTitle)

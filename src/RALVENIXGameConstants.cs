@@ -81,7 +81,7 @@ public static class RALVENIXGameConstants
 
 	public static int InterstitialTimer = 60;
 	public static int FreeDriveCoins = 10;
-	public static int DefaultCoinBalance = 500;
+	public static int DefaultCoinBalance = 0;
 	public static int RewardVideo_Coins = 100;
 	public static int UnlockFreeDrive_Coins = 5000;
 	public static int UnlockAcademy_Coins = 3000;

@@ -78,7 +78,7 @@ public class GarageAndStoreTests : GameTest, IDisposable
 	public void BuyCarWithCoinsOrMeetTheLockedPopup()
 	{
 		Online();
-		Assert.Equal(500, Coins);
+		P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, 500);
 		OpenGarage();
 		Run("tap BaseGarage._Next", "tap BaseGarage.CoinPurchaseButton");
 		Assert.Equal(0, Coins);

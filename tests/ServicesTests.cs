@@ -64,10 +64,11 @@ public class ServicesTests : GameTest, IDisposable
 		Assert.Equal("Please connect to the internet to keep playing.", RALVENIXGameConstants.Grace_plays_message);
 		Assert.Equal("50", PlayerPrefsX.GetStringArray("DailyRewards")[0]);
 		Assert.Equal("2250", PlayerPrefsX.GetStringArray("DailyRewardsAlternate")[29]);
-		Assert.Equal(500, PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_COINBALANCE));
+		// the served DefaultCoins_balance, not the built-in default
+		Assert.Equal(250, PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_COINBALANCE));
 
 		BootOnline();
-		Assert.Equal(500, PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_COINBALANCE));
+		Assert.Equal(250, PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_COINBALANCE));
 	}
 
 	[Fact]
@@ -162,7 +163,7 @@ public class ServicesTests : GameTest, IDisposable
 		OpenStore();
 		Run("tap Store.FreeCoins");
 		Assert.Equal(new[] { "rewarded" }, IronSource.Shown);
-		Assert.Equal(500 + 50, ScoreManager.GetCoinBalance());
+		Assert.Equal(250 + 50, ScoreManager.GetCoinBalance());
 		Assert.False(RALVENIXGameConstants.isRewardFromStore);
 	}
 
@@ -209,14 +210,16 @@ public class ServicesTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void AnalyticsBatchesParametersPerCategory()
+	public void AnalyticsBatchesParametersPerCategoryAndANewCategoryStartsTheNextBatch()
 	{
 		Boot();
 		Assert.Contains("property conseq_days_played=1", FirebaseAnalytics.Logged);
 		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter License", "tap LevelSelect.StartLevel Level_1_2");
 		Assert.DoesNotContain(FirebaseAnalytics.Logged, l => l.StartsWith("event game_flow"));
 		Run("tap LevelSelect.BuyCrazyVehicle");
+		Assert.Contains("event install_day day_count=0", FirebaseAnalytics.Logged);
 		string batch = FirebaseAnalytics.Logged.Single(l => l.StartsWith("event game_flow"));
+		Assert.StartsWith("event game_flow chapter_name=pm ", batch);
 		Assert.Contains(" level=2 ", batch);
 		Assert.EndsWith(" car_state=unlocked", batch);
 	}
