@@ -126,11 +126,11 @@ public class LevelDataManager : MonoBehaviour
             }
             ChooseAcademyCityScene(levelNum, condition);
             SceneManager.LoadScene("Level_1_" + levelNum, LoadSceneMode.Additive);
-            // Levels 40 and 42 also add the RailwayCrossing scene.
-            if (levelNum == 40 || levelNum == 42)
-            {
-                SceneManager.LoadScene("RailwayCrossing", LoadSceneMode.Additive);
-            }
+        }
+        // Levels 40 and 42 also add the RailwayCrossing scene, as LevelSelect's start does.
+        if (levelNum == 40 || levelNum == 42)
+        {
+            SceneManager.LoadScene("RailwayCrossing", LoadSceneMode.Additive);
         }
     }
 

@@ -263,6 +263,10 @@ public class ChapterAndMapTests : GameTest
 		Assert.NotEqual(first, tip.text);
 		Run("wait 3");
 		Assert.Null(Find<LoadingScene>());
+
+		// The restart from Pause loads the same scenes.
+		Run("touch", "key Escape", "tap Pause.Restart", "tap Pause.RestartYes", "wait 0.3");
+		Assert.True(SceneLoaded("City") && SceneLoaded("Level_1_40") && SceneLoaded("RailwayCrossing"));
 	}
 
 	[Fact]
