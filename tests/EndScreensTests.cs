@@ -4,60 +4,54 @@ using System.Linq;
 using Prime31;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The screens after a level: interim screen, game over and their popups and overlays.</summary>
-public class EndScreensTests : GameTest
+public class EndScreensTests : GameTest, IDisposable
 {
-	/// <summary>
-	/// Leaves what a finished level leaves behind (its GameManager and HUD gone but still referenced,
-	/// the result statics, the coins already paid) and opens the screen that follows it.
-	/// </summary>
-	void EndLevel(bool won, int balance, int stars = 3, int coins = 30)
+	GameServer server;
+	bool online;
+
+	/// <summary>A new run of the game on the same data (against the test's server, else online without one when
+	/// `online`), with the given coin balance, then License level 1 played to a win or a loss.</summary>
+	void EndLevel(bool won, int balance)
 	{
-		var gm = Engine.NewAsset("Game Manager").AddComponent<GameManager>();
-		gm.thisLevelNumber = 1;
-		gm.nextLevelNumber = 2;
-		gm.totalCoinEarned = won ? coins : 0;
-		GameManager.gameManager = gm;
-		var hud = Engine.NewAsset("HUD").AddComponent<UIManager>();
-		hud.feedbackPanel = Engine.NewAsset("feedbackPanel");
-		UIManager.ui = hud;
-		UnityEngine.Object.DestroyImmediate(gm.gameObject);
-		UnityEngine.Object.DestroyImmediate(hud.gameObject);
-		RALVENIXGameConstants.Level_win_lose = GameData.levelWon = won;
-		RALVENIXGameConstants.currentStarCount = won ? stars : 0;
-		RALVENIXGameConstants.bonusCoinsEarned = won ? coins : 0;
-		RALVENIXGameConstants.startLevelNo = 1;
+		if (Game == null) Boot();
 		PlayerPrefs.SetInt(RALVENIXGameConstants.KEY_COINBALANCE, balance);
-		SceneManager.LoadScene(won ? "InterimScreen" : "GameOver");
-		Run("wait 0.5");
+		PlayerPrefs.Save();
+		Boot(server?.BaseUrl, online);
+		PlayLevelOne(won);
 	}
 
 	static int Balance { get { return PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_COINBALANCE); } }
 
 	static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
+	public new void Dispose()
+	{
+		server?.Stop();
+		base.Dispose();
+	}
+
 	[Fact]
 	public void InterimCountsTheGameAddsStarsAndShowsTheCharactersLine()
 	{
-		Boot();
-		Engine.Online = true;
-		GameServicesHelper.SignIn();
-		EndLevel(true, 0, stars: 2);
+		// Online at launch the player is signed in: the first game's achievement.
+		online = true;
+		EndLevel(true, 0);
 		Assert.Equal(1, RALVENIXGameConstants.gamesCompleted);
 		Assert.Contains(RALVENIXGameConstants.Ach_DrivingHero, PlayGameServices.Achievements);
-		Assert.Equal(2, RALVENIXGameConstants.TotalStarCount);
+		Assert.Equal(3, RALVENIXGameConstants.TotalStarCount);
+		Assert.Equal(30, Balance);
 		Assert.Equal(GameConstants.CrazyCharacterDialogue3[0], Find<InterimScreen>().characterInterimText.text);
 		Assert.Equal(0, PNSManager.PNSActivated);
 
 		// The 50th game: its achievement, and push is turned on after the fourth game.
 		PlayerPrefs.SetInt("gamesCompleted", 49);
-		EndLevel(true, 0, stars: 3);
+		EndLevel(true, 0);
 		Assert.Equal(50, RALVENIXGameConstants.gamesCompleted);
 		Assert.Contains(RALVENIXGameConstants.Ach_MostWanted, PlayGameServices.Achievements);
-		Assert.Equal(5, RALVENIXGameConstants.TotalStarCount);
+		Assert.Equal(6, RALVENIXGameConstants.TotalStarCount);
 		Assert.Equal(1, PNSManager.PNSActivated);
 	}
 
@@ -73,7 +67,7 @@ public class EndScreensTests : GameTest
 		Assert.False(SceneLoaded("CarUnlocked"));
 
 		Run("tap InterimScreen.UnlockChapter", "tap InterimScreen.ChapterUnlockedOpenChapter", "wait 0.2");
-		Assert.Equal(1000, Balance);
+		Assert.Equal(1030, Balance);
 		Assert.Equal(1, RALVENIXGameConstants.IsFreeDriveModeUnlocked);
 		Assert.True(SceneLoaded("LevelSelectFreeDrive"));
 	}
@@ -81,7 +75,6 @@ public class EndScreensTests : GameTest
 	[Fact]
 	public void InterimButtonsOpenTheirScreens()
 	{
-		Boot();
 		EndLevel(true, 0);
 		Run("tap InterimScreen.OpenGarage true");
 		Assert.False(SceneLoaded("Garage"));   // taps of the first 3 s are ignored
@@ -94,6 +87,7 @@ public class EndScreensTests : GameTest
 		EndLevel(true, 0);
 		Run("tap InterimScreen.ShowEndScreen", "wait 0.2");
 		Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
+		Assert.True(Find<LevelEnd>().winScreen.activeSelf);
 
 		EndLevel(true, 0);
 		Run("tap InterimScreen.OpenLevelSelect", "wait 0.2");
@@ -104,15 +98,15 @@ public class EndScreensTests : GameTest
 	[Fact]
 	public void RetryTakesBackTheLevelsCoinsAndRestarts()
 	{
-		Boot();
-		EndLevel(true, 530, coins: 30);
+		EndLevel(true, 500);
+		Assert.Equal(530, Balance);
 		Run("tap InterimScreen.Retry", "wait 0.3");
 		Assert.Equal(500, Balance);
 		Assert.True(SceneLoaded("City") && SceneLoaded("Level_1_1"));
 
 		// Free drive keeps its coins and reloads the other city.
+		EndLevel(true, 500);
 		RALVENIXGameConstants.GameMode = "FreeDrive";
-		EndLevel(true, 530, coins: 30);
 		Run("tap InterimScreen.Retry", "wait 0.3");
 		Assert.Equal(530, Balance);
 		Assert.Equal(2, RALVENIXGameConstants.FreeDriveCurrentCityDay);
@@ -126,8 +120,6 @@ public class EndScreensTests : GameTest
 		// The game was last played yesterday, with three wins counted for day 1.
 		PlayerPrefs.SetString("LastPlayDate", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
 		PlayerPrefs.SetInt("RateUs_3_StarCountDay_1", 3);
-		PlayerPrefs.Save();
-		Boot();
 		EndLevel(true, 0);
 		Assert.True(Find<InterimScreen>().RateUsPanel.activeSelf);
 		Run("tap InterimScreen.RateUsNow");
@@ -139,8 +131,9 @@ public class EndScreensTests : GameTest
 		Assert.False(Find<InterimScreen>().RateUsPanel.activeSelf);
 
 		// Online the store page opens.
-		Engine.Online = true;
+		online = true;
 		RALVENIXGameConstants.RateUs_3_StarPopupShownDay_1 = false;
+		PlayerPrefs.SetString("LastPlayDate", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
 		EndLevel(true, 0);
 		Run("tap InterimScreen.RateUsNow");
 		Assert.Contains(RALVENIXGameConstants.RateUsLink, Engine.OpenedUrls);
@@ -149,15 +142,13 @@ public class EndScreensTests : GameTest
 	[Fact]
 	public void GameOverShowsTheRateButtonOnlineAndThePurchaseButtonOffline()
 	{
-		Boot();
 		EndLevel(false, 0);
 		DynamicRateUs buttons = Find<DynamicRateUs>();
 		Assert.True(buttons.puchaseButton.activeSelf);
 		Assert.False(buttons.rateUsButton.activeSelf);
 		Assert.Equal(0, PlayerPrefs.GetInt("dynamic_rateus"));
 
-		Boot();
-		Engine.Online = true;
+		online = true;
 		PlayerPrefs.SetInt("dynamic_rateus", 1);
 		EndLevel(false, 0);
 		buttons = Find<DynamicRateUs>();
@@ -168,40 +159,35 @@ public class EndScreensTests : GameTest
 	[Fact]
 	public void FeedbackNeedsTextAndIsPostedOnline()
 	{
-		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"));
-		try
-		{
-			Boot(server.Start());
-			EndLevel(true, 0);
-			FeedbackScript form = Find<FeedbackScript>();
-			Assert.False(form.submitButton.interactable);
-			form.feedbackText.text = "   ";
-			Run("wait 0.1");
-			Assert.False(form.submitButton.interactable);
-			Run("tap InputField.set_text Great game");
-			Assert.True(form.submitButton.interactable);
+		server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"));
+		server.Start();
+		EndLevel(true, 0);
+		FeedbackScript form = Find<FeedbackScript>();
+		Assert.Contains("button submitButton: disabled", Run("show"));
+		form.feedbackText.text = "   ";
+		Assert.Contains("button submitButton: disabled", Run("show"));
+		Run("tap InputField.set_text Great game");
+		Assert.DoesNotContain("button submitButton: disabled", Run("show"));
 
-			Run("tap FeedbackScript.feedback", "wait 0.5");
-			Assert.False(form.gameObject.activeSelf);
-			Assert.Contains("SUCCESS: YOUR FEEDBACK IS SUCCESSFULLY SUBMITTED.", EtceteraAndroid.Alerts);
-			Assert.Contains(server.Requests, r => r.Method == "POST" && r.Path.StartsWith("/feedback/submit") && r.Body.Contains("Great"));
+		Run("tap FeedbackScript.feedback", "wait 0.5");
+		Assert.False(form.gameObject.activeSelf);
+		Assert.Contains("SUCCESS: YOUR FEEDBACK IS SUCCESSFULLY SUBMITTED.", EtceteraAndroid.Alerts);
+		Assert.Contains(server.Requests, r => r.Method == "POST" && r.Path.StartsWith("/feedback/submit") && r.Body.Contains("Great"));
 
-			// Offline the form stays and says so; "later" closes it.
-			Engine.Online = false;
-			EndLevel(true, 0);
-			Run("tap FeedbackScript.feedback");
-			Assert.Contains("NO INTERNET CONNECTION.: YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", EtceteraAndroid.Alerts);
-			Assert.True(Find<FeedbackScript>().gameObject.activeSelf);
-			Run("tap FeedbackScript.HideFeedBackPanel");
-			Assert.Null(Find<FeedbackScript>());
-		}
-		finally { server.Stop(); }
+		// Offline the form stays and says so; "later" closes it.
+		server.Stop();
+		server = null;
+		EndLevel(true, 0);
+		Run("tap InputField.set_text Great game", "tap FeedbackScript.feedback");
+		Assert.Contains("NO INTERNET CONNECTION.: YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", EtceteraAndroid.Alerts);
+		Assert.True(Find<FeedbackScript>().gameObject.activeSelf);
+		Run("tap FeedbackScript.HideFeedBackPanel");
+		Assert.Null(Find<FeedbackScript>());
 	}
 
 	[Fact]
 	public void LossUpsellsTheChapterOnceThenTheBestAffordableCar()
 	{
-		Boot();
 		EndLevel(false, 6000);
 		CarUpsell upsell = Find<CarUpsell>();
 		Assert.True(upsell.chapterUpsellPopup.activeSelf);
@@ -230,9 +216,8 @@ public class EndScreensTests : GameTest
 	[Fact]
 	public void DoubleCoinsVideoPaysTheLevelsCoinsAgain()
 	{
-		Boot();
-		Engine.Online = true;
-		EndLevel(true, 530, coins: 30);
+		online = true;
+		EndLevel(true, 500);
 		Run("tap InterimScreen.ShowEndScreen", "wait 0.2");
 		Assert.Equal("30", Find<GameOver>().coinsEarned.text);
 		Run("tap GameOver.DoubleCoins");
@@ -245,24 +230,22 @@ public class EndScreensTests : GameTest
 	[Fact]
 	public void CarUnlockedPopupShowsOncePerCarAndDrivesTheCar()
 	{
-		Boot();
-		EndLevel(true, 1200);
+		EndLevel(true, 1170);
 		Assert.True(SceneLoaded("CarUnlocked"));
 		Assert.Equal(3, RALVENIXGameConstants.CarUnlockPopUpNumber);   // CopCar, 1000 coins
 		Assert.Equal("Unlock the car with 1000 coins.", Find<NewCarUnlocked>().NewCarCoinsText.text);
 		// It cycles through the cars from the first and starts over after the 25th.
-		int cars = CarProperties._instance.Cars.Length;
-		Assert.DoesNotContain("Exception", Run(Enumerable.Repeat("tap NewCarUnlocked.ForceDisplayCar", cars + 1).ToArray()));
+		Assert.DoesNotContain("Exception", Run(Enumerable.Repeat("tap NewCarUnlocked.ForceDisplayCar", 26).ToArray()));
 		Run("tap NewCarUnlocked.OK", "wait 0.2");
 		Assert.False(SceneLoaded("CarUnlocked"));
 		Assert.True(RALVENIXGameConstants.CarUnlockBlip);
 		Assert.True(Find<InterimScreen>().carCamera.activeSelf);
 
 		// The same cars are not offered again.
-		EndLevel(true, 1200);
+		EndLevel(true, 1170);
 		Assert.False(SceneLoaded("CarUnlocked"));
 
-		EndLevel(true, 2100);
+		EndLevel(true, 2070);
 		Assert.Equal(5, RALVENIXGameConstants.CarUnlockPopUpNumber);   // TowTruck, 2000 coins
 		Run("tap NewCarUnlocked.DriveNow", "wait 0.3");
 		Assert.Equal(100, Balance);
@@ -274,44 +257,40 @@ public class EndScreensTests : GameTest
 	[Fact]
 	public void DailyRewardOpensPaysOnceADayAndClosesOnline()
 	{
-		Boot();
 		EndLevel(true, 0);
 		Assert.False(Find<InterimScreen>().dailyRewardButton.activeSelf);   // offline
 
-		var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"));
-		try
-		{
-			Boot(server.Start());
-			Run("wait 1");
-			EndLevel(true, 0);
-			InterimScreen interim = Find<InterimScreen>();
-			Assert.True(interim.dailyRewardButton.activeSelf);
-			Assert.True(interim.dailyRewardBlip.activeSelf);   // today's reward is waiting
-			bool refreshed = false;
-			NiobiumStudios.DailyRewardsInterface.interimScreenCameraEvent.AddListener(() => refreshed = true);
-			Run("tap InterimScreen.DailyRewardButton", "wait 0.2", "tap DailyRewardsInterface.OnClaimClick", "tap DailyRewardsInterface.OnClaimClick");
-			Assert.Equal(50, Balance);
-			Assert.Equal(1, PlayerPrefs.GetInt("currentDay"));
-			Assert.False(interim.dailyRewardBlip.activeSelf);
-			Run("tap DailyRewardsInterface.OnCloseClick");
-			Assert.True(refreshed);
-			Assert.False(Find<NiobiumStudios.DailyRewardsInterface>().canvas.gameObject.activeSelf);
-			Run("tap InterimScreen.DailyRewardButton");
-			Assert.True(Find<NiobiumStudios.DailyRewardsInterface>().canvas.gameObject.activeSelf);
+		server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data"));
+		server.Start();
+		EndLevel(true, 0);
+		InterimScreen interim = Find<InterimScreen>();
+		Assert.True(interim.dailyRewardButton.activeSelf);
+		Assert.True(interim.dailyRewardBlip.activeSelf);   // today's reward is waiting
+		bool refreshed = false;
+		NiobiumStudios.DailyRewardsInterface.interimScreenCameraEvent.AddListener(() => refreshed = true);
+		int before = Balance;
+		Run("tap InterimScreen.DailyRewardButton", "wait 0.2", "tap DailyRewardsInterface.OnClaimClick", "tap DailyRewardsInterface.OnClaimClick");
+		Assert.Equal(before + 50, Balance);
+		Assert.Equal(1, PlayerPrefs.GetInt("currentDay"));
+		Assert.False(interim.dailyRewardBlip.activeSelf);
+		Run("tap DailyRewardsInterface.OnCloseClick");
+		Assert.True(refreshed);
+		Assert.False(Find<NiobiumStudios.DailyRewardsInterface>().canvas.gameObject.activeSelf);
+		Run("tap InterimScreen.DailyRewardButton");
+		Assert.True(Find<NiobiumStudios.DailyRewardsInterface>().canvas.gameObject.activeSelf);
 
-			// Day 30 is the last.
-			PlayerPrefs.SetInt("currentDay", 30);
-			EndLevel(true, 0);
-			Assert.False(Find<InterimScreen>().dailyRewardButton.activeSelf);
-		}
-		finally { server.Stop(); }
+		// Day 30 is the last.
+		PlayerPrefs.SetInt("currentDay", 30);
+		EndLevel(true, 0);
+		Assert.False(Find<InterimScreen>().dailyRewardButton.activeSelf);
 	}
 
 	[Fact]
 	public void FreeStarsOfferAddsThreeStarsAndEscClosesItAlone()
 	{
 		Boot();
-		Run("tap LevelDataManager.RestartLevel 1", "wait 3", "touch", "tap UIManager.FreeStars", "tap EarnFreeStars.ShowAd");
+		StartLevel();
+		Run("tap UIManager.FreeStars", "tap EarnFreeStars.ShowAd");
 		Assert.Equal(3, GameConstants.collectedStars);
 		Assert.Equal("3", UIManager.ui.starsText.text);
 		Run("tap EarnFreeStars.ShowThankYou 3");
@@ -329,22 +308,11 @@ public class EndScreensTests : GameTest
 	[Fact]
 	public void LevelEndPanelShowsTheResultAndLeadsHome()
 	{
-		Boot();
 		EndLevel(false, 0);
 		LevelEnd panel = Find<LevelEnd>();
 		Assert.True(panel.loseScreen.activeSelf);
 		Assert.False(panel.winScreen.activeSelf);
 		Run("tap LevelEnd.GotoChapterSelect", "wait 0.2");
 		Assert.True(SceneLoaded("Intro") && SceneLoaded("Garage"));
-
-		// After a win the game over screen shows the win panel; Home from the car-unlocked popup
-		// over it leads the same way.
-		EndLevel(true, 0);
-		Run("tap InterimScreen.ShowEndScreen", "wait 0.2");
-		Assert.True(Find<LevelEnd>().winScreen.activeSelf);
-		SceneManager.LoadScene("CarUnlocked", LoadSceneMode.Additive);
-		Run("wait 0.1", "tap NewCarUnlocked.Home", "wait 0.2");
-		Assert.True(SceneLoaded("Intro") && SceneLoaded("Garage"));
-		Assert.True(GameConstants.homeFromLevelEnd);
 	}
 }

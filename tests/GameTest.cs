@@ -15,11 +15,11 @@ public abstract class GameTest : IDisposable
 	protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 	protected Player Game;
 
-	/// <summary>Starts the game at Intro; online only against the given server.</summary>
-	protected string Boot(string server = null)
+	/// <summary>Starts the game at Intro; online against the given server, or with a network and no server.</summary>
+	protected string Boot(string server = null, bool online = false)
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER", server);
-		Environment.SetEnvironmentVariable("GAME_ONLINE", server == null ? "0" : "1");
+		Environment.SetEnvironmentVariable("GAME_ONLINE", server != null || online ? "1" : "0");
 		Game = new Player(DataPath);
 		return Game.Boot();
 	}
