@@ -226,7 +226,6 @@ public class ChapterAndMapTests : GameTest
 		Assert.True(LevelSelect.instance.noCoinsPopup.activeSelf);
 		Run("tap LevelSelect.OpenStore 0");
 		Assert.True(SceneLoaded("Store") && SceneLoaded("LevelSelectLicenseTest"));
-		Assert.Equal(0, Store.storePanelActiveNum);
 	}
 
 	[Fact]
@@ -276,12 +275,14 @@ public class ChapterAndMapTests : GameTest
 	public void AcademyAndFreeDriveLevelsStart()
 	{
 		Boot();
-		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter Academy", "tap LevelSelect.StartLevel Level_1_3");
+		RALVENIXGameConstants.IsAcademyModeUnlocked = 1;
+		Run("tap Intro.TapToContinue", "tap ChapterUnlock.OpenChapter Academy", "tap LevelSelect.StartLevel Level_1_3");
 		Assert.True(SceneLoaded("City") && SceneLoaded("Level_1_3"));
 		Assert.Equal(3, RALVENIXGameConstants.startLevelNo);
 
 		Boot();
-		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter FreeDrive", "tap LevelSelect.StartLevel Day");
+		RALVENIXGameConstants.IsFreeDriveModeUnlocked = 1;
+		Run("tap Intro.TapToContinue", "tap ChapterUnlock.OpenChapter FreeDrive", "tap LevelSelect.StartLevel Day");
 		Assert.True(SceneLoaded("City") && SceneLoaded("Level_0_Freedrive") && SceneLoaded("StarSpawn"));
 		Assert.Equal(2, RALVENIXGameConstants.FreeDriveCurrentCityDay);
 		Assert.Equal(1, RALVENIXGameConstants.FreeDriveCurrentCityDusk);

@@ -14,6 +14,28 @@ public class DrivingAndParkingTests : GameTest
 			"tap LevelSelect.BeginCrazyTownLevel", "tap CrazyTutorial.StartGame", "wait 1");
 	}
 
+	/// <summary>
+	/// Starts a later License level from the map. Once levels 1 and 2 have stars (as their wins leave them) the map places five
+	/// levels at random, a car-less one with an owned car (the play button): it is opened again until it offers the level.
+	/// </summary>
+	void StartOfferedLevel(int level)
+	{
+		for (int i = 1; i <= 2; i++) PlayerPrefs.SetInt(RALVENIXGameConstants.KEY_LEVELSTARS + "License_1_" + i, 3);
+		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter License");
+		for (int i = 0; i < 30 && !Offered(level); i++) Run("tap LevelSelect.BackFunctionality", "tap ChapterSelect.OpenChapter License");
+		Assert.True(Offered(level));
+		Assert.True(P31Prefs.getBool("CarIsUnlock_" + GameConstants.CrazyCarName[level - 1]));
+		StartLevel("License", level);
+	}
+
+	/// <summary>The level's blip stands on one of the map's places.</summary>
+	static bool Offered(int level)
+	{
+		GameMap map = UnityEngine.Object.FindObjectOfType<GameMap>();
+		Vector3 blip = map.allLevelBlips[level - 1].GetComponent<RectTransform>().position;
+		return map.allBlipLocations.Exists(l => l.position == blip);
+	}
+
 	/// <summary>Intro pages, control panel, first touch: the car is ready to drive.</summary>
 	void ReadyToDrive()
 	{
@@ -167,8 +189,7 @@ public class DrivingAndParkingTests : GameTest
 	{
 		Boot();
 		RALVENIXGameConstants.IsAcademyModeUnlocked = 1;
-		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter Academy", "tap LevelSelect.StartLevel Level_1_1", "wait 1");
-		ReadyToDrive();
+		StartLevel("Academy");
 		string output = ParkAtTheEnd();
 		Assert.DoesNotContain("IndexOutOfRange", output);
 		// three new stars: 10 + 20 + 30, and a bonus of 5 for each star
@@ -182,9 +203,8 @@ public class DrivingAndParkingTests : GameTest
 	{
 		Boot();
 		RALVENIXGameConstants.IsFreeDriveModeUnlocked = 1;
-		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter FreeDrive", "tap LevelSelect.StartLevel Day", "wait 1");
+		StartLevel("FreeDrive");
 		Assert.True(SceneLoaded("Level_0_Freedrive") && SceneLoaded("StarSpawn"));
-		ReadyToDrive();
 		Run("trigger enter CoinGate1Zone", "trigger exit CoinGate1Zone", "trigger enter CoinGate1Zone");
 		Assert.Equal(2 * RALVENIXGameConstants.FreeDriveCoins, Coins);
 		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
@@ -195,16 +215,11 @@ public class DrivingAndParkingTests : GameTest
 		Run("wait " + (GameConstants.StarSelfDestructTime + GameConstants.StarsRespawnTime + 0.5f));
 		Assert.NotNull(StarSpawner.starSpawn.spawnedStars[0]);
 		Assert.NotSame(star, StarSpawner.starSpawn.spawnedStars[0]);
-		// city gate
-		SceneManagerLoad("FreeDriveCity1");
-		Run("trigger enter CityGate", "wait 2");
-		Assert.False(SceneLoaded("FreeDriveCity1"));
-		Assert.True(SceneLoaded("FreeDriveCity2"));
-	}
-
-	static void SceneManagerLoad(string scene)
-	{
-		UnityEngine.SceneManagement.SceneManager.LoadScene(scene, UnityEngine.SceneManagement.LoadSceneMode.Additive);
+		// the city gate loads the next city section (the start loads none), under the Loader for a moment
+		Run("trigger enter CityGate", "wait 0.5");
+		Assert.True(SceneLoaded("Loader") && !SceneLoaded("FreeDriveCity2"));
+		Run("wait 1.5");
+		Assert.True(SceneLoaded("FreeDriveCity2") && !SceneLoaded("Loader"));
 	}
 
 	[Fact]
@@ -212,15 +227,15 @@ public class DrivingAndParkingTests : GameTest
 	{
 		// multi-car level 5 brings its own cars: each checkpoint hands over to the next one
 		Boot();
-		Run("tap LevelDataManager.RestartLevel 5", "wait 3", "touch");
+		StartOfferedLevel(5);
 		Assert.Equal("Car1", Gm.myCar.name);
 		Run("trigger enter Spot1Zone");
 		Assert.Equal("Car2", Gm.myCar.name);
 
 		// time trial level 3: once the level's car is parked, its second car takes over and parks in the last spot
 		Boot();
-		Run("tap LevelDataManager.RestartLevel 3", "wait 3", "touch",
-			"trigger enter Spot1Zone1", "trigger enter Spot1Zone2", "trigger enter Spot1Zone3", "trigger enter Spot1Zone4", "wait 0.5");
+		StartOfferedLevel(3);
+		Run("trigger enter Spot1Zone1", "trigger enter Spot1Zone2", "trigger enter Spot1Zone3", "trigger enter Spot1Zone4", "wait 0.5");
 		Assert.Equal("TrialTaxi", Gm.myCar.name);
 		Assert.True(Gm.myCar.gameObject.activeSelf);
 		Run("trigger enter Spot2Zone1", "trigger enter Spot2Zone2", "trigger enter Spot2Zone3", "trigger enter Spot2Zone4", "wait 0.5");

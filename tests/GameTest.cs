@@ -31,14 +31,15 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// From the title screen, starts a level as a player does: the chapter's tile (License, or Academy and FreeDrive
+	/// From the title screen (or the open License map), starts a level as a player does: the chapter's tile (License, or Academy and FreeDrive
 	/// through their lock), the map's level ("Day" in free drive), the level's popup and the tutorial when they show,
 	/// then the intro pages and control panel when they show, and the first touch. Returns what it printed.
 	/// </summary>
 	protected string StartLevel(string chapter = "License", int level = 1)
 	{
-		string output = Run("tap Intro.TapToContinue", chapter == "License" ? "tap ChapterSelect.OpenChapter License" : "tap ChapterUnlock.OpenChapter " + chapter,
-			"tap LevelSelect.StartLevel " + (chapter == "FreeDrive" ? "Day" : "Level_1_" + level));
+		string output = chapter == "License" && SceneLoaded("LevelSelectLicenseTest") ? "" : Run("tap Intro.TapToContinue",
+			chapter == "License" ? "tap ChapterSelect.OpenChapter License" : "tap ChapterUnlock.OpenChapter " + chapter);
+		output += Run("tap LevelSelect.StartLevel " + (chapter == "FreeDrive" ? "Day" : "Level_1_" + level));
 		if (chapter == "License") output += Run("tap LevelSelect.BeginCrazyTownLevel");
 		if (SceneLoaded("CrazyTutorial")) output += Run("tap CrazyTutorial.StartGame");
 		output += Run("wait 3");

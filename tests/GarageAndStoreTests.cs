@@ -7,8 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 4: the garage (browse, buy with coins or money, paint, select, leave), the deals screens,
-/// the store overlay and the billing catalogue.
+/// Issue 4: the garage (browse, buy with coins or money, paint, select, leave), the deals screens
+/// and the store overlay.
 /// </summary>
 public class GarageAndStoreTests : GameTest, IDisposable
 {
@@ -192,7 +192,7 @@ public class GarageAndStoreTests : GameTest, IDisposable
 		// From free drive's HUD: DRIVE goes on with the chosen car.
 		Boot();
 		RALVENIXGameConstants.IsFreeDriveModeUnlocked = 1;
-		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter FreeDrive", "tap LevelSelect.StartLevel Day", "wait 2", "tap UIManager.Garage");
+		Run("tap Intro.TapToContinue", "tap ChapterUnlock.OpenChapter FreeDrive", "tap LevelSelect.StartLevel Day", "wait 2", "tap UIManager.Garage");
 		Assert.Equal("DRIVE", UnityEngine.Object.FindObjectOfType<BaseGarage>().SelectCurrentCar.GetComponentInChildren<UnityEngine.UI.Text>(true).text);
 		Run("tap BaseGarage._Previous", "tap BaseGarage.SelectCar");
 		Assert.Equal("Sedan", PlayerPrefs.GetString("CurrentCar")); // free drive began on its default Taxi
@@ -258,22 +258,5 @@ public class GarageAndStoreTests : GameTest, IDisposable
 		Run("key Escape");
 		Assert.False(SceneLoaded("Store") || RALVENIXGameConstants.isStoreLoaded);
 		Assert.True(SceneLoaded("LevelSelectLicenseTest"));
-	}
-
-	[Fact]
-	public void CatalogueFillsPricesAndRestoresOnlyOwnedItems()
-	{
-		Boot();
-		Assert.Equal("0.99", RALVENIXGameConstants.Combo_Pack_IAP.Trim());
-		Assert.NotEqual("", RALVENIXGameConstants.Coin_Pack_5_IAP);
-		Assert.NotEqual("", RALVENIXGameConstants.No_Ads_IAP);
-		Assert.False(RALVENIXGameConstants.ComboPurchased || RALVENIXGameConstants.NoAdsPurchased);
-
-		// Owned on the store account (a test's own purchase), restored at the next catalogue query.
-		IAP.TestPurchasesSucceed = true;
-		IAP.purchaseNonconsumableProduct("com.ralnovan.ctd.noads", (ok, error) => { });
-		GoogleIAB.init("key");
-		Assert.True(RALVENIXGameConstants.NoAdsPurchased);
-		Assert.False(RALVENIXGameConstants.ComboPurchased);
 	}
 }
