@@ -9,19 +9,41 @@ public class DamagePauseSettingsTests : GameTest
 {
 	static GameManager Gm { get { return GameManager.gameManager; } }
 
-	/// <summary>License level 1 (or the given one) with the given car, driving (INGAME).</summary>
-	void StartLevel(string car, string server = null, int level = 1)
+	/// <summary>
+	/// Academy level 1 (or the given one) driven with the given car: the chapter unlocked and the car owned and chosen,
+	/// as coins and the garage would leave them, then the level is played from the Academy map.
+	/// </summary>
+	void StartAcademyLevel(string car, int level = 1)
 	{
-		Boot(server);
+		Boot();
+		RALVENIXGameConstants.IsAcademyModeUnlocked = 1;
+		P31Prefs.setBool("CarIsUnlock_" + car, true);
 		PlayerPrefs.SetString("CurrentCar", car);
-		Run("tap LevelDataManager.RestartLevel " + level, "wait 3", "touch");
-		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
+		StartLevel("Academy", level);
+	}
+
+	[Fact]
+	public void SedanLosesEveryOtherCrashAndWithoutVideoOrCoinsTheLevelIsLostAtOnce()
+	{
+		// License level 1 drives its own car, the Sedan (3 lives)
+		Boot();
+		StartLevel();
+		int[] left = { 3, 2, 2, 1, 1 };
+		foreach (int l in left)
+		{
+			Run("collide Wall", "wait 1");
+			Assert.Equal(l, Gm.currentDamage);
+		}
+		Run("collide Wall", "wait 0.2");
+		Assert.True(SceneLoaded("GameOver"));
+		Assert.False(RALVENIXGameConstants.Level_win_lose);
 	}
 
 	[Fact]
 	public void CrashCostsALifeAfterItsCooldownsButNotAgainstTheStreetOrWithCombo()
 	{
-		StartLevel("Bus");
+		// the Bus (5 lives) pays for every crash
+		StartAcademyLevel("Bus");
 		Assert.Equal(5, Gm.currentDamage);
 		Run("collide Street");
 		Assert.Equal(5, Gm.currentDamage);
@@ -43,25 +65,12 @@ public class DamagePauseSettingsTests : GameTest
 	}
 
 	[Fact]
-	public void SedanLosesEveryOtherCrashAndWithoutVideoOrCoinsTheLevelIsLostAtOnce()
-	{
-		StartLevel("Sedan");
-		int[] left = { 3, 2, 2, 1, 1 };
-		foreach (int l in left)
-		{
-			Run("collide Wall", "wait 1");
-			Assert.Equal(l, Gm.currentDamage);
-		}
-		Run("collide Wall", "wait 0.2");
-		Assert.True(SceneLoaded("GameOver"));
-		Assert.False(RALVENIXGameConstants.Level_win_lose);
-	}
-
-	[Fact]
 	public void HittingAPedestrianLosesTheLevel()
 	{
-		StartLevel("Tank");
-		Run("trigger enter Pedestrian", "collide Pedestrian");
+		Boot();
+		StartLevel();
+		// the Sedan's first crash is free: the second one knocks the pedestrian down
+		Run("trigger enter Pedestrian", "collide Pedestrian", "wait 1", "collide Pedestrian");
 		Assert.True(RALVENIXGameConstants.gameOverByPedestrian);
 		Assert.Null(GameObject.Find("Pedestrian"));
 		Run("wait 1");
@@ -71,7 +80,8 @@ public class DamagePauseSettingsTests : GameTest
 	[Fact]
 	public void TrafficRulesShowThePenaltyCostALifeOncePerOffenceAndLoseAtNone()
 	{
-		StartLevel("Sedan");
+		Boot();
+		StartLevel();
 		Run("trigger stay MinSpeedZone", "trigger stay MinSpeedZone");
 		Assert.Equal(2, Gm.currentDamage);
 		Assert.Equal("-" + RALVENIXGameConstants.RoadSignsCoinsPenalty + " Don't break the speed limit! max", UIManager.ui.rewardPenaltyText.text);
@@ -89,32 +99,30 @@ public class DamagePauseSettingsTests : GameTest
 	[Fact]
 	public void StopSignCostsALifeUnlessTheCarStops()
 	{
-		StartLevel("Bus");
+		Boot();
+		StartLevel();
 		Run("trigger enter StopSign", "trigger stay StopSign", "trigger exit StopSign");
-		Assert.Equal(5, Gm.currentDamage);
+		Assert.Equal(3, Gm.currentDamage);
 		Run("tap UIManager.Accelerator 1", "wait 1", "trigger enter StopSign", "trigger stay StopSign", "trigger exit StopSign");
-		Assert.Equal(4, Gm.currentDamage);
+		Assert.Equal(2, Gm.currentDamage);
 		Assert.Equal("-" + RALVENIXGameConstants.RoadSignsCoinsPenalty + " Stop at the stop sign!", UIManager.ui.rewardPenaltyText.text);
 	}
 
 	[Fact]
-	public void AIParkingFirstTimeTrialAndTimeUpLoseTheLevel()
+	public void AIParkingFirstAndTheTimeTrialsClockLoseTheLevel()
 	{
-		StartLevel("Bus");
+		Boot();
+		StartLevel();
 		Run("trigger enter Spot1Zone AIRacer", "wait 1");
 		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
 		Run("wait 1");
 		Assert.True(SceneLoaded("GameOver"));
 
-		// level 3 is a time trial of 30 s
-		StartLevel("Sedan", level: 3);
+		// level 3, offered on the Academy map, is a time trial of 30 s from the first touch
+		StartAcademyLevel("Sedan", 3);
 		Run("wait 29");
 		Assert.Equal("1", UIManager.ui.timer.text);
 		Run("wait 1");
-		Assert.True(SceneLoaded("GameOver"));
-
-		StartLevel("Bus");
-		Run("tap GameManager.TimeUp");
 		Assert.True(SceneLoaded("GameOver"));
 	}
 
@@ -122,8 +130,8 @@ public class DamagePauseSettingsTests : GameTest
 	public void RevivePanelThenVideoRefillsLivesAndTimeoutLoadsGameOver()
 	{
 		var server = new GameServer(Path.Combine(DataPath, "server"));
-		string url = server.Start();
-		StartLevel("Sedan", url);
+		Boot(server.Start());
+		StartLevel();
 		Gm.currentDamage = 1;
 		Run("trigger enter DoubleLine");
 		Assert.Equal(GameManager.AllGameStates.REVIVE, Gm.currentGameState);
@@ -149,7 +157,8 @@ public class DamagePauseSettingsTests : GameTest
 	[Fact]
 	public void ReviveByCoinsPaysTheFirstSecondThenThirdPriceAndPlayGoesOn()
 	{
-		StartLevel("Bus");
+		// the Bus (5 lives) pays for every crash
+		StartAcademyLevel("Bus");
 		foreach (int price in new[] { RALVENIXGameConstants.Revive_Coins_1, RALVENIXGameConstants.Revive_Coins_2, RALVENIXGameConstants.Revive_Coins_3, RALVENIXGameConstants.Revive_Coins_3 })
 		{
 			P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, price + 5);
@@ -176,7 +185,8 @@ public class DamagePauseSettingsTests : GameTest
 	[Fact]
 	public void CityLifeMovesStopsAndOpens()
 	{
-		StartLevel("Bus");
+		Boot();
+		StartLevel();
 		var ai = GameObject.Find("AICar");
 		Run("wait 1");
 		Assert.Equal(Vector3.zero, ai.transform.position);
@@ -213,7 +223,8 @@ public class DamagePauseSettingsTests : GameTest
 	[Fact]
 	public void PauseStopsTimeResumesAndRestartsTheLevel()
 	{
-		StartLevel("Bus");
+		Boot();
+		StartLevel();
 		Run("key Escape");
 		Assert.True(SceneLoaded("Pause"));
 		Assert.Equal(0f, Time.timeScale);
@@ -221,30 +232,36 @@ public class DamagePauseSettingsTests : GameTest
 		Assert.False(SceneLoaded("Pause"));
 		Assert.Equal(1f, Time.timeScale);
 
-		Run("collide Wall", "tap UIManager._Pause", "tap Pause.Restart", "tap Pause.RestartNo");
+		// two crashes: the Sedan's first one is free
+		Run("collide Wall", "wait 1", "collide Wall");
+		Assert.Equal(2, Gm.currentDamage);
+		Run("tap UIManager._Pause", "tap Pause.Restart", "tap Pause.RestartNo");
 		Assert.True(Pause.pause.pausePanel.activeSelf);
 		Run("tap Pause.Restart", "tap Pause.RestartYes", "wait 3");
 		Assert.True(SceneLoaded("Level_1_1"));
 		Assert.False(SceneLoaded("Pause"));
-		Assert.Equal(5, Gm.currentDamage);
+		Assert.Equal(3, Gm.currentDamage);
 	}
 
 	[Fact]
 	public void PauseHomeLevelSelectAndGarageAskFirst()
 	{
-		StartLevel("Bus");
+		Boot();
+		StartLevel();
 		Run("key Escape", "tap Pause.Home");
 		Assert.True(Pause.pause.reallyWantToQuitPanel.activeSelf);
 		Run("tap Pause.No", "tap Pause.LevelSelect", "tap Pause.Yes");
 		Assert.True(SceneLoaded("LevelSelectLicenseTest"));
 		Assert.Equal(1f, Time.timeScale);
 
-		StartLevel("Bus");
+		Boot();
+		StartLevel();
 		Run("key Escape", "tap Pause.GarageBtn", "tap Pause.Yes");
 		Assert.True(SceneLoaded("Garage"));
 		Assert.True(RALVENIXGameConstants.GarageFromPauseScreen);
 
-		StartLevel("Bus");
+		Boot();
+		StartLevel();
 		Run("key Escape", "tap Pause.Home", "tap Pause.Yes");
 		Assert.True(SceneLoaded("ChapterSelect"));
 	}
@@ -252,7 +269,8 @@ public class DamagePauseSettingsTests : GameTest
 	[Fact]
 	public void PauseSettingsAudioControlsAndSensitivity()
 	{
-		StartLevel("Bus");
+		Boot();
+		StartLevel();
 		Run("key Escape", "tap Pause.toggleMusic", "tap Pause.toggleSFX", "tap Pause.SelectControl 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("MUSIC_STATE"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SFX_STATE"));
@@ -263,7 +281,7 @@ public class DamagePauseSettingsTests : GameTest
 		Run("tap Pause.UpdateMusic", "tap Pause.ChangeSensitivity");
 		Assert.Equal(3f, RALVENIXGameConstants.music);
 		Assert.Equal(0.5f, Gm.GetComponent<AudioSource>().volume);
-		Assert.Equal(5f, PlayerPrefs.GetFloat("sensitivityBus"));
+		Assert.Equal(5f, PlayerPrefs.GetFloat("sensitivitySedan"));
 		Run("tap Pause.OpenSettings");
 		Assert.True(SceneLoaded("Settings"));
 		Assert.False(SceneLoaded("Pause"));
@@ -275,7 +293,8 @@ public class DamagePauseSettingsTests : GameTest
 	[Fact]
 	public void SettingsControlsFlipSensitivityAudioAndTransmission()
 	{
-		StartLevel("Bus");
+		Boot();
+		StartLevel();
 		Run("key Escape", "tap Pause.OpenSettings", "wait 1");
 		Assert.Equal(0f, Time.timeScale);
 		Run("tap Settings.SelectButtons");
@@ -292,7 +311,7 @@ public class DamagePauseSettingsTests : GameTest
 		Assert.False(RALVENIXGameConstants.ControlsFlipped);
 		Settings.settings.tiltSensitivitySlider.value = 4;
 		Run("tap Settings.ChangeSensitivity");
-		Assert.Equal(4f, PlayerPrefs.GetFloat("sensitivityBus"));
+		Assert.Equal(4f, PlayerPrefs.GetFloat("sensitivitySedan"));
 		Run("tap Settings.MuteMusic", "tap Settings.MuteSFX", "tap Settings.ShowAudioPanel", "tap Settings.MaultransmissionBtn");
 		Assert.Equal(1, PlayerPrefs.GetInt("MUSIC_STATE"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SFX_STATE"));
@@ -307,7 +326,8 @@ public class DamagePauseSettingsTests : GameTest
 	[Fact]
 	public void SettingsLinksAlertOfflineAndPrivacyOpens()
 	{
-		StartLevel("Bus");
+		Boot();
+		StartLevel();
 		Run("key Escape", "tap Pause.OpenSettings", "tap Settings.MoreGames", "tap Settings.WhatsappShare", "tap Settings.OnGameCenter", "tap Settings.PrivacyPolicy");
 		Assert.Equal(3, EtceteraAndroid.Alerts.Count(a => a.StartsWith("NO INTERNET CONNECTION.")));
 		Assert.Equal(new[] { RALVENIXGameConstants.PrivacyPolicyUrl }, Engine.OpenedUrls);

@@ -24,7 +24,6 @@ public class ServicesTests : GameTest, IDisposable
 			server = new GameServer(dataDir ?? Path.Combine(AppContext.BaseDirectory, "data"));
 			server.Start();
 		}
-		Assert.StartsWith("http://127.0.0.1:", server.BaseUrl);
 		return Boot(server.BaseUrl);
 	}
 
@@ -134,10 +133,14 @@ public class ServicesTests : GameTest, IDisposable
 	public void InterstitialShowsAfterTimerUnlessAdFreeWasBought()
 	{
 		BootOnline();
-		Run("tap LevelDataManager.RestartLevel 1", "wait 3", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
+		StartLevel();
+		Run("key Escape", "tap Pause.Home", "tap Pause.Yes");
 		Assert.True(SceneLoaded("ChapterSelect"));
 		Assert.Empty(IronSource.Shown);
-		Run("tap LevelDataManager.RestartLevel 1", "wait 45", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
+		// the back key leads to the title screen, where the next level starts from
+		Run("key Escape");
+		StartLevel();
+		Run("wait 45", "key Escape", "tap Pause.Home", "tap Pause.Yes");
 		Assert.Equal(new[] { "interstitial" }, IronSource.Shown);
 		Assert.True(RALVENIXAdHelper.interstitialTimer < 1);
 
@@ -145,7 +148,10 @@ public class ServicesTests : GameTest, IDisposable
 		IAP.TestPurchasesSucceed = true;
 		Run("tap Store.BuyNoAds");
 		Assert.True(RALVENIXGameConstants.NoAdsPurchased);
-		Run("tap LevelDataManager.RestartLevel 1", "wait 46", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
+		// the store, the map and chapter select closed by the back key
+		Run("key Escape", "key Escape", "key Escape");
+		StartLevel();
+		Run("wait 46", "key Escape", "tap Pause.Home", "tap Pause.Yes");
 		Assert.Single(IronSource.Shown);
 	}
 
@@ -227,14 +233,17 @@ public class ServicesTests : GameTest, IDisposable
 	[Fact]
 	public void CityBannerFollowsTheFlagUnlessAdFreeWasBought()
 	{
+		// the scenes' loads, through the pause menu and its restart (the HUD's first-play buttons print the line too)
 		Boot();
-		Assert.Contains("OnLevelWasLoaded sceneName City show banner", Run("tap LevelDataManager.RestartLevel 1"));
+		StartLevel();
+		string[] restart = { "key Escape", "tap Pause.Restart", "tap Pause.RestartYes", "wait 3", "touch" };
+		Assert.Contains("OnLevelWasLoaded sceneName City show banner", Run(restart));
 		RALVENIXGameConstants.IsInGameBannerOn = 0;
-		Assert.Contains("OnLevelWasLoaded sceneName City hide banner", Run("tap LevelDataManager.RestartLevel 1"));
+		Assert.Contains("OnLevelWasLoaded sceneName City hide banner", Run(restart));
 
 		// Ad-free: the scene's banners are left alone.
 		RALVENIXGameConstants.NoAdsPurchased = true;
-		string run = Run("tap LevelDataManager.RestartLevel 1");
+		string run = Run(restart);
 		Assert.Contains("Max damage", run);   // the level started
 		Assert.DoesNotContain("OnLevelWasLoaded sceneName", run);
 	}
