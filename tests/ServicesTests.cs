@@ -133,10 +133,11 @@ public class ServicesTests : GameTest, IDisposable
 	public void InterstitialShowsAfterTimerUnlessAdFreeWasBought()
 	{
 		BootOnline();
-		Run("tap LevelDataManager.RestartLevel 1", "wait 3", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
+		// The timer counts FixedUpdate time: 40 s of play are short of the served 45 s.
+		Run("tap LevelDataManager.RestartLevel 1", "wait 40", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
 		Assert.True(SceneLoaded("ChapterSelect"));
 		Assert.Empty(IronSource.Shown);
-		Run("tap LevelDataManager.RestartLevel 1", "wait 45", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
+		Run("tap LevelDataManager.RestartLevel 1", "wait 5", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
 		Assert.Equal(new[] { "interstitial" }, IronSource.Shown);
 		Assert.True(RALVENIXAdHelper.interstitialTimer < 1);
 

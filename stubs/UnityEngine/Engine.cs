@@ -121,12 +121,15 @@ namespace UnityEngine
 					if (!mb.destroyed && mb.awoken && !mb.go.IsAsset && mb.go.activeInHierarchy) Call(mb, "OnApplicationFocus", true);
 			}
 
-			fixedAccumulator += Time.deltaTime;
+			float frameDelta = Time.deltaTime;
+			fixedAccumulator += frameDelta;
 			while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
+				Time.deltaTime = Time.fixedDeltaTime; // as in Unity, FixedUpdate reads the fixed step
 				Broadcast("FixedUpdate");
 			}
+			Time.deltaTime = frameDelta;
 			Broadcast("Update");
 
 			foreach (Coroutine co in Running.ToArray())

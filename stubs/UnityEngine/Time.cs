@@ -6,7 +6,7 @@ namespace UnityEngine
 		static float scale = 1f, levelLoadTime;
 
 		public static float time { get; private set; }
-		public static float deltaTime { get; private set; }
+		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
