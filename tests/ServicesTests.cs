@@ -132,6 +132,12 @@ public class ServicesTests : GameTest, IDisposable
 	[Fact]
 	public void InterstitialShowsAfterTimerUnlessAdFreeWasBought()
 	{
+		// Offline no interstitial loads, past the built-in 60 s too.
+		Boot();
+		Run("tap LevelDataManager.RestartLevel 1", "wait 61", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");
+		Assert.True(SceneLoaded("ChapterSelect"));
+		Assert.Empty(IronSource.Shown);
+
 		BootOnline();
 		// The timer counts FixedUpdate time: 40 s of play are short of the served 45 s.
 		Run("tap LevelDataManager.RestartLevel 1", "wait 40", "touch", "key Escape", "tap Pause.Home", "tap Pause.Yes");

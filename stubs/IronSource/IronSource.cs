@@ -1,4 +1,4 @@
-// Stand-in for the ironSource ads SDK (IronSource.Agent, IronSourceEvents, IronSourceAdUnits, IronSourceError, IronSourcePlacement): after init a rewarded video is available (while online), after loadInterstitial an interstitial is ready, and showing one raises the SDK's own events at once.
+// Stand-in for the ironSource ads SDK (IronSource.Agent, IronSourceEvents, IronSourceAdUnits, IronSourceError, IronSourcePlacement): after init a rewarded video is available (while online), after loadInterstitial an interstitial is ready (while online; offline the load fails), and showing one raises the SDK's own events at once.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -65,13 +65,19 @@ public class IronSource
 
 	public void loadInterstitial()
 	{
-		interstitialReady = true;
+		interstitialReady = Engine.Online;
+		if (!interstitialReady)
+		{
+			if (IronSourceEvents.onInterstitialAdLoadFailedEvent != null)
+				IronSourceEvents.onInterstitialAdLoadFailedEvent(new IronSourceError(520, "No Internet connection"));
+			return;
+		}
 		Engine.Output("[Ads] interstitial ready");
 		if (IronSourceEvents.onInterstitialAdReadyEvent != null)
 			IronSourceEvents.onInterstitialAdReadyEvent();
 	}
 
-	public bool isInterstitialReady() { return interstitialReady; }
+	public bool isInterstitialReady() { return interstitialReady && Engine.Online; }
 
 	public void showInterstitial()
 	{
