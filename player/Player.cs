@@ -127,7 +127,7 @@ public class Player
 				case "tilt": Engine.Tilt(Num(a1)); break;
 				case "wait": Engine.Run(Num(a1)); act = false; break;
 				case "trigger": Trigger(a1, a2.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries)); break;
-				case "collide": Contact(a1, o => Engine.Collide(Car(), o, new Vector3(0, 0, a2 != null ? Num(a2) : 10f))); break;
+				case "collide": Contact(a1, o => Engine.Collide(Car(), o)); break;
 				case "alert": Prime31.EtceteraAndroid.NextAlertButton = a1; break;
 				case "show": Show(); act = false; break;
 				case "prefs": Prefs(a1); act = false; break;

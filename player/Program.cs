@@ -6,7 +6,7 @@
 //   tilt X                    set Input.acceleration.x
 //   wait SECONDS              run the game for that many simulated seconds
 //   trigger enter|stay|exit NAME   the player's car enters/stays in/leaves the trigger of object NAME
-//   collide NAME [SPEED]      the player's car hits object NAME
+//   collide NAME              the player's car hits object NAME
 //   alert BUTTON              the button the next alert answers with
 //   show                      loaded scenes (active marked) and the visible texts
 //   prefs KEY                 a stored PlayerPrefs value

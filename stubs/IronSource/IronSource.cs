@@ -58,7 +58,7 @@ public class IronSource
 		if (IronSourceEvents.onRewardedVideoAdEndedEvent != null)
 			IronSourceEvents.onRewardedVideoAdEndedEvent();
 		if (IronSourceEvents.onRewardedVideoAdRewardedEvent != null)
-			IronSourceEvents.onRewardedVideoAdRewardedEvent(new IronSourcePlacement("DefaultRewardedVideo", "Virtual Item", 1));
+			IronSourceEvents.onRewardedVideoAdRewardedEvent(new IronSourcePlacement());
 		if (IronSourceEvents.onRewardedVideoAdClosedEvent != null)
 			IronSourceEvents.onRewardedVideoAdClosedEvent();
 	}
@@ -140,22 +140,4 @@ public class IronSourceError
 	public override string ToString() { return code + " : " + description; }
 }
 
-public class IronSourcePlacement
-{
-	string placementName;
-	string rewardName;
-	int rewardAmount;
-
-	public IronSourcePlacement(string placementName, string rewardName, int rewardAmount)
-	{
-		this.placementName = placementName;
-		this.rewardName = rewardName;
-		this.rewardAmount = rewardAmount;
-	}
-
-	public string getPlacementName() { return placementName; }
-
-	public string getRewardName() { return rewardName; }
-
-	public int getRewardAmount() { return rewardAmount; }
-}
+public class IronSourcePlacement { }

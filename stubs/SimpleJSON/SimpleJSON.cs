@@ -20,43 +20,20 @@ namespace SimpleJSON
 		static readonly JsonSerializerOptions textOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 		public virtual JSONNode this[string aKey] { get { return new JSONLazyCreator(); } set { } }
-		public virtual JSONNode this[int aIndex] { get { return null; } set { } }
-		public virtual string Value { get { return ""; } set { } }
-		public virtual int Count { get { return 0; } }
-		public virtual IEnumerable<string> Keys { get { yield break; } }
+		public virtual string Value { get { return ""; } }
 
-		public virtual double AsDouble
+		public virtual int AsInt
 		{
 			get
 			{
 				double v;
-				return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0.0;
+				return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? (int)v : 0;
 			}
 		}
-
-		public virtual int AsInt { get { return (int)AsDouble; } }
-		public virtual float AsFloat { get { return (float)AsDouble; } }
-
-		public virtual bool AsBool
-		{
-			get
-			{
-				bool v;
-				return bool.TryParse(Value, out v) ? v : !string.IsNullOrEmpty(Value);
-			}
-		}
-
-		public JSONArray AsArray { get { return this as JSONArray; } }
-		public JSONObject AsObject { get { return this as JSONObject; } }
 
 		public static implicit operator string(JSONNode d)
 		{
 			return d == null ? null : d.Value;
-		}
-
-		public static implicit operator JSONNode(string s)
-		{
-			return s == null ? (JSONNode)new JSONNull() : new JSONString(s);
 		}
 
 		public static bool operator ==(JSONNode a, object b)
@@ -132,9 +109,6 @@ namespace SimpleJSON
 			set { dict[aKey] = value ?? new JSONNull(); }
 		}
 
-		public override int Count { get { return dict.Count; } }
-		public override IEnumerable<string> Keys { get { return dict.Keys; } }
-
 		internal override void Write(StringBuilder b)
 		{
 			b.Append('{');
@@ -154,20 +128,6 @@ namespace SimpleJSON
 	public class JSONArray : JSONNode
 	{
 		readonly List<JSONNode> list = new List<JSONNode>();
-
-		public override JSONNode this[int aIndex]
-		{
-			get { return aIndex < 0 || aIndex >= list.Count ? new JSONLazyCreator() : list[aIndex]; }
-			set
-			{
-				if (aIndex < 0 || aIndex >= list.Count)
-					list.Add(value);
-				else
-					list[aIndex] = value;
-			}
-		}
-
-		public override int Count { get { return list.Count; } }
 
 		public void Add(JSONNode aItem) { list.Add(aItem ?? new JSONNull()); }
 
@@ -190,7 +150,7 @@ namespace SimpleJSON
 
 		public JSONString(string aData) { data = aData; }
 
-		public override string Value { get { return data; } set { data = value; } }
+		public override string Value { get { return data; } }
 
 		internal override void Write(StringBuilder b) { b.Append(Quote(data)); }
 	}
@@ -203,7 +163,7 @@ namespace SimpleJSON
 
 		public override string Value { get { return data.ToString("R", CultureInfo.InvariantCulture); } }
 
-		public override double AsDouble { get { return data; } }
+		public override int AsInt { get { return (int)data; } }
 
 		internal override void Write(StringBuilder b) { b.Append(Value); }
 	}
@@ -215,8 +175,6 @@ namespace SimpleJSON
 		public JSONBool(bool aData) { data = aData; }
 
 		public override string Value { get { return data ? "true" : "false"; } }
-
-		public override bool AsBool { get { return data; } }
 
 		internal override void Write(StringBuilder b) { b.Append(Value); }
 	}

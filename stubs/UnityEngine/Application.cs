@@ -4,21 +4,15 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum RuntimePlatform { OSXEditor = 0, Android = 11 }
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum LogType { }
 
 	public static class Application
 	{
-		public delegate void LogCallback(string condition, string stackTrace, LogType type);
-
-		public static event LogCallback logMessageReceived;
-
-		internal static void ResetAll() { logMessageReceived = null; targetFrameRate = -1; }
-
-		internal static void RaiseLog(string condition, LogType type) { logMessageReceived?.Invoke(condition, "", type); }
+		internal static void ResetAll() { targetFrameRate = -1; }
 
 		public static int targetFrameRate = -1;
 
@@ -34,16 +28,6 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
-		public static bool isEditor { get { return false; } }
-
-		public static bool isMobilePlatform { get { return true; } }
-
-		public static string version { get { return "1.0"; } }
-
-		public static string identifier { get { return "com.example.parking"; } }
-
-		public static string bundleIdentifier { get { return identifier; } }
-
 		public static void OpenURL(string url)
 		{
 			Engine.OpenedUrls.Add(url);
@@ -58,8 +42,6 @@ namespace UnityEngine
 		}
 
 		public static int loadedLevel { get { return SceneManager.GetActiveScene().buildIndex; } }
-
-		public static string loadedLevelName { get { return SceneManager.GetActiveScene().name; } }
 
 		public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
 

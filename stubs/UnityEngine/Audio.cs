@@ -4,34 +4,26 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public AudioClip() { name = ""; }
-		public float length { get; set; }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public float spatialBlend { get; set; }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		/// <summary>True from Play until Stop or Pause (the clip is not timed).</summary>
+		/// <summary>True from Play until Stop (the clip is not timed).</summary>
 		public bool isPlaying { get; private set; }
 		/// <summary>Stand-in only: the clip given to the last PlayOneShot.</summary>
 		public AudioClip lastOneShot { get; private set; }
 
 		public void Play() { if (clip != null) isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void UnPause() { if (clip != null) isPlaying = true; }
 		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
 	}
 
 	public class AudioListener : Behaviour
 	{
 		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 }

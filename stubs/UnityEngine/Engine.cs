@@ -207,10 +207,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>OnCollisionEnter(Collision) on both.</summary>
-		public static void Collide(GameObject a, GameObject b, Vector3 relativeVelocity)
+		public static void Collide(GameObject a, GameObject b)
 		{
-			SendContact(a, "OnCollisionEnter", new Collision(b, relativeVelocity));
-			SendContact(b, "OnCollisionEnter", new Collision(a, relativeVelocity));
+			SendContact(a, "OnCollisionEnter", new Collision(b));
+			SendContact(b, "OnCollisionEnter", new Collision(a));
 		}
 
 		static Collider ColliderOf(GameObject g)
@@ -438,7 +438,6 @@ namespace UnityEngine
 			while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
 			string text = e.GetType().Name + ": " + e.Message;
 			Output?.Invoke(text + "\n" + (mb != null ? mb.GetType().Name : "?") + "." + method + " ()" + FirstFrame(e));
-			Application.RaiseLog(text, LogType.Exception);
 		}
 
 		static string FirstFrame(Exception e)

@@ -1,11 +1,9 @@
-// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent listener lists.
+// Stand-in for UnityEngine.Events: the UnityAction delegate and UnityEvent listener lists.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 	public class UnityEvent
 	{
@@ -14,8 +12,6 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 
 		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-
-		public void RemoveAllListeners() { listeners.Clear(); }
 
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
 	}

@@ -34,8 +34,6 @@ namespace UnityEngine
 
 		public string tag { get { return tagName; } set { tagName = value ?? "Untagged"; } }
 
-		public bool CompareTag(string tag) { return tagName == tag; }
-
 		public bool activeSelf { get { return activeSelfFlag; } }
 
 		public bool activeInHierarchy
@@ -47,8 +45,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-
-		public Scene scene { get { return SceneManager.SceneFromHandle(tr.root.go.sceneHandle); } }
 
 		internal bool IsAsset { get { return tr.root.go.sceneHandle == SceneManager.AssetHandle; } }
 
@@ -87,13 +83,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in ComponentList)
-				if (c.GetType().Name == type && !c.destroyed) return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
 
 		public Component[] GetComponents(Type type)
@@ -104,11 +93,7 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
 		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
@@ -189,14 +174,6 @@ namespace UnityEngine
 			foreach (GameObject g in Engine.LiveObjects())
 				if (g.tagName == tag) return g;
 			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var list = new List<GameObject>();
-			foreach (GameObject g in Engine.LiveObjects())
-				if (g.tagName == tag) list.Add(g);
-			return list.ToArray();
 		}
 	}
 }

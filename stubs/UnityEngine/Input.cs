@@ -5,23 +5,7 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		RightShift = 303, LeftShift = 304, Menu = 319, Mouse0 = 323, Mouse1, Mouse2
-	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-	public struct Touch
-	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
-		public TouchPhase phase { get; set; }
+		Escape = 27, A = 97, F = 102, H = 104, M = 109, O = 111, P = 112, S = 115, W = 119, LeftShift = 304, Mouse0 = 323
 	}
 
 	public static class Input
@@ -30,14 +14,13 @@ namespace UnityEngine
 		internal static readonly List<Vector2> pendingTouches = new List<Vector2>();
 		internal static float tiltX;
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		static Touch[] current = new Touch[0];
 		static Vector2 mouse;
 
 		internal static void ResetAll()
 		{
 			pendingKeys.Clear(); pendingTouches.Clear();
 			down.Clear(); held.Clear(); up.Clear();
-			current = new Touch[0];
+			touchCount = 0;
 			mouse = new Vector2(0f, 0f);
 			tiltX = 0f;
 		}
@@ -54,11 +37,11 @@ namespace UnityEngine
 			if (pendingTouches.Count > 0)
 			{
 				mouse = pendingTouches[0];
-				current = new[] { new Touch { fingerId = 0, position = mouse, phase = TouchPhase.Began, tapCount = 1 } };
+				touchCount = 1;
 				down.Add(KeyCode.Mouse0); held.Add(KeyCode.Mouse0); up.Remove(KeyCode.Mouse0);
 				pendingTouches.RemoveAt(0);
 			}
-			else current = new Touch[0];
+			else touchCount = 0;
 		}
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
@@ -75,11 +58,7 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return new Vector3(mouse.x, mouse.y, 0f); } }
 
-		public static int touchCount { get { return current.Length; } }
-
-		public static Touch GetTouch(int index) { return current[index]; }
-
-		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
+		public static int touchCount { get; private set; }
 
 		public static Vector3 acceleration { get { return new Vector3(tiltX, 0f, -1f); } }
 

@@ -49,14 +49,6 @@ namespace UnityEngine
 				if (co.byName == methodName) co.Stop();
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine co in Coroutines.ToArray())
-				if (co.routine == routine) co.Stop();
-		}
-
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine co in Coroutines.ToArray()) co.Stop();
@@ -68,12 +60,6 @@ namespace UnityEngine
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invokes.Add(new Engine.PendingInvoke(this, methodName, Time.time + time, repeatRate)); }
 
-		public void CancelInvoke() { Engine.Invokes.RemoveAll(i => i.target == this); }
-
 		public void CancelInvoke(string methodName) { Engine.Invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-
-		public bool IsInvoking() { return Engine.Invokes.Exists(i => i.target == this); }
-
-		public bool IsInvoking(string methodName) { return Engine.Invokes.Exists(i => i.target == this && i.method == methodName); }
 	}
 }

@@ -15,8 +15,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objName; } set { objName = value; } }
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override string ToString() { return (name ?? "") + " (" + GetType().Name + ")"; }
 
 		internal static bool IsAlive(Object o) { return (object)o != null && !o.destroyed; }
@@ -55,27 +53,13 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 
-		public static Object Instantiate(Object original) { return Clone(original, null, null, null, false); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
 
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, null, null, false); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, null, null, instantiateInWorldSpace); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, position, rotation, true); }
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, position, rotation, true); }
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, null, false); }
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, null, null, false); }
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, null, null, worldPositionStays); }
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, position, rotation, true); }
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, position, rotation, true); }
-
-		static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldStays)
+		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (!IsAlive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -96,7 +80,6 @@ namespace UnityEngine
 				copy.name = srcGo.name + "(Clone)";
 				copy.MoveToScene(SceneManagement.SceneManager.NewObjectHandle);
 				Transform t = copy.transform;
-				if (parent != null) t.SetParent(parent, worldStays);
 				if (position.HasValue) t.position = position.Value;
 				if (rotation.HasValue) t.rotation = rotation.Value;
 			}

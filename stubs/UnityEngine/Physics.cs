@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-
 		/// <summary>No collision geometry exists here, so a ray never hits anything.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
@@ -15,79 +13,37 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; set; }
-		public float distance { get; set; }
-		public Collider collider { get; set; }
+		public Vector3 point { get; }
 	}
 
-	public enum RigidbodyConstraints
-	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-	}
+	public enum RigidbodyConstraints { None = 0, FreezePosition = 14 }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
-		public float mass { get; set; } = 1f;
 		public float drag { get; set; }
 		public float angularDrag { get; set; } = 0.05f;
 		public bool useGravity { get; set; } = true;
-		public bool isKinematic { get; set; }
 		public bool freezeRotation { get; set; }
 		public RigidbodyConstraints constraints { get; set; }
-		bool sleeping;
-
-		public Vector3 position { get => transform.position; set => transform.position = value; }
-		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
 	}
 
-	public class Collider : Component
-	{
-		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
-		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
-	}
+	public class Collider : Component { }
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = Vector3.one;
-	}
-
-	public class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-	}
-
-	public class MeshCollider : Collider
-	{
-		public bool convex { get; set; }
-	}
+	public class BoxCollider : Collider { }
 
 	/// <summary>What OnCollisionEnter receives: the other object's side of the contact.</summary>
 	public class Collision
 	{
-		public Collision(GameObject other, Vector3 relativeVelocity)
+		public Collision(GameObject other)
 		{
 			gameObject = other;
-			this.relativeVelocity = relativeVelocity;
 			collider = other.GetComponent<Collider>();
-			rigidbody = collider != null ? collider.attachedRigidbody : other.GetComponentInParent<Rigidbody>();
 		}
 
 		public GameObject gameObject { get; }
 		public Transform transform => gameObject.transform;
 		public Collider collider { get; }
-		public Rigidbody rigidbody { get; }
-		public Vector3 relativeVelocity { get; }
 	}
 }

@@ -17,14 +17,12 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		static int level = 5;
-		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
 	}
 
 	public static class Caching
 	{
 		public static bool ready => true;
-		public static bool CleanCache() { return true; }
 	}
 
 	/// <summary>A proxy for a Java object. There is no Java VM: object results are fresh inert proxies, strings are "", everything else is default.</summary>
@@ -32,9 +30,7 @@ namespace UnityEngine
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) { return Answer<T>(); }
-		public void Call(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(); }
-		public void CallStatic(string methodName, params object[] args) { }
 		public T GetStatic<T>(string fieldName) { return Answer<T>(); }
 		public void Dispose() { }
 

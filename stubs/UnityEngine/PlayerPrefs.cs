@@ -74,9 +74,5 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { return Store.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 
 		public static bool HasKey(string key) { return Store.ContainsKey(key); }
-
-		public static void DeleteKey(string key) { Store.Remove(key); }
-
-		public static void DeleteAll() { Store.Clear(); }
 	}
 }

@@ -11,8 +11,7 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
-		public float aspect { get; set; } = 16f / 9f;
-		public float depth { get; set; }
+		public float aspect { get; } = 16f / 9f;
 
 		/// <summary>The first enabled camera tagged "MainCamera"; failing that, the first enabled camera.</summary>
 		public static Camera main
@@ -41,7 +40,6 @@ namespace UnityEngine
 		bool instanced;
 
 		public Material[] sharedMaterials { get => (Material[])mats.Clone(); set { mats = value != null ? (Material[])value.Clone() : new Material[0]; instanced = false; } }
-		public Material sharedMaterial { get => mats.Length > 0 ? mats[0] : null; set => sharedMaterials = new[] { value }; }
 
 		/// <summary>Like Unity: the first read gives this renderer its own copies of its materials.</summary>
 		public Material[] materials
@@ -66,39 +64,26 @@ namespace UnityEngine
 				if (mats.Length == 0) { mats = new[] { new Material() }; instanced = true; }
 				return materials[0];
 			}
-			set { Material[] m = (Material[])mats.Clone(); if (m.Length == 0) m = new Material[1]; m[0] = value; materials = m; }
 		}
 	}
 
 	public class MeshRenderer : Renderer { }
 
-	public class SkinnedMeshRenderer : Renderer { }
-
 	public class Material : Object
 	{
-		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
-		public Material() { name = ""; colors["_Color"] = Color.white; }
+		public Material() { name = ""; }
 
 		public Material(Material source)
 		{
 			name = source.name;
-			colors = new Dictionary<string, Color>(source.colors);
-			textures = new Dictionary<string, Texture>(source.textures);
+			color = source.color;
 			offsets = new Dictionary<string, Vector2>(source.offsets);
 		}
 
-		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-		public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-		public void SetColor(string name, Color value) { colors[name] = value; }
-		public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : Color.clear; }
-		public void SetTexture(string name, Texture value) { textures[name] = value; }
-		public Texture GetTexture(string name) { return textures.TryGetValue(name, out Texture t) ? t : null; }
+		public Color color { get; set; } = Color.white;
 		public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
-		public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
 	}
 
 	public class Texture : Object
@@ -197,15 +182,11 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Sprite() { name = ""; }
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; } = 100f;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
 			if (texture == null) return null;
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture.name };
+			return new Sprite { name = texture.name };
 		}
 	}
 }

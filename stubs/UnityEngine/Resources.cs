@@ -9,15 +9,11 @@ namespace UnityEngine
 	{
 		readonly byte[] data;
 
-		public TextAsset() : this("") { }
-
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
+		public TextAsset() { data = new byte[0]; }
 
 		internal TextAsset(byte[] bytes, string name) { data = bytes; this.name = name; }
 
 		public string text { get { return Encoding.UTF8.GetString(data); } }
-
-		public byte[] bytes { get { return data; } }
 
 		public override string ToString() { return text; }
 	}
@@ -25,8 +21,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{

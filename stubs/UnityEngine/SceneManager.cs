@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement (Scene, SceneManager, LoadSceneMode) and UnityEngine.AsyncOperation: queued single/additive loads filled by Engine.SceneBuilder.
 using System;
 using System.Collections.Generic;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -41,16 +40,6 @@ namespace UnityEngine.SceneManagement
 
 		public bool isLoaded { get { return Data != null && Data.loaded; } }
 
-		public bool IsValid() { return Data != null; }
-
-		public GameObject[] GetRootGameObjects()
-		{
-			var list = new List<GameObject>();
-			foreach (GameObject g in Engine.Objects)
-				if (!g.destroyed && g.transform.parent == null && g.sceneHandle == handle && handle != 0) list.Add(g);
-			return list.ToArray();
-		}
-
 		public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
 
 		public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
@@ -87,9 +76,6 @@ namespace UnityEngine.SceneManagement
 		static int activeHandle, nextHandle = 1;
 		static SceneData loading;
 
-		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-		public static event UnityAction<Scene> sceneUnloaded;
-
 		static SceneManager() { ResetAll(); }
 
 		internal static void ResetAll()
@@ -99,14 +85,10 @@ namespace UnityEngine.SceneManagement
 			queue.Clear();
 			activeHandle = 0;
 			loading = null;
-			sceneLoaded = null;
-			sceneUnloaded = null;
 			all[DontDestroyHandle] = new SceneData { handle = DontDestroyHandle, name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
 		}
 
 		internal static SceneData Data(int handle) { return all.TryGetValue(handle, out SceneData d) ? d : null; }
-
-		internal static Scene SceneFromHandle(int handle) { return new Scene(handle == AssetHandle ? 0 : handle); }
 
 		/// <summary>The scene a new GameObject goes to: the scene being built, else the active scene.</summary>
 		internal static int NewObjectHandle { get { return loading?.handle ?? activeHandle; } }
@@ -180,11 +162,7 @@ namespace UnityEngine.SceneManagement
 		/// <summary>Unity's old synchronous unload: the scene and its objects go at once.</summary>
 		public static bool UnloadScene(string sceneName) { return Unload(GetSceneByName(sceneName)); }
 
-		public static bool UnloadScene(Scene scene) { return Unload(scene); }
-
 		public static AsyncOperation UnloadSceneAsync(string sceneName) { return QueueUnload(sceneName); }
-
-		public static AsyncOperation UnloadSceneAsync(Scene scene) { return QueueUnload(scene.name); }
 
 		static AsyncOperation QueueUnload(string name)
 		{
@@ -227,7 +205,6 @@ namespace UnityEngine.SceneManagement
 				foreach (SceneData old in loadedScenes.ToArray()) Forget(old);
 			}
 			SceneData d = NewScene(r.name, r.buildIndex);
-			var scene = new Scene(d.handle);
 			if (r.mode == LoadSceneMode.Single)
 			{
 				activeHandle = d.handle;
@@ -246,7 +223,6 @@ namespace UnityEngine.SceneManagement
 			Engine.Capture = outerCapture;
 			Engine.ActivateCaptured(created);
 			loading = outer;
-			sceneLoaded?.Invoke(scene, r.mode);
 			foreach (MonoBehaviour mb in Engine.Behaviours.ToArray())
 				if (!mb.destroyed && mb.awoken && !mb.go.IsAsset && mb.go.activeInHierarchy)
 					Engine.Call(mb, "OnLevelWasLoaded", r.buildIndex);
@@ -267,7 +243,6 @@ namespace UnityEngine.SceneManagement
 		{
 			d.loaded = false;
 			loadedScenes.Remove(d);
-			sceneUnloaded?.Invoke(new Scene(d.handle));
 		}
 	}
 }

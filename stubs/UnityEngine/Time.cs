@@ -7,22 +7,16 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static int frameCount { get; private set; }
 
 		public static float timeScale { get { return scale; } set { scale = value < 0f ? 0f : value; } }
 
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-
 		internal static void Advance(float step)
 		{
 			frameCount++;
-			unscaledDeltaTime = step;
-			unscaledTime += step;
 			deltaTime = step * scale;
 			time += deltaTime;
 		}
@@ -32,8 +26,7 @@ namespace UnityEngine
 		internal static void ResetAll()
 		{
 			scale = 1f;
-			levelLoadTime = time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
-			fixedDeltaTime = 0.02f;
+			levelLoadTime = time = deltaTime = 0f;
 			frameCount = 0;
 		}
 	}

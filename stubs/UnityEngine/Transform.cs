@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		Vector3 localPos;
@@ -26,8 +24,6 @@ namespace UnityEngine
 		public Transform GetChild(int index) { return Children[index]; }
 
 		public IEnumerator GetEnumerator() { return new List<Transform>(Children).GetEnumerator(); }
-
-		public void SetParent(Transform p) { SetParent(p, true); }
 
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -53,8 +49,6 @@ namespace UnityEngine
 		internal void Detach() { if (parentT != null) parentT.Children.Remove(this); parentT = null; }
 
 		internal void CopyLocalFrom(Transform t) { localPos = t.localPos; localRot = t.localRot; localScl = t.localScl; }
-
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
 		public Transform Find(string n)
 		{
@@ -108,11 +102,7 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 forward { get { return Rot(rotation, new Vector3(0f, 0f, 1f)); } set { rotation = Quaternion.LookRotation(value); } }
-
-		public Vector3 right { get { return Rot(rotation, new Vector3(1f, 0f, 0f)); } }
-
-		public Vector3 up { get { return Rot(rotation, new Vector3(0f, 1f, 0f)); } }
+		public Vector3 forward { get { return Rot(rotation, new Vector3(0f, 0f, 1f)); } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -127,32 +117,6 @@ namespace UnityEngine
 			Vector3 v = Rot(Inv(localRot), new Vector3(p.x - localPos.x, p.y - localPos.y, p.z - localPos.z));
 			return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
 		}
-
-		public Vector3 TransformDirection(Vector3 d) { return Rot(rotation, d); }
-
-		public Vector3 InverseTransformDirection(Vector3 d) { return Rot(Inv(rotation), d); }
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-		public void Translate(Vector3 t, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) t = TransformDirection(t);
-			Vector3 p = position;
-			position = new Vector3(p.x + t.x, p.y + t.y, p.z + t.z);
-		}
-
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers.x, eulers.y, eulers.z);
-			if (relativeTo == Space.Self) localRot = Norm(Mul(localRot, q));
-			else rotation = Mul(q, rotation);
-		}
-
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
 
 		public void LookAt(Transform target) { LookAt(target.position); }
 

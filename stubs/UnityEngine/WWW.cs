@@ -23,13 +23,10 @@ namespace UnityEngine
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			string target = Engine.ServerUrl == null ? null : Rewrite(url);
 			if (target == null || !Uri.TryCreate(target, UriKind.Absolute, out Uri t) || !t.IsLoopback) { err = "offline"; finished = true; return; }
 			request = Task.Run(() => Send(target, postData, headers));
 		}
-
-		public string url { get; }
 
 		static string Rewrite(string url)
 		{
@@ -79,8 +76,6 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return !isDone; } }
 
 		public string error { get { Wait(); return err; } }
-
-		public byte[] bytes { get { Wait(); return body; } }
 
 		public string text { get { Wait(); return Encoding.UTF8.GetString(body); } }
 

@@ -10,14 +10,11 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : Graphic
 	{
 		public Sprite sprite { get; set; }
-		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
-		float fill = 1f;
 	}
 
 	public class RawImage : Graphic
