@@ -132,15 +132,23 @@ public class ServicesTests : GameTest, IDisposable
 	[Fact]
 	public void InterstitialShowsAfterTimerUnlessAdFreeWasBought()
 	{
+		// Offline no interstitial loads, past the built-in 60 s too.
+		Boot();
+		StartLevel();
+		Run("wait 61", "key Escape", "tap Pause.Home", "tap Pause.Yes");
+		Assert.True(SceneLoaded("ChapterSelect"));
+		Assert.Empty(IronSource.Shown);
+
+		// Online the timer counts FixedUpdate time from the start: 40 s are short of the served 45 s.
 		BootOnline();
 		StartLevel();
-		Run("key Escape", "tap Pause.Home", "tap Pause.Yes");
+		Run("wait " + (int)(40 - Time.time), "key Escape", "tap Pause.Home", "tap Pause.Yes");
 		Assert.True(SceneLoaded("ChapterSelect"));
 		Assert.Empty(IronSource.Shown);
 		// the back key leads to the title screen, where the next level starts from
 		Run("key Escape");
 		StartLevel();
-		Run("wait 45", "key Escape", "tap Pause.Home", "tap Pause.Yes");
+		Run("key Escape", "tap Pause.Home", "tap Pause.Yes");
 		Assert.Equal(new[] { "interstitial" }, IronSource.Shown);
 		Assert.True(RALVENIXAdHelper.interstitialTimer < 1);
 

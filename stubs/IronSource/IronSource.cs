@@ -1,4 +1,4 @@
-// Stand-in for the ironSource ads SDK (IronSource.Agent, IronSourceEvents, IronSourceAdUnits, IronSourceError, IronSourcePlacement): after init a rewarded video is available (while online), after loadInterstitial an interstitial is ready, and showing one raises the SDK's own events at once.
+// Stand-in for the ironSource ads SDK (IronSource.Agent, IronSourceEvents, IronSourceAdUnits, IronSourceError, IronSourcePlacement): after init a rewarded video is available (while online), after loadInterstitial an interstitial is ready (while online; offline the load fails), and showing one raises the SDK's own events at once.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -58,20 +58,26 @@ public class IronSource
 		if (IronSourceEvents.onRewardedVideoAdEndedEvent != null)
 			IronSourceEvents.onRewardedVideoAdEndedEvent();
 		if (IronSourceEvents.onRewardedVideoAdRewardedEvent != null)
-			IronSourceEvents.onRewardedVideoAdRewardedEvent(new IronSourcePlacement("DefaultRewardedVideo", "Virtual Item", 1));
+			IronSourceEvents.onRewardedVideoAdRewardedEvent(new IronSourcePlacement());
 		if (IronSourceEvents.onRewardedVideoAdClosedEvent != null)
 			IronSourceEvents.onRewardedVideoAdClosedEvent();
 	}
 
 	public void loadInterstitial()
 	{
-		interstitialReady = true;
+		interstitialReady = Engine.Online;
+		if (!interstitialReady)
+		{
+			if (IronSourceEvents.onInterstitialAdLoadFailedEvent != null)
+				IronSourceEvents.onInterstitialAdLoadFailedEvent(new IronSourceError(520, "No Internet connection"));
+			return;
+		}
 		Engine.Output("[Ads] interstitial ready");
 		if (IronSourceEvents.onInterstitialAdReadyEvent != null)
 			IronSourceEvents.onInterstitialAdReadyEvent();
 	}
 
-	public bool isInterstitialReady() { return interstitialReady; }
+	public bool isInterstitialReady() { return interstitialReady && Engine.Online; }
 
 	public void showInterstitial()
 	{
@@ -134,22 +140,4 @@ public class IronSourceError
 	public override string ToString() { return code + " : " + description; }
 }
 
-public class IronSourcePlacement
-{
-	string placementName;
-	string rewardName;
-	int rewardAmount;
-
-	public IronSourcePlacement(string placementName, string rewardName, int rewardAmount)
-	{
-		this.placementName = placementName;
-		this.rewardName = rewardName;
-		this.rewardAmount = rewardAmount;
-	}
-
-	public string getPlacementName() { return placementName; }
-
-	public string getRewardName() { return rewardName; }
-
-	public int getRewardAmount() { return rewardAmount; }
-}
+public class IronSourcePlacement { }

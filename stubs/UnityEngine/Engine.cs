@@ -121,12 +121,15 @@ namespace UnityEngine
 					if (!mb.destroyed && mb.awoken && !mb.go.IsAsset && mb.go.activeInHierarchy) Call(mb, "OnApplicationFocus", true);
 			}
 
-			fixedAccumulator += Time.deltaTime;
+			float frameDelta = Time.deltaTime;
+			fixedAccumulator += frameDelta;
 			while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
+				Time.deltaTime = Time.fixedDeltaTime; // as in Unity, FixedUpdate reads the fixed step
 				Broadcast("FixedUpdate");
 			}
+			Time.deltaTime = frameDelta;
 			Broadcast("Update");
 
 			foreach (Coroutine co in Running.ToArray())
@@ -204,10 +207,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>OnCollisionEnter(Collision) on both.</summary>
-		public static void Collide(GameObject a, GameObject b, Vector3 relativeVelocity)
+		public static void Collide(GameObject a, GameObject b)
 		{
-			SendContact(a, "OnCollisionEnter", new Collision(b, relativeVelocity));
-			SendContact(b, "OnCollisionEnter", new Collision(a, relativeVelocity));
+			SendContact(a, "OnCollisionEnter", new Collision(b));
+			SendContact(b, "OnCollisionEnter", new Collision(a));
 		}
 
 		static Collider ColliderOf(GameObject g)
@@ -435,7 +438,6 @@ namespace UnityEngine
 			while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
 			string text = e.GetType().Name + ": " + e.Message;
 			Output?.Invoke(text + "\n" + (mb != null ? mb.GetType().Name : "?") + "." + method + " ()" + FirstFrame(e));
-			Application.RaiseLog(text, LogType.Exception);
 		}
 
 		static string FirstFrame(Exception e)
