@@ -36,23 +36,9 @@ public class DrivingAndParkingTests : GameTest
 		return map.allBlipLocations.Exists(l => l.position == blip);
 	}
 
-	/// <summary>Intro pages, control panel, first touch: the car is ready to drive.</summary>
-	void ReadyToDrive()
-	{
-		Run("tap InGameIntro.Continue", "tap InGameIntro.Continue", "tap InGameHUD.StartGame", "tap ControlSelect.OnContinue",
-			"tap InGameHUD.ContinuePressedSelectControlScreen", "touch");
-	}
-
 	static GameManager Gm => GameManager.gameManager;
 
 	static int Coins => P31Prefs.getInt(RALVENIXGameConstants.KEY_COINBALANCE, 0);
-
-	/// <summary>Passes the checkpoint, stops, and enters the four zones of the parking spot.</summary>
-	string ParkAtTheEnd()
-	{
-		return Run("tap UIManager.Accelerator 1", "wait 0.5", "trigger enter Spot1Zone", "tap UIManager.Accelerator 0", "tap UIManager.Brake 1", "wait 1", "trigger enter Spot2Zone1", "trigger enter Spot2Zone2",
-			"trigger enter Spot2Zone3", "trigger enter Spot2Zone4", "wait 0.5");
-	}
 
 	[Fact]
 	public void LevelSetUpSpawnsTheLevelCarGivesItsLivesAndPlaysTheHudIntro()
@@ -79,8 +65,8 @@ public class DrivingAndParkingTests : GameTest
 	[Fact]
 	public void DrivingStartsOnTouchAndSteersByWheelButtonsOrTiltScaledBySensitivity()
 	{
-		StartLicenseLevel();
-		ReadyToDrive();
+		Boot();
+		StartLevel();
 		Assert.Equal(GameManager.AllGameStates.INGAME, Gm.currentGameState);
 		Run("tap UIManager.Accelerator 1", "wait 1");
 		Assert.True(Gm.myCar.speed > 20f);
@@ -111,8 +97,8 @@ public class DrivingAndParkingTests : GameTest
 	[Fact]
 	public void BlinkersSwitchOffAfterEightSecondsAndTheHornSounds()
 	{
-		StartLicenseLevel();
-		ReadyToDrive();
+		Boot();
+		StartLevel();
 		Run("tap Blinkers.StartBlinker");
 		Assert.True(Gm.myCar.isLeftBlinkerOn);
 		Run("wait 8");
@@ -125,8 +111,8 @@ public class DrivingAndParkingTests : GameTest
 	[Fact]
 	public void BackCamCyclesAndSavesTheViewAndNormalCamTogglesReverse()
 	{
-		StartLicenseLevel();
-		ReadyToDrive();
+		Boot();
+		StartLevel();
 		var cam = Camera.main.GetComponent<CarCameras>();
 		// the camera follows the level's car, from the default view
 		Assert.Same(Gm.myCar.transform, cam.target);
@@ -148,8 +134,8 @@ public class DrivingAndParkingTests : GameTest
 	[Fact]
 	public void ParkingTooFastDoesNotCountUntilTheCarStopsThenTheLastSpotWins()
 	{
-		StartLicenseLevel();
-		ReadyToDrive();
+		Boot();
+		StartLevel();
 		var spot1 = GameObject.Find("Spot1").GetComponent<MainParker>();
 		Run("tap UIManager.Accelerator 1", "wait 1", "trigger enter Spot1Zone");
 		// the checkpoint counts at any speed and lights the next spot for arrow and compass
@@ -172,8 +158,8 @@ public class DrivingAndParkingTests : GameTest
 	[InlineData(1, 10)]
 	public void LicenseWinPaysTheCarsStarCoinsByLivesLeftKeepsBestStarsAndUnlocksTheNextLevel(int lives, int coins)
 	{
-		StartLicenseLevel();
-		ReadyToDrive();
+		Boot();
+		StartLevel();
 		PlayerPrefs.SetInt(RALVENIXGameConstants.KEY_LEVELSTARS + "License_1_1", 2);
 		Gm.currentDamage = lives;
 		ParkAtTheEnd();

@@ -55,11 +55,16 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected string PlayLevelOne(bool win)
 	{
-		string output = StartLevel() + (win ? Run("tap UIManager.Accelerator 1", "wait 0.5", "trigger enter Spot1Zone", "tap UIManager.Accelerator 0",
-				"tap UIManager.Brake 1", "wait 1", "trigger enter Spot2Zone1", "trigger enter Spot2Zone2", "trigger enter Spot2Zone3", "trigger enter Spot2Zone4")
-			: Run("trigger enter Pedestrian", "collide Pedestrian", "wait 1", "collide Pedestrian"));
+		string output = StartLevel() + (win ? ParkAtTheEnd() : Run("trigger enter Pedestrian", "collide Pedestrian", "wait 1", "collide Pedestrian"));
 		for (int i = 0; i < 100 && !SceneLoaded(win ? "InterimScreen" : "GameOver"); i++) output += Run("wait 0.1");
 		return output + Run("wait 0.2");
+	}
+
+	/// <summary>In a level of the scene table's Level_1_* kind: passes the checkpoint, stops, and enters the four zones of the parking spot.</summary>
+	protected string ParkAtTheEnd()
+	{
+		return Run("tap UIManager.Accelerator 1", "wait 0.5", "trigger enter Spot1Zone", "tap UIManager.Accelerator 0", "tap UIManager.Brake 1", "wait 1", "trigger enter Spot2Zone1", "trigger enter Spot2Zone2",
+			"trigger enter Spot2Zone3", "trigger enter Spot2Zone4", "wait 0.5");
 	}
 
 	static bool Shown<T>() where T : Behaviour
