@@ -84,10 +84,11 @@ public class EndScreensTests : GameTest, IDisposable
 		Assert.True(SceneLoaded("Garage"));
 		Assert.True(RALVENIXGameConstants.GarageFromInterimScreen);
 
-		EndLevel(true, 0);
+		// The car-unlocked popup (CopCar's 1000 covered) holds the level's end panel.
+		EndLevel(true, 1170);
+		Assert.True(Find<LevelEnd>().winScreen.activeSelf);
 		Run("tap InterimScreen.ShowEndScreen", "wait 0.2");
 		Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
-		Assert.True(Find<LevelEnd>().winScreen.activeSelf);
 
 		EndLevel(true, 0);
 		Run("tap InterimScreen.OpenLevelSelect", "wait 0.2");
@@ -308,11 +309,29 @@ public class EndScreensTests : GameTest, IDisposable
 	[Fact]
 	public void LevelEndPanelShowsTheResultAndLeadsHome()
 	{
-		EndLevel(false, 0);
+		// The car-unlocked popup holds it: its Home, and its back key, open the title with the garage.
+		EndLevel(true, 1170);
 		LevelEnd panel = Find<LevelEnd>();
-		Assert.True(panel.loseScreen.activeSelf);
-		Assert.False(panel.winScreen.activeSelf);
-		Run("tap LevelEnd.GotoChapterSelect", "wait 0.2");
+		Assert.True(panel.winScreen.activeSelf);
+		Assert.False(panel.loseScreen.activeSelf);
+		Assert.DoesNotContain("Exception", Run("tap NewCarUnlocked.Home", "wait 0.2"));
 		Assert.True(SceneLoaded("Intro") && SceneLoaded("Garage"));
+
+		EndLevel(true, 2070);
+		Assert.True(SceneLoaded("CarUnlocked"));
+		Run("key Escape", "wait 0.2");
+		Assert.True(SceneLoaded("Intro") && SceneLoaded("Garage"));
+	}
+
+	[Fact]
+	public void GameOverBackKeyClosesTheFeedbackFormThenOpensTheMap()
+	{
+		EndLevel(false, 0);
+		Assert.True(GameOver._inst.FeedbackPanel.activeInHierarchy);
+		Run("key Escape", "wait 0.2");
+		Assert.False(GameOver._inst.FeedbackPanel.activeInHierarchy);
+		Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
+		Run("key Escape", "wait 0.2");
+		Assert.Equal("LevelSelectLicenseTest", SceneManager.GetActiveScene().name);
 	}
 }
