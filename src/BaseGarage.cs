@@ -242,7 +242,7 @@ public class BaseGarage : MonoBehaviour
             }
             else
             {
-                string temp_carName = CarProperties._instance.Cars[RALVENIXGameConstants.Last_Current_Index]._CarName;
+                string temp_carName = LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName;
                 if (temp_carName == "AecRm1954" || temp_carName == "Bmw_PoliceCar" || temp_carName == "Lamborghini_PoliceCar" || temp_carName == "London_Taxi")
                 {
                     ColorButtonParent.SetActive(false);
@@ -978,7 +978,7 @@ public class BaseGarage : MonoBehaviour
                     PlayerPrefs.SetString("CurrentCar", LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName);
                     PlayerPrefs.Save();
 
-                    string car_name = RALVENIXGameConstants.GetCarName(CarProperties._instance.Cars[RALVENIXGameConstants.Last_Current_Index]._CarName);
+                    string car_name = RALVENIXGameConstants.GetCarName(LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName);
                     GAHelper.LogRichEvent("Buy Car " + car_name, new string[0]);
 
                     StartCoroutine(ReInit());
@@ -1131,6 +1131,10 @@ public class BaseGarage : MonoBehaviour
 
             if (RALVENIXGameConstants.GameMode == "License")
                 SceneManager.LoadScene("LevelSelectLicenseTest");
+            else if (RALVENIXGameConstants.GameMode == "Academy")
+                SceneManager.LoadScene("LevelSelect");
+            else
+                SceneManager.LoadScene("ChapterSelect");
         }
     }
 

@@ -30,10 +30,9 @@ public class CarProperties : MonoBehaviour
 		for (int i = 0; i < Cars.Length; i++) {
 			_CarProperties temp = new _CarProperties ();
 			_CarProperties predefTemp = new _CarProperties ();
-			int val = 0;
+			int val = i;
 			// Puts into slot i the car whose _CarNumbInGarage is i+1, swapping the current
-			// occupant out. If no car has that number, val stays 0 and a blank entry is placed at
-			// i.
+			// occupant out. If no car has that number, val stays i and slot i keeps its car.
 			if (Cars [i]._CarNumbInGarage != i+1) {
 				for (int j = 0; j < Cars.Length; j++) {
 					if (Cars [j]._CarNumbInGarage == i+1) {

@@ -229,12 +229,10 @@ public class InterimScreen : MonoBehaviour
 		if (Application.internetReachability != NetworkReachability.NotReachable) 
 		{
 			Application.OpenURL (RALVENIXGameConstants.RateUsLink);
+			RALVENIXGameConstants.RateUsDone = true;
 		} 
 		else 
 		{
-			// With no connection the rating is still recorded as done, so the prompt is not
-			// offered again after this press.
-			RALVENIXGameConstants.RateUsDone = true;
 			EtceteraAndroid.showAlert ("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 		}
 
@@ -304,13 +302,12 @@ public class InterimScreen : MonoBehaviour
                     }
                 }
             }
-            // Every car affordable at the current balance is saved as shown, including cars that
-            // were already shown, so each affordable car is counted at most once across later
-            // visits.
+            // Every car affordable at the current balance is saved as shown, and cars already shown
+            // stay shown, so each affordable car is counted at most once across later visits.
             bool[] s = new bool[CarProperties._instance.Cars.Length];
             for (int i = 0; i < CarProperties._instance.Cars.Length; i++)
             {
-                if (ScoreManager.GetCoinBalance() >= CarProperties._instance.Cars[i].CoinValue)
+                if (_CarPopUpshown[i] || ScoreManager.GetCoinBalance() >= CarProperties._instance.Cars[i].CoinValue)
                 {
                     s[i] = true;
                 }

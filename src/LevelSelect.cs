@@ -90,8 +90,8 @@ public class LevelSelect : MonoBehaviour
 	private Sprite GetSpriteFromResources(String name)
 	{
 		Texture2D _t = Resources.Load(name) as Texture2D;
-		// Pivot is given as half the texture size in pixels, e.g. 256x128 gives (128,64).
-		Sprite _s = Sprite.Create(_t, new Rect(0, 0, _t.width, _t.height), new Vector2(_t.width / 2, _t.height / 2), 100);
+		// Pivot is the texture's centre, in normalized 0..1 coordinates.
+		Sprite _s = Sprite.Create(_t, new Rect(0, 0, _t.width, _t.height), new Vector2(0.5f, 0.5f), 100);
 		return _s;
 	}
 

@@ -125,7 +125,7 @@ public class EndScreensTests : GameTest, IDisposable
 		Assert.True(Find<InterimScreen>().RateUsPanel.activeSelf);
 		Run("tap InterimScreen.RateUsNow");
 		Assert.Contains("NO INTERNET CONNECTION.: YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", EtceteraAndroid.Alerts);
-		Assert.True(RALVENIXGameConstants.RateUsDone);
+		Assert.False(RALVENIXGameConstants.RateUsDone);
 		Assert.Empty(Engine.OpenedUrls);
 
 		EndLevel(true, 0);
@@ -138,6 +138,7 @@ public class EndScreensTests : GameTest, IDisposable
 		EndLevel(true, 0);
 		Run("tap InterimScreen.RateUsNow");
 		Assert.Contains(RALVENIXGameConstants.RateUsLink, Engine.OpenedUrls);
+		Assert.True(RALVENIXGameConstants.RateUsDone);
 	}
 
 	[Fact]
