@@ -271,9 +271,10 @@ public class CarCameras : MonoBehaviour {
                 overrideCam = false;
                 GameObject.FindObjectOfType<Cars>().currentCamPos = Cars.allCamPos.bonet;
             } else if (GameConstants.camCounter == 3) {
-                GameObject.FindObjectOfType<Cars>().currentCamPos = Cars.allCamPos.normal;
+                GameObject.FindObjectOfType<Cars>().currentCamPos = Cars.allCamPos.far;
                 overrideCam = false;
                 isBackCam = true;
+                isFarCam = true;
             } else if (GameConstants.camCounter == 4) {
                 GameObject.FindObjectOfType<Cars>().currentCamPos = Cars.allCamPos.normal;
                 overrideCam = false;
@@ -648,7 +649,7 @@ public class CarCameras : MonoBehaviour {
 
 					print ("working here ===============================================================" + GameConstants.camCounter);
 					// With an interior point, the cycle is 0 dash, 1 bonnet, 2 far, 3 third
-					// person, and then back to 1. Dash is reached again only from 0.
+					// person, and then back to 0, so the next press shows dash again.
 					if (GameConstants.camCounter == 0) {
 						GameObject.FindObjectOfType<Cars> ().currentCamPos = Cars.allCamPos.interior;
 						overrideCam = true;
@@ -694,7 +695,7 @@ public class CarCameras : MonoBehaviour {
 						GameObject.FindObjectOfType<Cars> ().currentCamPos = Cars.allCamPos.normal;
 						overrideCam = false;
 						isBackCam = true;
-						GameConstants.camCounter = 1;
+						GameConstants.camCounter = 0;
 						GAHelper.LogEvent ("camera", "camera", "Third Person");
 
 						if (GameObject.FindObjectOfType<Cars> ().interiorPoint == null) {

@@ -129,6 +129,12 @@ public class DrivingAndParkingTests : GameTest
 		Assert.Equal(1, GameConstants.camCounter);
 		Run("key Escape", "tap Pause.Restart", "tap Pause.RestartYes", "wait 3");
 		Assert.Equal(Cars.allCamPos.interior, Gm.myCar.GetComponent<Cars>().currentCamPos);
+		// on through bonnet and far to third person (saved as 0), then dash again
+		Run("tap CarCameras.BackCam", "tap CarCameras.BackCam", "tap CarCameras.BackCam");
+		Assert.Equal(Cars.allCamPos.normal, Gm.myCar.GetComponent<Cars>().currentCamPos);
+		Assert.Equal(0, GameConstants.camCounter);
+		Run("tap CarCameras.BackCam");
+		Assert.Equal(Cars.allCamPos.interior, Gm.myCar.GetComponent<Cars>().currentCamPos);
 	}
 
 	[Fact]
