@@ -1558,13 +1558,14 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Passes the pointer target to the car. Without manual selection it goes through tempObject,
-    /// and with it, to the selected car in AllCarsContainer.
+    /// set here to the player's current car, and with it, to the selected car in AllCarsContainer.
     /// </summary>
     public void _displayPointer(Transform obj)
     {
         Debug.Log("it came to display");
         if (!manualSelect)
         {
+            tempObject = myCar.gameObject;
             tempObject.SendMessage("EnablePointer", obj);
         }
         else

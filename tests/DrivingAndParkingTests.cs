@@ -224,10 +224,14 @@ public class DrivingAndParkingTests : GameTest
 		Run("trigger enter Spot1Zone");
 		Assert.Equal("Car2", Gm.myCar.name);
 
-		// time trial level 3: once the level's car is parked, its second car takes over and parks in the last spot
+		// time trial level 3: once the level's car is parked, its second car takes over and parks in the last spot,
+		// to which a reverse pointer may point it
 		Boot();
 		StartOfferedLevel(3);
-		Run("trigger enter Spot1Zone1", "trigger enter Spot1Zone2", "trigger enter Spot1Zone3", "trigger enter Spot1Zone4", "wait 0.5");
+		Gm.allParkings[1].showReversePointer = true;
+		string output = Run("trigger enter Spot1Zone1", "trigger enter Spot1Zone2", "trigger enter Spot1Zone3", "trigger enter Spot1Zone4", "wait 0.5");
+		Assert.DoesNotContain("NullReferenceException", output);
+		Assert.False(Gm.allParkings[0].gameObject.activeSelf);
 		Assert.Equal("TrialTaxi", Gm.myCar.name);
 		Assert.True(Gm.myCar.gameObject.activeSelf);
 		Run("trigger enter Spot2Zone1", "trigger enter Spot2Zone2", "trigger enter Spot2Zone3", "trigger enter Spot2Zone4", "wait 0.5");
