@@ -39,9 +39,9 @@ public class InGameHUD : MonoBehaviour
 		else{
 			NextPage();
 		}
-        // Runs after the branch, so the stored control ends as 2 and replaces the 1 set for the
-        // tutorial.
-        SelectControl(2);
+        // Every start but a first tutorial run stores control 2; that run keeps the 1 set above.
+        if(!isTutorial || tutorialCompleted)
+            SelectControl(2);
     }
 	// Update is called once per frame
 	void Update()
