@@ -102,7 +102,7 @@ public class Blinkers : MonoBehaviour
 	
 	/// <summary>
 	/// Toggles this blinker. Turning it on stops the opposite blinker and schedules an automatic
-	/// stop after 8 seconds. Any exception is only logged.
+	/// stop after 8 seconds, which turning it off cancels. Any exception is only logged.
 	/// </summary>
 	public void StartBlinker()
     {
@@ -111,7 +111,7 @@ public class Blinkers : MonoBehaviour
         VehicleControl vCtr=GameManager.gameManager.myCar.GetComponent<VehicleControl>();
         print(vCtr.name);
 		Cars myCar=GameManager.gameManager.myCar.GetComponent<Cars>();
-		myCar.BlinkerOn=true;
+		myCar.BlinkerOn=!myChild.activeSelf;
 
 		
 		if (!myChild.activeSelf)
@@ -120,9 +120,7 @@ public class Blinkers : MonoBehaviour
 			myChild.SetActive (true);
 			otherBlinker.StopBlinker();
 			otherBlinker.blinkerOn=false;
-			blinkerOn=false;
-			// The Invoke is not cancelled when the blinker is toggled off, so an earlier timer can
-			// still fire.
+			blinkerOn=true;
 			Invoke ("StopBlinker",8);
 			if(myType==BlinkerType.Right)
 			{
@@ -140,7 +138,9 @@ public class Blinkers : MonoBehaviour
 		{
 			print ("Blinker On else");
 			myChild.SetActive (false);
-			blinkerOn=true;
+			blinkerOn=false;
+			CancelInvoke ("StopBlinker");
+			myCar.StopBlinker();
 
 			if(myType==BlinkerType.Right)
 			{
@@ -162,6 +162,8 @@ public class Blinkers : MonoBehaviour
 	
 	public void StopBlinker()
 	{
+		CancelInvoke ("StopBlinker");
+		blinkerOn=false;
 		VehicleControl vCtr=GameManager.gameManager.myCar.GetComponent<VehicleControl>();
 		// Hides child 0, which is assumed to be the indicator visual.
 		transform.GetChild(0).gameObject.SetActive (false);
