@@ -47,6 +47,9 @@ public class Checkpointer : MonoBehaviour {
 
 		Debug.Log (cp.Length);
 
+		// Nothing reached yet: the arrow aims at the first checkpoint.
+		SetLast (0);
+
 		// Turns the arrow every 0.05 seconds rather than every frame.
 		InvokeRepeating("PointAt", 0.05f, 0.05f);
 
@@ -59,12 +62,12 @@ public class Checkpointer : MonoBehaviour {
 
 	void PointAt(){
 
-		if (lookAtIndex < cp.Length) {
+		if (lookAtIndex < cp.Length && arrow != null) {
 
 			Quaternion lookAt = Quaternion.LookRotation (cpPosition - arrow.position);
 
-			// Time.deltaTime here is the last frame's time, not the 0.05 second repeat interval.
-			arrow.rotation = Quaternion.Slerp (arrow.rotation, lookAt, 5 * Time.deltaTime);
+			// Steps by the 0.05 second repeat interval, not the last frame's time.
+			arrow.rotation = Quaternion.Slerp (arrow.rotation, lookAt, 5 * 0.05f);
 
 		}
 	}
@@ -74,6 +77,10 @@ public class Checkpointer : MonoBehaviour {
 
 		// Aims at the checkpoint after the one just reached; past the last one the arrow hides.
 		lookAtIndex = last + 1; 
+
+		if (arrow == null) {
+			return;
+		}
 
 		if (lookAtIndex < cp.Length) {
 			cpPosition = cp [lookAtIndex].position;
