@@ -44,12 +44,13 @@ public class ControlSelect : MonoBehaviour {
 		RHC.interactable = false;
 		LHC.interactable = true;
 
+		// Saved before the GameManager check, as the left-hand choice is.
+		PlayerPrefs.SetInt("drive",2);
+		PlayerPrefs.Save();
+
 		if(GameManager.gameManager!=null){
 			GameManager.gameManager.currentDrive=GameManager.allDrives.RIGHT_HAND;
 			UIManager.ui.UpdateDrive();
-			// Unlike the left-hand choice, this is saved only when a GameManager exists.
-			PlayerPrefs.SetInt("drive",2);
-			PlayerPrefs.Save();
 			print (PlayerPrefs.GetInt ("drive"));
 
 		}
