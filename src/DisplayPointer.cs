@@ -28,8 +28,8 @@ public class DisplayPointer : MonoBehaviour {
     {
         pointingArrows.SetActive(true);
         _object = obj;
-        // A second call starts another coroutine; the earlier one will still clear lookat and hide
-        // arrows on its own schedule.
+        // A second call stops the earlier coroutine, so the five seconds count from the last call.
+        StopCoroutine("directToward");
         StartCoroutine("directToward");
     }
 
