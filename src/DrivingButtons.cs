@@ -51,12 +51,13 @@ public class DrivingButtons : MonoBehaviour {
 		isPressed = true;
 		blinked = true;
 
-        if (PlayerPrefs.GetInt("First Time") == 1)
+        // Only the pedals have the hint (Start fetches myAnimator and myImage for them alone).
+        if (PlayerPrefs.GetInt("First Time") == 1 || !(isAcce || isBrake))
             return;
 
-        // Needs myAnimator and myImage from Start, which are only fetched when isAcce or isBrake
-        // is set; stops the hint blink on first press.
-        myAnimator.enabled = false;
+        // Stops the hint blink on first press.
+        if (myAnimator != null)
+            myAnimator.enabled = false;
 		myImage.color = new Vector4(1f,1f,1f,1f);
 	}
 
