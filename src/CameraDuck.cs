@@ -14,6 +14,7 @@ public class CameraDuck : MonoBehaviour {
 	private float normDistance;
 	private float normHeight;
 	private float normPitch;
+	private Coroutine heightLerp, pitchLerp;
 
 	public void Start(){
 
@@ -32,8 +33,8 @@ public class CameraDuck : MonoBehaviour {
 		// Short delay before reading cam values, so CarCameras has set its own first.
 		yield return new WaitForSeconds(0.05f);
 		StartCoroutine(LerpDistance(cam.distance,normDistance));
-		StartCoroutine(LerpHeight(cam.height,normHeight));
-		StartCoroutine(LerpPitch(cam.pitchAngle,normPitch));
+		heightLerp = StartCoroutine(LerpHeight(cam.height,normHeight));
+		pitchLerp = StartCoroutine(LerpPitch(cam.pitchAngle,normPitch));
 		
 	}
 
@@ -56,12 +57,11 @@ public class CameraDuck : MonoBehaviour {
 				canChangeCam = false;
 				// Distance snaps instantly, while height and pitch ease.
 				cam.distance = duckDistance;
-				// Stopping by name cannot stop coroutines started from an IEnumerator, so earlier
-				// lerps may keep running alongside.
-				StopCoroutine ("LerpHeight");
-				StopCoroutine ("LerpPitch");
-				StartCoroutine(LerpHeight(cam.height,duckHeight));
-				StartCoroutine(LerpPitch(cam.pitchAngle,duckPitch));
+				// The earlier lerps are stopped by their handles, so none keeps running alongside.
+				if (heightLerp != null) StopCoroutine (heightLerp);
+				if (pitchLerp != null) StopCoroutine (pitchLerp);
+				heightLerp = StartCoroutine(LerpHeight(cam.height,duckHeight));
+				pitchLerp = StartCoroutine(LerpPitch(cam.pitchAngle,duckPitch));
 
 				yield return new  WaitForSeconds(1.5f);
 				canChangeCam = true;
@@ -85,10 +85,10 @@ public class CameraDuck : MonoBehaviour {
             if (obstructors < 1)
             {
                 cam.distance = normDistance;
-                StopCoroutine("LerpHeight");
-                StopCoroutine("LerpPitch");
-                StartCoroutine(LerpHeight(cam.height, normHeight));
-                StartCoroutine(LerpPitch(cam.pitchAngle, normPitch));
+                if (heightLerp != null) StopCoroutine(heightLerp);
+                if (pitchLerp != null) StopCoroutine(pitchLerp);
+                heightLerp = StartCoroutine(LerpHeight(cam.height, normHeight));
+                pitchLerp = StartCoroutine(LerpPitch(cam.pitchAngle, normPitch));
 
             }
 

@@ -49,6 +49,12 @@ namespace UnityEngine
 				if (co.byName == methodName) co.Stop();
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			if (routine == null) { Debug.LogError("StopCoroutine: the routine is null"); return; }
+			routine.Stop();
+		}
+
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine co in Coroutines.ToArray()) co.Stop();
