@@ -29,9 +29,9 @@ public class AIBehaviour : MonoBehaviour {
 	void Update ()
 	{
 		// Once every waypoint has been passed, the car is frozen in place.
-		if(myCar.totalWaypointPassed >= myCar.waypointsContainer.waypoints.Count)
+		if(myCar != null && myCar.waypointsContainer != null && rigid != null)
 		{
-			if(myCar.waypointsContainer != null && myCar != null && rigid != null)
+			if(myCar.totalWaypointPassed >= myCar.waypointsContainer.waypoints.Count)
 			{
 				rigid.constraints = RigidbodyConstraints.FreezePosition;
 				myCar.enabled = false;

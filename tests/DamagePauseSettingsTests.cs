@@ -217,7 +217,9 @@ public class DamagePauseSettingsTests : GameTest
 		Run("trigger enter CattleZone", "trigger enter Gate");
 		Assert.Equal("Move", Object.FindObjectOfType<Cattle>().myAnimator.lastTrigger);
 		Assert.Equal("Exit_Stoper_Animation", GameObject.Find("Barrier").GetComponent<Animator>().lastPlayed);
-
+		// an AI car with no waypoints container assigned
+		ai.GetComponent<SAICSmartAICar>().waypointsContainer = null;
+		Assert.DoesNotContain("Exception", Run("wait 0.1"));
 	}
 
 	[Fact]
