@@ -302,6 +302,10 @@ public class Pause : MonoBehaviour
     public void RestartYes()
     {
         GAHelper.LogEvent("pause_screen", "Action", "Replay");
+        // As in Yes(), time runs again and the pause flag is cleared before loading, so the
+        // restarted level does not start frozen or flagged paused.
+        Time.timeScale = 1;
+        inPause = false;
         if (RALVENIXGameConstants.GameMode != "FreeDrive")
         {
             GAHelper.LogEvent("start_level", "chapter_name", "pm");

@@ -246,6 +246,18 @@ public class DamagePauseSettingsTests : GameTest
 	}
 
 	[Fact]
+	public void FreeDriveRestartFromPauseStartsUnpaused()
+	{
+		Boot();
+		RALVENIXGameConstants.IsFreeDriveModeUnlocked = 1;
+		StartLevel("FreeDrive");
+		Run("key Escape", "tap Pause.Restart", "tap Pause.RestartYes");
+		Assert.True(SceneLoaded("Level_0_Freedrive") && !SceneLoaded("Pause"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Pause.inPause);
+	}
+
+	[Fact]
 	public void PauseHomeLevelSelectAndGarageAskFirst()
 	{
 		Boot();
