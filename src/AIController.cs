@@ -101,7 +101,7 @@ public class AIController : MonoBehaviour
 	void AIControl()
 	{
 		//Calculate the AI car's current heading and how far the car has moved.
-		headingDif = AICar.localEulerAngles.y - lastHeading;
+		headingDif = Mathf.DeltaAngle(lastHeading, AICar.localEulerAngles.y);
 		positionDif = (AICar.position - lastPosition).magnitude;
 		
 		//Calculate the new direction the AI wants to travel in.
