@@ -47,9 +47,9 @@ public class Pause : MonoBehaviour
         // showing the current levels.
         sfxSlider.value = RALVENIXGameConstants.sfx;
         musicSlider.value = RALVENIXGameConstants.music;
-        // With no MUSIC_STATE key saved yet, both buttons show as on, and SFX_STATE is not read at
-        // all.
-        if (!PlayerPrefs.HasKey("MUSIC_STATE"))
+        // With neither key saved yet, both buttons show as on. A missing key reads as on (1), as
+        // ControlMusic and ControlSFX read it.
+        if (!PlayerPrefs.HasKey("MUSIC_STATE") && !PlayerPrefs.HasKey("SFX_STATE"))
         {
             musicButton.image.sprite = audioOnButton;
             sfxButton.image.sprite = audioOnButton;
@@ -57,7 +57,7 @@ public class Pause : MonoBehaviour
         }
         else
         {
-            if (PlayerPrefs.GetInt("MUSIC_STATE") == 0)
+            if (PlayerPrefs.GetInt("MUSIC_STATE", 1) == 0)
             {
                 musicButton.image.sprite = audioMuteButton;
             }
@@ -65,7 +65,7 @@ public class Pause : MonoBehaviour
             {
                 musicButton.image.sprite = audioOnButton;
             }
-            if (PlayerPrefs.GetInt("SFX_STATE") == 0)
+            if (PlayerPrefs.GetInt("SFX_STATE", 1) == 0)
             {
                 sfxButton.image.sprite = audioMuteButton;
             }
@@ -443,12 +443,12 @@ public class Pause : MonoBehaviour
         }
     }
     /// <summary>
-    /// A stored 0 is treated as muted and flips to 1, which means on. The analytics label is the
-    /// old state, not the new one.
+    /// A stored 0 is treated as muted and flips to 1, which means on; a missing key reads as on, so
+    /// the first tap mutes. The analytics label is the old state, not the new one.
     /// </summary>
     public void toggleMusic()
     {
-        if (PlayerPrefs.GetInt("MUSIC_STATE") == 0)
+        if (PlayerPrefs.GetInt("MUSIC_STATE", 1) == 0)
         {
             GAHelper.LogEvent("pause_screen", "music", "off");
             PlayerPrefs.SetInt("MUSIC_STATE", 1);
@@ -478,7 +478,7 @@ public class Pause : MonoBehaviour
     /// </summary>
     public void toggleSFX()
     {
-        if (PlayerPrefs.GetInt("SFX_STATE") == 0)
+        if (PlayerPrefs.GetInt("SFX_STATE", 1) == 0)
         {
             GAHelper.LogEvent("pause_screen", "sfx", "off");
             PlayerPrefs.SetInt("SFX_STATE", 1);

@@ -167,8 +167,9 @@ public class Settings : MonoBehaviour
         // interactable flags.
         FlipControls();
 
-        // With no MUSIC_STATE saved, both icons show as on, even if SFX_STATE was saved by itself.
-        if (!PlayerPrefs.HasKey("MUSIC_STATE"))
+        // With neither key saved, both icons show as on. A missing key reads as on (1), as
+        // ControlMusic and ControlSFX read it.
+        if (!PlayerPrefs.HasKey("MUSIC_STATE") && !PlayerPrefs.HasKey("SFX_STATE"))
         {
             musicButton.image.sprite = audioOnButton;
             sfxButton.image.sprite = audioOnButton;
@@ -176,7 +177,7 @@ public class Settings : MonoBehaviour
         }
         else
         {
-            if (PlayerPrefs.GetInt("MUSIC_STATE") == 0)
+            if (PlayerPrefs.GetInt("MUSIC_STATE", 1) == 0)
             {
                 musicButton.image.sprite = audioMuteButton;
 
@@ -187,8 +188,7 @@ public class Settings : MonoBehaviour
 
             }
 
-            // A missing SFX_STATE reads as 0 and shows as muted once MUSIC_STATE exists.
-            if (PlayerPrefs.GetInt("SFX_STATE") == 0)
+            if (PlayerPrefs.GetInt("SFX_STATE", 1) == 0)
             {
                 sfxButton.image.sprite = audioMuteButton;
 
@@ -822,8 +822,8 @@ public class Settings : MonoBehaviour
     }
     public void MuteMusic()
     {
-        // A missing key reads as 0, so the first press sets the state to on.
-        if (PlayerPrefs.GetInt("MUSIC_STATE") == 0)
+        // A missing key reads as on (1), so the first press mutes.
+        if (PlayerPrefs.GetInt("MUSIC_STATE", 1) == 0)
         {
             PlayerPrefs.SetInt("MUSIC_STATE", 1);
             PlayerPrefs.Save();
@@ -847,8 +847,8 @@ public class Settings : MonoBehaviour
     }
     public void MuteSFX()
     {
-        // A missing key reads as 0, so the first press sets the state to on.
-        if (PlayerPrefs.GetInt("SFX_STATE") == 0)
+        // A missing key reads as on (1), so the first press mutes.
+        if (PlayerPrefs.GetInt("SFX_STATE", 1) == 0)
         {
             PlayerPrefs.SetInt("SFX_STATE", 1);
             PlayerPrefs.Save();

@@ -285,14 +285,15 @@ public class DamagePauseSettingsTests : GameTest
 	{
 		Boot();
 		StartLevel();
+		// a fresh profile plays music and effects: the first taps mute them
 		Run("key Escape", "tap Pause.toggleMusic", "tap Pause.toggleSFX", "tap Pause.SelectControl 1");
-		Assert.Equal(1, PlayerPrefs.GetInt("MUSIC_STATE"));
-		Assert.Equal(1, PlayerPrefs.GetInt("SFX_STATE"));
+		Assert.Equal(0, PlayerPrefs.GetInt("MUSIC_STATE"));
+		Assert.Equal(0, PlayerPrefs.GetInt("SFX_STATE"));
 		Assert.Equal(1, PlayerPrefs.GetInt("drive"));
 		Assert.Equal(-1f, UIManager.ui.controlsPanel.transform.localScale.x);
 		Pause.pause.musicSlider.value = 3;
 		Pause.pause.sensitivitySlider.value = 5;
-		Run("tap Pause.UpdateMusic", "tap Pause.ChangeSensitivity");
+		Run("tap Pause.toggleMusic", "tap Pause.UpdateMusic", "tap Pause.ChangeSensitivity");
 		Assert.Equal(3f, RALVENIXGameConstants.music);
 		Assert.Equal(0.5f, Gm.GetComponent<AudioSource>().volume);
 		Assert.Equal(5f, PlayerPrefs.GetFloat("sensitivitySedan"));
@@ -327,8 +328,8 @@ public class DamagePauseSettingsTests : GameTest
 		Run("tap Settings.ChangeSensitivity");
 		Assert.Equal(4f, PlayerPrefs.GetFloat("sensitivitySedan"));
 		Run("tap Settings.MuteMusic", "tap Settings.MuteSFX", "tap Settings.ShowAudioPanel", "tap Settings.MaultransmissionBtn");
-		Assert.Equal(1, PlayerPrefs.GetInt("MUSIC_STATE"));
-		Assert.Equal(1, PlayerPrefs.GetInt("SFX_STATE"));
+		Assert.Equal(0, PlayerPrefs.GetInt("MUSIC_STATE"));
+		Assert.Equal(0, PlayerPrefs.GetInt("SFX_STATE"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.True(UIManager.ui.gearPanel.activeSelf);
