@@ -33,8 +33,8 @@ public class CityGate : MonoBehaviour
             }
             else
             {
-                // The integer Range(0, 1) always returns 0, so only the first text is used.
-                msg1 = texts[Random.Range(0, 1)];
+                // The integer Range excludes its upper bound, so either text can be picked.
+                msg1 = texts[Random.Range(0, texts.Length)];
                 msg2 = "Careful! You’re down to last life.";
             }
         }

@@ -24,8 +24,8 @@ public class DoubleLine : MonoBehaviour
             }
             else
             {
-                // Range(0, 1) is always 0, so only the first text is shown.
-                msg1 = texts[Random.Range(0, 1)];
+                // The integer Range excludes its upper bound, so either text can be shown.
+                msg1 = texts[Random.Range(0, texts.Length)];
                 msg2 = "Double line crossed!";
             }
         }

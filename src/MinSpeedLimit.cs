@@ -30,11 +30,12 @@ public class MinSpeedLimit : MonoBehaviour {
             }
             else
             {
-                msg1 = texts[Random.Range(0, 1)];
+                msg1 = texts[Random.Range(0, texts.Length)];
                 msg2 = "Careful! You’re down to last life.";
             }
         }
-        car = GameManager.gameManager.myCar;
+        if (GameManager.gameManager != null)
+            car = GameManager.gameManager.myCar;
 	}
 	
     void OnTriggerStay(Collider col)
