@@ -27,6 +27,8 @@ public class AICarFollowSigns : MonoBehaviour {
 						body = col.transform.parent.parent.parent.GetComponent<Rigidbody> ();
 						if (body.GetComponent<TSSimpleCar> () != null) {
 								myCar = body.GetComponent<TSSimpleCar> ();
+						} else {
+								myCar = null;
 						}
 						StopCar = true;
 			if (myCar != null) {

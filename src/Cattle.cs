@@ -4,9 +4,10 @@ public class Cattle : MonoBehaviour {
 
     public Animator myAnimator;
 
-    void Start()
+    void OnEnable()
     {
-        // The event is static, so one car trigger animates every subscribed herd.
+        // The event is static, so one car trigger animates every subscribed herd. Subscribed on
+        // each enable, as OnDisable unsubscribes.
         CattleMove.cattleMoveEvent.AddListener(MoveCattle);
     }
 

@@ -28,8 +28,7 @@ public class Gateentry : MonoBehaviour {
 	}
 
 	public void toggleGate(){
-		// atStartOpen is never changed, so toggling always plays the opposite of the starting
-		// state rather than alternating.
+		// atStartOpen is flipped at the end, so each call plays the opposite of the last state.
 		if (atStartOpen) {
 			if (isRight) {
 				gateanim.Play ("close");
@@ -43,6 +42,7 @@ public class Gateentry : MonoBehaviour {
 				gateanim.Play ("openleft");
 			}
 		}
+		atStartOpen = !atStartOpen;
 	}
 
 }
