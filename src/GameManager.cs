@@ -1197,7 +1197,6 @@ public class GameManager : MonoBehaviour
                     currentGameState = AllGameStates.GAMELOSE;
                     AudioManager.aud.LevelLose();
 
-                    AudioManager.aud.LevelLose();
                     GAHelper.LogEvent("level_time","seconds",(int)RALVENIXGameConstants.GetLevelDuration());
 					GAHelper.LogEvent("level_time","chapter_name", RALVENIXGameConstants.GameMode != "FreeDrive" ? "pm" : "fd");
 					GAHelper.LogEvent("level_time","levelNumber", gameManager.thisLevelNumber);
@@ -1597,35 +1596,35 @@ public class GameManager : MonoBehaviour
         {
             return "0 - 30";
         }
-        if (Time.timeSinceLevelLoad >= 31 && Time.timeSinceLevelLoad <= 60)
+        if (Time.timeSinceLevelLoad > 30 && Time.timeSinceLevelLoad <= 60)
         {
             return "31 - 60";
         }
-        if (Time.timeSinceLevelLoad >= 61 && Time.timeSinceLevelLoad <= 90)
+        if (Time.timeSinceLevelLoad > 60 && Time.timeSinceLevelLoad <= 90)
         {
             return "61 - 90";
         }
-        if (Time.timeSinceLevelLoad >= 91 && Time.timeSinceLevelLoad <= 120)
+        if (Time.timeSinceLevelLoad > 90 && Time.timeSinceLevelLoad <= 120)
         {
             return "91 - 120";
         }
-        if (Time.timeSinceLevelLoad >= 121 && Time.timeSinceLevelLoad <= 150)
+        if (Time.timeSinceLevelLoad > 120 && Time.timeSinceLevelLoad <= 150)
         {
             return "121 - 150";
         }
-        if (Time.timeSinceLevelLoad >= 151 && Time.timeSinceLevelLoad <= 180)
+        if (Time.timeSinceLevelLoad > 150 && Time.timeSinceLevelLoad <= 180)
         {
             return "151 - 180";
         }
-        if (Time.timeSinceLevelLoad >= 181 && Time.timeSinceLevelLoad <= 210)
+        if (Time.timeSinceLevelLoad > 180 && Time.timeSinceLevelLoad <= 210)
         {
             return "181 - 210";
         }
-        if (Time.timeSinceLevelLoad >= 211 && Time.timeSinceLevelLoad <= 240)
+        if (Time.timeSinceLevelLoad > 210 && Time.timeSinceLevelLoad <= 240)
         {
             return "211 - 240";
         }
-        if (Time.timeSinceLevelLoad >= 241 && Time.timeSinceLevelLoad <= 270)
+        if (Time.timeSinceLevelLoad > 240 && Time.timeSinceLevelLoad <= 270)
         {
             return "241 - 270";
         }
