@@ -217,7 +217,9 @@ public class DamagePauseSettingsTests : GameTest
 		Run("trigger enter CattleZone", "trigger enter Gate");
 		Assert.Equal("Move", Object.FindObjectOfType<Cattle>().myAnimator.lastTrigger);
 		Assert.Equal("Exit_Stoper_Animation", GameObject.Find("Barrier").GetComponent<Animator>().lastPlayed);
-
+		// an AI car with no waypoints container assigned
+		ai.GetComponent<SAICSmartAICar>().waypointsContainer = null;
+		Assert.DoesNotContain("Exception", Run("wait 0.1"));
 	}
 
 	[Fact]
@@ -241,6 +243,18 @@ public class DamagePauseSettingsTests : GameTest
 		Assert.True(SceneLoaded("Level_1_1"));
 		Assert.False(SceneLoaded("Pause"));
 		Assert.Equal(3, Gm.currentDamage);
+	}
+
+	[Fact]
+	public void FreeDriveRestartFromPauseStartsUnpaused()
+	{
+		Boot();
+		RALVENIXGameConstants.IsFreeDriveModeUnlocked = 1;
+		StartLevel("FreeDrive");
+		Run("key Escape", "tap Pause.Restart", "tap Pause.RestartYes");
+		Assert.True(SceneLoaded("Level_0_Freedrive") && !SceneLoaded("Pause"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Pause.inPause);
 	}
 
 	[Fact]
@@ -271,14 +285,15 @@ public class DamagePauseSettingsTests : GameTest
 	{
 		Boot();
 		StartLevel();
+		// a fresh profile plays music and effects: the first taps mute them
 		Run("key Escape", "tap Pause.toggleMusic", "tap Pause.toggleSFX", "tap Pause.SelectControl 1");
-		Assert.Equal(1, PlayerPrefs.GetInt("MUSIC_STATE"));
-		Assert.Equal(1, PlayerPrefs.GetInt("SFX_STATE"));
+		Assert.Equal(0, PlayerPrefs.GetInt("MUSIC_STATE"));
+		Assert.Equal(0, PlayerPrefs.GetInt("SFX_STATE"));
 		Assert.Equal(1, PlayerPrefs.GetInt("drive"));
 		Assert.Equal(-1f, UIManager.ui.controlsPanel.transform.localScale.x);
 		Pause.pause.musicSlider.value = 3;
 		Pause.pause.sensitivitySlider.value = 5;
-		Run("tap Pause.UpdateMusic", "tap Pause.ChangeSensitivity");
+		Run("tap Pause.toggleMusic", "tap Pause.UpdateMusic", "tap Pause.ChangeSensitivity");
 		Assert.Equal(3f, RALVENIXGameConstants.music);
 		Assert.Equal(0.5f, Gm.GetComponent<AudioSource>().volume);
 		Assert.Equal(5f, PlayerPrefs.GetFloat("sensitivitySedan"));
@@ -313,8 +328,8 @@ public class DamagePauseSettingsTests : GameTest
 		Run("tap Settings.ChangeSensitivity");
 		Assert.Equal(4f, PlayerPrefs.GetFloat("sensitivitySedan"));
 		Run("tap Settings.MuteMusic", "tap Settings.MuteSFX", "tap Settings.ShowAudioPanel", "tap Settings.MaultransmissionBtn");
-		Assert.Equal(1, PlayerPrefs.GetInt("MUSIC_STATE"));
-		Assert.Equal(1, PlayerPrefs.GetInt("SFX_STATE"));
+		Assert.Equal(0, PlayerPrefs.GetInt("MUSIC_STATE"));
+		Assert.Equal(0, PlayerPrefs.GetInt("SFX_STATE"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.True(UIManager.ui.gearPanel.activeSelf);
