@@ -104,14 +104,14 @@ public class RALVENIXAdHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first instance registers itself. A later copy is destroyed, but the rest of this
-    /// method still runs for it during this frame.
+    /// Only the first instance registers itself. A later copy is destroyed and goes no further.
     /// </summary>
     void Awake()
     {
         if (instance != null)
         {
             Destroy(gameObject);
+            return;
         }
 
         instance = this;

@@ -182,6 +182,20 @@ public class ServicesTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void TitleScreenLoadedAgainKeepsOneAdHelper()
+	{
+		BootOnline();
+		Run("tap Intro.TapToContinue", "key Escape", "tap Intro.TapToContinue", "key Escape");
+		float timer = RALVENIXAdHelper.interstitialTimer;
+		Run("wait 10");
+		Assert.InRange(RALVENIXAdHelper.interstitialTimer - timer, 9.9f, 10.1f);
+		OpenStore();
+		Assert.DoesNotContain("Exception", Run("tap Store.FreeCoins"));
+		Assert.Equal(1, RALVENIXGameConstants.VideosWatched);
+		Assert.Equal(250 + 50, ScoreManager.GetCoinBalance());
+	}
+
+	[Fact]
 	public void PushRegistersOnceWhenTurnedOnAndOpensOneLink()
 	{
 		BootOnline();
