@@ -9,7 +9,7 @@ public class RALVENIXYoYocaching : MonoBehaviour
 {
     public static RALVENIXYoYocaching yoyo;
 
-    private RawImage yoyoImage;
+    public RawImage yoyoImage;
     Dictionary<int, byte[]> savedYoYos = new Dictionary<int, byte[]>();
     public static bool yoyoLoaded = false;
     public static string yoyoClickURL;

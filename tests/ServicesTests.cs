@@ -116,6 +116,10 @@ public class ServicesTests : GameTest, IDisposable
 		Assert.Equal("https://play.google.com/store/apps/details?id=com.example.game1", PlayerPrefs.GetString("also_play_click_url_1"));
 		Assert.Equal("http://s01.gameserver.example/promo/click?n=2", PlayerPrefs.GetString("yoyo_click_url1"));
 		Assert.Equal(2, PlayerPrefs.GetInt("yoyoCount"));
+		// the cached in-game promo is shown, the next one in turn
+		Assert.DoesNotContain("Exception", Run("tap RALVENIXYoYocaching.showYoYo"));
+		Assert.Equal(1, PlayerPrefs.GetInt("currentyoyocount"));
+		Assert.NotNull(RALVENIXYoYocaching.yoyo.yoyoImage.texture);
 
 		// Same URLs: nothing is fetched again; a changed URL is.
 		string slot1 = Path.Combine(DataPath, "alsoPlayImg_1.alsoplay"), slot2 = Path.Combine(DataPath, "alsoPlayImg_2.alsoplay");
