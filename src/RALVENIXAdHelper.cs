@@ -118,9 +118,9 @@ public class RALVENIXAdHelper : MonoBehaviour
         DontDestroyOnLoad(gameObject);
 
         // This runs a JNI call into the Google Play Services advertising id client, which exists
-        // only on Android. It runs before the editor override below, so the override replaces
-        // whatever it produced.
-        Ad_ID();
+        // only on Android, so it runs only there; the macOS editor takes the fixed id below.
+        if (Application.platform == RuntimePlatform.Android)
+            Ad_ID();
 
         if (Application.platform == RuntimePlatform.OSXEditor)
         {
