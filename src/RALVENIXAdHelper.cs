@@ -607,10 +607,10 @@ public class RALVENIXAdHelper : MonoBehaviour
             {
                 Pause.pause.Resume();
             }
-            // Only the velocity reset is guarded by this null check. The lines after it still
-            // dereference GameManager.gameManager, so the revive branch needs a live GameManager.
-            if (GameManager.gameManager != null)
-                GameManager.gameManager.myCarRigidbody.velocity = Vector3.zero;
+            // Without a live GameManager there is no level to revive.
+            if (GameManager.gameManager == null)
+                return;
+            GameManager.gameManager.myCarRigidbody.velocity = Vector3.zero;
             GameManager.gameManager.currentDamage = GameManager.gameManager.maxDamage;
             RALVENIXGameConstants.reviveCounter++;
             UIManager.ui.onScreenUIPanel.SetActive(true);
