@@ -636,9 +636,8 @@ public class RALVENIXAdHelper : MonoBehaviour
         if (error.getDescription().Contains("loadInterstitial can't be called before the Interstitial ad unit initialization completed successfully"))
         {
             Debug.Log("initialization completed successfully");
-            // This call re-inits ironSource with the stored advertising id in the ad-unit argument
-            // position, not the rewarded and interstitial unit list used in Start.
-            IronSource.Agent.init(RALVENIXGameConstants.SUPERSONIC_APPLICATION_KEY, (RALVENIXGameConstants.advertising_ID));
+            // This call re-inits ironSource for the interstitial unit that was not yet initialised.
+            IronSource.Agent.init(RALVENIXGameConstants.SUPERSONIC_APPLICATION_KEY, IronSourceAdUnits.INTERSTITIAL);
         }
     }
 
