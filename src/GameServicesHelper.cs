@@ -20,7 +20,9 @@ public class GameServicesHelper : MonoBehaviour
         Debug.Log("GPGS SignIN");
         if (Application.internetReachability != NetworkReachability.NotReachable)
 		{
+			GPGManager.authenticationSucceededEvent -= authenticationSucceededEvent;
 			GPGManager.authenticationSucceededEvent += authenticationSucceededEvent;
+			GPGManager.authenticationFailedEvent -= authenticationFailedEvent;
 			GPGManager.authenticationFailedEvent += authenticationFailedEvent;
 			shouldShowAchievement = achSignal;
 			if(! PlayGameServices.isSignedIn())
