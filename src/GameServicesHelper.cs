@@ -111,9 +111,9 @@ public class GameServicesHelper : MonoBehaviour
             PlayerPrefs.SetInt("StopAutoSignIn", 1);
         }
         GPGManager.authenticationFailedEvent -= authenticationFailedEvent;
-		EtceteraAndroidManager.alertButtonClickedEvent += SignInHandler;
 		if(error.Contains("SERVICE_VERSION_UPDATE_REQUIRED"))
 		{
+			EtceteraAndroidManager.alertButtonClickedEvent += SignInHandler;
 			EtceteraAndroid.showAlert("Update Google Play Services", "Unfortunately your Google Play Services App is not updated. Please update it with the latest version and restart the game.", "Update Now");
 		}
 	}
