@@ -72,9 +72,10 @@ public class LoadDynamicData : MonoBehaviour
 						}
 		
 
-		              // Root JSON from dynamicDataLink goes to root_values. Game and vehicle data
-		              // come from their own URLs.
-		              root_values = JSON.Parse(rootjsonstring);
+		              // Root JSON from dynamicDataLink, when it downloaded, goes to root_values. Game
+		              // and vehicle data come from their own URLs either way.
+		              if (rootjsonstring != null)
+						root_values = JSON.Parse(rootjsonstring);
 				      string gamedata_url = RALVENIXGameConstants.gameDataURL;
 					  string vehicle_url = RALVENIXGameConstants.vehicleDataURL;
 
