@@ -36,8 +36,11 @@ public class G2WPNSAndroid : MonoBehaviour
     {
         if (!focus)
         {
+            Prime31.GoogleCloudMessagingManager.registrationSucceededEvent -= onRegistrationReceived;
             Prime31.GoogleCloudMessagingManager.registrationSucceededEvent += onRegistrationReceived;
+            Prime31.GoogleCloudMessagingManager.notificationReceivedEvent -= onNotificationReceived;
             Prime31.GoogleCloudMessagingManager.notificationReceivedEvent += onNotificationReceived;
+            Prime31.GoogleCloudMessagingManager.registrationFailedEvent -= onRegFailed;
             Prime31.GoogleCloudMessagingManager.registrationFailedEvent += onRegFailed;
             Debug.Log("On App Focus PNS");
         }
