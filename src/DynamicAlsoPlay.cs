@@ -59,9 +59,9 @@ public class DynamicAlsoPlay : MonoBehaviour
 				if (www.error == null) {
 					 	Hashtable ht_msg = new Hashtable ();
 
-					    ht_msg = (Hashtable)MiniJSON.jsonDecode (www.text);
-						Hashtable ht_result = ht_msg ["result"] as Hashtable;
-						Hashtable ht_more_games = ht_result ["more_games"] as Hashtable;
+					    ht_msg = MiniJSON.jsonDecode (www.text) as Hashtable;
+						Hashtable ht_result = ht_msg != null ? ht_msg ["result"] as Hashtable : null;
+						Hashtable ht_more_games = ht_result != null ? ht_result ["more_games"] as Hashtable : null;
 						if (ht_more_games != null) {
 								Hashtable ht_one = ht_more_games ["one"] as Hashtable;
 								// Downloads only when the stored URL for this slot differs from

@@ -37,8 +37,8 @@ public class RALVENIXDynamic : MonoBehaviour
 
 			if (www.error == null)
 			{
-				Hashtable dics = (Hashtable)MiniJSON.jsonDecode(www.text);
-				Hashtable result = dics["result"] as Hashtable;
+				Hashtable dics = MiniJSON.jsonDecode(www.text) as Hashtable;
+				Hashtable result = dics != null ? dics["result"] as Hashtable : null;
 
 				if (result != null)
 				{

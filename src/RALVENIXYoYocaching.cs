@@ -57,8 +57,8 @@ public class RALVENIXYoYocaching : MonoBehaviour
         yield return www;
         if (www.error == null)
         {
-            Hashtable jsonData = (Hashtable)MiniJSON.jsonDecode(www.text);
-            Hashtable jsonResult = jsonData["result"] as Hashtable;
+            Hashtable jsonData = MiniJSON.jsonDecode(www.text) as Hashtable;
+            Hashtable jsonResult = jsonData != null ? jsonData["result"] as Hashtable : null;
             if (jsonResult != null)
             {
                 Hashtable jsonOutput = jsonResult["ingame_multi_promo"] as Hashtable;
