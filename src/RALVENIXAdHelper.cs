@@ -104,23 +104,23 @@ public class RALVENIXAdHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first instance registers itself. A later copy is destroyed, but the rest of this
-    /// method still runs for it during this frame.
+    /// Only the first instance registers itself. A later copy is destroyed and goes no further.
     /// </summary>
     void Awake()
     {
         if (instance != null)
         {
             Destroy(gameObject);
+            return;
         }
 
         instance = this;
         DontDestroyOnLoad(gameObject);
 
         // This runs a JNI call into the Google Play Services advertising id client, which exists
-        // only on Android. It runs before the editor override below, so the override replaces
-        // whatever it produced.
-        Ad_ID();
+        // only on Android, so it runs only there; the macOS editor takes the fixed id below.
+        if (Application.platform == RuntimePlatform.Android)
+            Ad_ID();
 
         if (Application.platform == RuntimePlatform.OSXEditor)
         {
@@ -607,10 +607,10 @@ public class RALVENIXAdHelper : MonoBehaviour
             {
                 Pause.pause.Resume();
             }
-            // Only the velocity reset is guarded by this null check. The lines after it still
-            // dereference GameManager.gameManager, so the revive branch needs a live GameManager.
-            if (GameManager.gameManager != null)
-                GameManager.gameManager.myCarRigidbody.velocity = Vector3.zero;
+            // Without a live GameManager there is no level to revive.
+            if (GameManager.gameManager == null)
+                return;
+            GameManager.gameManager.myCarRigidbody.velocity = Vector3.zero;
             GameManager.gameManager.currentDamage = GameManager.gameManager.maxDamage;
             RALVENIXGameConstants.reviveCounter++;
             UIManager.ui.onScreenUIPanel.SetActive(true);
@@ -636,9 +636,8 @@ public class RALVENIXAdHelper : MonoBehaviour
         if (error.getDescription().Contains("loadInterstitial can't be called before the Interstitial ad unit initialization completed successfully"))
         {
             Debug.Log("initialization completed successfully");
-            // This call re-inits ironSource with the stored advertising id in the ad-unit argument
-            // position, not the rewarded and interstitial unit list used in Start.
-            IronSource.Agent.init(RALVENIXGameConstants.SUPERSONIC_APPLICATION_KEY, (RALVENIXGameConstants.advertising_ID));
+            // This call re-inits ironSource for the interstitial unit that was not yet initialised.
+            IronSource.Agent.init(RALVENIXGameConstants.SUPERSONIC_APPLICATION_KEY, IronSourceAdUnits.INTERSTITIAL);
         }
     }
 

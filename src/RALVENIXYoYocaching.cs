@@ -9,7 +9,7 @@ public class RALVENIXYoYocaching : MonoBehaviour
 {
     public static RALVENIXYoYocaching yoyo;
 
-    private RawImage yoyoImage;
+    public RawImage yoyoImage;
     Dictionary<int, byte[]> savedYoYos = new Dictionary<int, byte[]>();
     public static bool yoyoLoaded = false;
     public static string yoyoClickURL;
@@ -57,8 +57,8 @@ public class RALVENIXYoYocaching : MonoBehaviour
         yield return www;
         if (www.error == null)
         {
-            Hashtable jsonData = (Hashtable)MiniJSON.jsonDecode(www.text);
-            Hashtable jsonResult = jsonData["result"] as Hashtable;
+            Hashtable jsonData = MiniJSON.jsonDecode(www.text) as Hashtable;
+            Hashtable jsonResult = jsonData != null ? jsonData["result"] as Hashtable : null;
             if (jsonResult != null)
             {
                 Hashtable jsonOutput = jsonResult["ingame_multi_promo"] as Hashtable;
