@@ -22,27 +22,33 @@ public class DeviceSize : MonoBehaviour
 
 
 
+		private static float bestDiff;
+
 		/// <summary>
 		/// The expression reduces to |W/H - aspect| &lt;= 0.02. For 16:9 (1.778), any aspect from
-		/// 1.758 to 1.798 matches.
+		/// 1.758 to 1.798 matches, unless an earlier ratio matched more closely.
 		/// </summary>
 		static bool isAspectRatio (int W, int H)
 		{
 
-				if (Mathf.Abs ((W - Camera.main.aspect * H) / H) <= 0.02f)
+				float diff = Mathf.Abs ((W - Camera.main.aspect * H) / H);
+				if (diff <= bestDiff) {
+						bestDiff = diff;
 						return true;
+				}
 				else
 						return false;
 		}
 		
 	
 		/// <summary>
-		/// Every check runs and the last match wins. 427/240 is 1.779, so a 16:9 screen ends as
-		/// ASPECT_427_240. With no match the value stays ASPECT_3_2.
+		/// Every check runs and the closest match wins, so a 16:9 screen ends as ASPECT_16_9 and
+		/// not as the near ASPECT_427_240 (1.779). With no match the value stays ASPECT_3_2.
 		/// </summary>
 		void detectAspectRatio ()
 		{
 		
+				bestDiff = 0.02f;
 				if (isAspectRatio (3, 2)) {
 						m_curAspectRatio = ScreenAspect.ASPECT_3_2;
 				}

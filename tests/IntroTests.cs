@@ -14,7 +14,7 @@ public class IntroTests : GameTest
 	[Fact]
 	public void BootCountsTheLaunchAndKeepsOneOfEachSingletonAcrossScenes()
 	{
-		Boot();
+		Assert.Contains("Aspect Ratio: ASPECT_16_9", Boot());	// the stand-in's 16:9 screen
 		var constants = GameConstants.constants;
 		var audio = AudioManager.aud;
 		Assert.Equal(1, PlayerPrefs.GetInt("sessioncount"));
