@@ -257,7 +257,7 @@ public class GameMap : MonoBehaviour {
                
 
                 // pickedLvl indexes the pool, and the pool value is the blip index.
-                allLevelBlips[availableUnlockedCarLvls[pickedLvl]].GetComponent<RectTransform>().position = allBlipLocations[j].position;
+                allLevelBlips[availableUnlockedCarLvls[pickedLvl]].GetComponent<RectTransform>().position = allBlipLocations[currentOccupiedLocations[j]].position;
 
                 // A level with no car gets a random unlocked one, which needs at least one
                 // unlocked car.
@@ -282,7 +282,7 @@ public class GameMap : MonoBehaviour {
             {
                 // Locked picks stay in the pool, so one level may land on more than one location.
                 int pickedLvl = Random.Range(0, availableLockedCarLvls.Count);
-                allLevelBlips[availableLockedCarLvls[pickedLvl]].GetComponent<RectTransform>().position = allBlipLocations[j].position;
+                allLevelBlips[availableLockedCarLvls[pickedLvl]].GetComponent<RectTransform>().position = allBlipLocations[currentOccupiedLocations[j]].position;
             }
 
 

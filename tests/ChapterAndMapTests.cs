@@ -135,7 +135,11 @@ public class ChapterAndMapTests : GameTest
 		string[] assigned = GameConstants.CrazyCarName.Take(41).Where(c => c != "").ToArray();
 		Assert.NotEmpty(assigned);
 		Assert.All(assigned, c => Assert.Equal("Sedan", c));
-		Assert.Equal(5, Find<GameMap>().isLocationOccupied.Count(o => o));
+		GameMap map = Find<GameMap>();
+		Assert.Equal(5, map.isLocationOccupied.Count(o => o));
+		// The levels stand on the five locations picked at random.
+		Assert.All(Enumerable.Range(0, 10).Where(i => map.isLocationOccupied[i]),
+			i => Assert.Contains(map.allLevelBlips, b => b.GetComponent<RectTransform>().position == map.allBlipLocations[i].position));
 	}
 
 	[Fact]
