@@ -226,9 +226,9 @@ public class LevelDataManager : MonoBehaviour
     IEnumerator StartLevelDelayed(int level,string _scenarios)
     {
         yield return new WaitForSeconds(.01f);
-        // The road signs load asynchronously, then the level is added by build index, so a level
-        // number must equal its build index.
-        Application.LoadLevelAsync(_scenarios);
+        // The road signs load asynchronously and the level is added by build index once they are
+        // in, so a level number must equal its build index.
+        yield return Application.LoadLevelAsync(_scenarios);
         Application.LoadLevelAdditive(level);
 
     }
