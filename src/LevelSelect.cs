@@ -241,6 +241,7 @@ public class LevelSelect : MonoBehaviour
 			else {
 				currentLevelCode = numeric_2;
 				currentLevelName = levelName;
+				tempLevelNo = levelName;
 				levelStartDialogue.ShowLevelText(Convert.ToInt32(currentLevelCode));
 				levelStartPopup.SetActive (true);
 				foreach (GameObject buttonObjects in levelStartPopupButtons) {

@@ -216,6 +216,9 @@ public class ChapterAndMapTests : GameTest
 		Assert.Equal(1000, ScoreManager.GetCoinBalance());
 		Assert.True(P31Prefs.getBool("CarIsUnlock_Ambulance"));
 		Assert.True(LevelSelect.instance.carPurchasedPopup.activeSelf);
+		// The unlocked-car panel's button starts the level.
+		Run("tap LevelSelect.LevelCarUnlockedPanelPopup");
+		Assert.True(SceneLoaded("City") && SceneLoaded("Level_1_45"));
 	}
 
 	[Fact]
