@@ -441,6 +441,8 @@ public class LevelSelect : MonoBehaviour
 
 	public void LevelCarUnlockedPanelPopup()
 	{
+		// The level is driven with the car just bought for it.
+		PlayerPrefs.SetString ("CurrentCar", CarProperties._instance.Cars[index]._CarName);
 		SceneManager.LoadScene ("Loading", LoadSceneMode.Additive);
 		RALVENIXGameConstants.gameState = GameStates.GAME_PLAY;
 		StartCoroutine ("StartSceneCo", tempLevelNo);

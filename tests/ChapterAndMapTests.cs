@@ -216,9 +216,10 @@ public class ChapterAndMapTests : GameTest
 		Assert.Equal(1000, ScoreManager.GetCoinBalance());
 		Assert.True(P31Prefs.getBool("CarIsUnlock_Ambulance"));
 		Assert.True(LevelSelect.instance.carPurchasedPopup.activeSelf);
-		// The unlocked-car panel's button starts the level.
+		// The unlocked-car panel's button starts the level, with that car.
 		Run("tap LevelSelect.LevelCarUnlockedPanelPopup");
 		Assert.True(SceneLoaded("City") && SceneLoaded("Level_1_45"));
+		Assert.Equal("Ambulance", GameManager.gameManager.myCar.GetComponent<Cars>().carName);
 	}
 
 	[Fact]
