@@ -45,9 +45,12 @@ public class Loading : MonoBehaviour {
 	{
 		AsyncOperation op = Application.LoadLevelAsync( levelName );
 		
-		// Progress is read once before the first yield, so the text shows only the starting value.
+		// Progress is shown at the start and again each frame until the load is done.
 		loadingPercent.text =  (op.progress * 100).ToString();
-		yield return op;
+		while (!op.isDone) {
+			yield return null;
+			loadingPercent.text =  (op.progress * 100).ToString();
+		}
 		
 		
 		Debug.Log("Loading complete");
