@@ -550,7 +550,7 @@ public class Settings : MonoBehaviour
         {
             externalLinkclicked = true;
         }
-        Application.OpenURL("play.google.com");
+        Application.OpenURL("https://play.google.com");
     }
 
     public void OnGameCenter()

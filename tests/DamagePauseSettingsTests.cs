@@ -334,5 +334,10 @@ public class DamagePauseSettingsTests : GameTest
 		Run("key Escape");
 		Assert.True(SceneLoaded("Pause"));
 		Assert.False(RALVENIXGameConstants.SettingsOpen);
+
+		// Online, more games opens the store in the browser.
+		Boot(online: true);
+		Run("tap Intro.TapToContinue", "tap ChapterSelect.OpenChapter License", "tap LevelSelect.SettingsBtn", "tap Settings.MoreGames");
+		Assert.Equal(new[] { "https://play.google.com" }, Engine.OpenedUrls);
 	}
 }
