@@ -247,8 +247,9 @@ public class LevelSelect : MonoBehaviour
 				foreach (GameObject buttonObjects in levelStartPopupButtons) {
 					buttonObjects.SetActive (false);
 				}
-				// Finds the car that this level needs by name. If there is no match, index keeps
-				// its previous value.
+				// Finds the car that this level needs by name. With no match, as for a level with no
+				// car, it is the first car, the Sedan, as BeginCrazyTownLevel falls back to it.
+				index = 0;
 				for (int carCounter = 0; carCounter < CarProperties._instance.Cars.Length; carCounter++)
 				{
 					if(CarProperties._instance.Cars[carCounter]._CarName == GameConstants.CrazyCarName[Convert.ToInt32(currentLevelCode)-1])

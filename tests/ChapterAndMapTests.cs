@@ -179,6 +179,9 @@ public class ChapterAndMapTests : GameTest
 		Assert.False(map.levelStartPopupButtons[0].activeSelf);
 		Assert.True(map.levelStartPopupButtons[1].activeSelf);
 		Assert.Equal("4000", DynamicIcons.instance.carUnlockCoins.text);
+
+		Run("key Escape", "tap LevelSelect.StartLevel Level_1_7");	// car-less again, after the Ambulance
+		Assert.True(map.levelStartPopupButtons[0].activeSelf);
 	}
 
 	[Fact]
