@@ -191,17 +191,18 @@ public class GameConstants : MonoBehaviour
 				}
 		}
 		/// <summary>
-		/// Each read adds the stored count to the running static total and writes it back, so
-		/// reading twice without a new game still changes the stored value.
+		/// Each read adds the games played since the last read to the stored count and writes it
+		/// back, so reading twice without a new game leaves the stored value as it is.
 		/// </summary>
 		public int _gamePlayCount {
 				get {
 						int local = PlayerPrefs.GetInt ("gameplaycount");
 
-						gameplayCount = gameplayCount + local;
-						PlayerPrefs.SetInt ("gameplaycount", gameplayCount);
+						local = gameplayCount + local;
+						gameplayCount = 0;
+						PlayerPrefs.SetInt ("gameplaycount", local);
 
-						return gameplayCount;
+						return local;
 				}
 		}
 		private static float screenWidth;
