@@ -41,7 +41,7 @@ public class LoadingTips : MonoBehaviour {
 	}
 	
 	void ShowOk(){
-		Destroy(gameObject.transform.parent);
+		Destroy(gameObject.transform.parent.gameObject);
 		CancelInvoke("ShowOk");
 	}
 }
