@@ -35,11 +35,12 @@ public class Intro : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         AudioManager.aud.Title();
 
-        // A gap of more than one day since the last play resets the streak to 1; a gap of 0 or 1
-        // day adds one, e.g. a stored 3 becomes 4.
+        // A gap of more than one day since the last play resets the streak to 1; a gap of one day
+        // adds one, e.g. a stored 3 becomes 4, and so does the first launch. A later launch the
+        // same day leaves it.
         if (DateMaster.instance.returnDays() > 1)
             Conseq_Days_Played = 1;
-        else
+        else if (DateMaster.instance.returnDays() == 1 || Conseq_Days_Played == 0)
             Conseq_Days_Played++;
 
         GAHelper.UserProperty("conseq_days_played", Conseq_Days_Played.ToString());
