@@ -65,7 +65,7 @@ public class ChapterStatus : MonoBehaviour {
 		if (PlayerPrefs.GetInt (playerprefs_name) != 1) {
 			// Prevents stacking toasts while one is showing.
 			if (!endcoroutine) {
-				StartCoroutine (showtoast (1.0f));
+				StartCoroutine ("showtoast", 1.0f);
 			}
 			print (playerprefs_name);
 		}
@@ -85,8 +85,8 @@ public class ChapterStatus : MonoBehaviour {
 
 	public void HideToast()
 	{
-		// Clearing the flag while showtoast still waits lets a new toast start; the old one will
-		// then hide it early.
+		// Stops a waiting showtoast before clearing the flag, so a new toast is not hidden early.
+		StopCoroutine ("showtoast");
 		endcoroutine = false;
 		toast.SetActive (false);
 	}
