@@ -99,10 +99,11 @@ public class GameConstants : MonoBehaviour
 				tiltSensitivity = PlayerPrefs.GetFloat ("sensitivity", 3f);
 				Application.targetFrameRate = 30;
 
-				// Counts app launches; it increases by one on every Awake that reaches this line,
-				// including the Awake of a duplicate that is being destroyed.
+				// Counts app launches: only the Awake of the instance kept adds one, not that of a
+				// duplicate that is being destroyed.
 				int sessionCount = PlayerPrefs.GetInt ("sessioncount", 0);
-				PlayerPrefs.SetInt ("sessioncount", sessionCount + 1);
+				if (constants == this)
+						PlayerPrefs.SetInt ("sessioncount", sessionCount + 1);
 
 				// Holds 34 entries while carSpeeds and carSpeedsReverse hold 33, so an index valid
 				// here can run past the end of those arrays.
