@@ -99,10 +99,11 @@ public class GameConstants : MonoBehaviour
 				tiltSensitivity = PlayerPrefs.GetFloat ("sensitivity", 3f);
 				Application.targetFrameRate = 30;
 
-				// Counts app launches; it increases by one on every Awake that reaches this line,
-				// including the Awake of a duplicate that is being destroyed.
+				// Counts app launches: only the Awake of the instance kept adds one, not that of a
+				// duplicate that is being destroyed.
 				int sessionCount = PlayerPrefs.GetInt ("sessioncount", 0);
-				PlayerPrefs.SetInt ("sessioncount", sessionCount + 1);
+				if (constants == this)
+						PlayerPrefs.SetInt ("sessioncount", sessionCount + 1);
 
 				// Holds 34 entries while carSpeeds and carSpeedsReverse hold 33, so an index valid
 				// here can run past the end of those arrays.
@@ -191,17 +192,18 @@ public class GameConstants : MonoBehaviour
 				}
 		}
 		/// <summary>
-		/// Each read adds the stored count to the running static total and writes it back, so
-		/// reading twice without a new game still changes the stored value.
+		/// Each read adds the games played since the last read to the stored count and writes it
+		/// back, so reading twice without a new game leaves the stored value as it is.
 		/// </summary>
 		public int _gamePlayCount {
 				get {
 						int local = PlayerPrefs.GetInt ("gameplaycount");
 
-						gameplayCount = gameplayCount + local;
-						PlayerPrefs.SetInt ("gameplaycount", gameplayCount);
+						local = gameplayCount + local;
+						gameplayCount = 0;
+						PlayerPrefs.SetInt ("gameplaycount", local);
 
-						return gameplayCount;
+						return local;
 				}
 		}
 		private static float screenWidth;

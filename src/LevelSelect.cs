@@ -241,13 +241,15 @@ public class LevelSelect : MonoBehaviour
 			else {
 				currentLevelCode = numeric_2;
 				currentLevelName = levelName;
+				tempLevelNo = levelName;
 				levelStartDialogue.ShowLevelText(Convert.ToInt32(currentLevelCode));
 				levelStartPopup.SetActive (true);
 				foreach (GameObject buttonObjects in levelStartPopupButtons) {
 					buttonObjects.SetActive (false);
 				}
-				// Finds the car that this level needs by name. If there is no match, index keeps
-				// its previous value.
+				// Finds the car that this level needs by name. With no match, as for a level with no
+				// car, it is the first car, the Sedan, as BeginCrazyTownLevel falls back to it.
+				index = 0;
 				for (int carCounter = 0; carCounter < CarProperties._instance.Cars.Length; carCounter++)
 				{
 					if(CarProperties._instance.Cars[carCounter]._CarName == GameConstants.CrazyCarName[Convert.ToInt32(currentLevelCode)-1])
@@ -440,6 +442,8 @@ public class LevelSelect : MonoBehaviour
 
 	public void LevelCarUnlockedPanelPopup()
 	{
+		// The level is driven with the car just bought for it.
+		PlayerPrefs.SetString ("CurrentCar", CarProperties._instance.Cars[index]._CarName);
 		SceneManager.LoadScene ("Loading", LoadSceneMode.Additive);
 		RALVENIXGameConstants.gameState = GameStates.GAME_PLAY;
 		StartCoroutine ("StartSceneCo", tempLevelNo);

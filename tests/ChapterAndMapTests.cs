@@ -135,7 +135,11 @@ public class ChapterAndMapTests : GameTest
 		string[] assigned = GameConstants.CrazyCarName.Take(41).Where(c => c != "").ToArray();
 		Assert.NotEmpty(assigned);
 		Assert.All(assigned, c => Assert.Equal("Sedan", c));
-		Assert.Equal(5, Find<GameMap>().isLocationOccupied.Count(o => o));
+		GameMap map = Find<GameMap>();
+		Assert.Equal(5, map.isLocationOccupied.Count(o => o));
+		// The levels stand on the five locations picked at random.
+		Assert.All(Enumerable.Range(0, 10).Where(i => map.isLocationOccupied[i]),
+			i => Assert.Contains(map.allLevelBlips, b => b.GetComponent<RectTransform>().position == map.allBlipLocations[i].position));
 	}
 
 	[Fact]
@@ -175,6 +179,9 @@ public class ChapterAndMapTests : GameTest
 		Assert.False(map.levelStartPopupButtons[0].activeSelf);
 		Assert.True(map.levelStartPopupButtons[1].activeSelf);
 		Assert.Equal("4000", DynamicIcons.instance.carUnlockCoins.text);
+
+		Run("key Escape", "tap LevelSelect.StartLevel Level_1_7");	// car-less again, after the Ambulance
+		Assert.True(map.levelStartPopupButtons[0].activeSelf);
 	}
 
 	[Fact]
@@ -212,6 +219,10 @@ public class ChapterAndMapTests : GameTest
 		Assert.Equal(1000, ScoreManager.GetCoinBalance());
 		Assert.True(P31Prefs.getBool("CarIsUnlock_Ambulance"));
 		Assert.True(LevelSelect.instance.carPurchasedPopup.activeSelf);
+		// The unlocked-car panel's button starts the level, with that car.
+		Run("tap LevelSelect.LevelCarUnlockedPanelPopup");
+		Assert.True(SceneLoaded("City") && SceneLoaded("Level_1_45"));
+		Assert.Equal("Ambulance", GameManager.gameManager.myCar.GetComponent<Cars>().carName);
 	}
 
 	[Fact]
