@@ -41,7 +41,11 @@ public class ChapterStatus : MonoBehaviour {
 			} else { 
 				lockImage.SetActive (true);
 				starImage.SetActive (false);
-				// stars_required is never assigned here, so this shows 0.
+				// Free drive needs the stars at which a won level offers it; no other chapter
+				// names a star requirement, so it shows 0.
+				if (playerprefs_name == "unlockFree") {
+					stars_required = RALVENIXGameConstants.FreeDriveUnlockStarCount;
+				}
 				lockcondition [1].text = "NEED " + stars_required;
 				lockcondition [0].text = stars_required.ToString ();
 				if (lockStar != null) {

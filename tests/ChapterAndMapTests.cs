@@ -31,6 +31,7 @@ public class ChapterAndMapTests : GameTest
 		Assert.Null(GameObject.Find("rateUsButton"));
 		ChapterStatus tile = GameObject.Find("FreeDrive").GetComponent<ChapterStatus>();
 		Assert.True(tile.lockImage.activeSelf);
+		Assert.Equal("NEED 30", tile.lockcondition[1].text);
 		Run("tap FreeDrive/ChapterStatus.toastedMsg");
 		Assert.True(tile.toast.activeSelf);
 		Run("wait 1.2");
