@@ -265,7 +265,7 @@ public class GameMap : MonoBehaviour {
                 {
                     int picker = Random.Range(0, unlockedCars.Count);
 
-                    string _selectedCar = (string)unlockedCars[picker];
+                    string _selectedCar = unlockedCars[picker];
                     Debug.Log(_selectedCar);
 
                     string[] _tempCarNames = GameConstants.CrazyCarName;
