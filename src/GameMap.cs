@@ -79,22 +79,22 @@ public class GameMap : MonoBehaviour {
     /// </summary>
     void CheckForReset()
     {
-        bool tempCheck = false;
+        bool allLevelsHaveStars = false;
         for (int i = 1; i <= 85; i++)
         {
             // Any starless level ends the check with no reset.
             if (ScoreManager.GetStarsFor(i) <= 0)
             {
-                tempCheck = false;
+                allLevelsHaveStars = false;
                 break;
             }
             else
             {
-                tempCheck = true;
+                allLevelsHaveStars = true;
             }
         }
 
-        if (tempCheck)
+        if (allLevelsHaveStars)
         {
             for (int i = 1; i <= 90; i++)
             {
