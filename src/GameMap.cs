@@ -296,9 +296,9 @@ public class GameMap : MonoBehaviour {
     /// </summary>
     public void PlaceBlips()
     {
-        foreach (GameObject bBlip in allLevelBlips)
+        foreach (GameObject blip in allLevelBlips)
         {
-            bBlip.SetActive(false);
+            blip.SetActive(false);
         }
 
         int lvl = 1;
