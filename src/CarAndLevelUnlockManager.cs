@@ -84,16 +84,16 @@ public class CarAndLevelUnlockManager : MonoBehaviour {
 	//used in gameplay where new car notif is shown
 	public int GetNextLowerStars(int curStars)
 	{
-		int twoBeforeLevel = 0;
+		int lowerStars = 0;
 		for(int i=0;i<carStars.Length;i++)
 		{
-			if(carStars[i] <= curStars && twoBeforeLevel <= carStars[i])
+			if(carStars[i] <= curStars && lowerStars <= carStars[i])
 			{
-				twoBeforeLevel = carStars[i];
+				lowerStars = carStars[i];
 			}
 		}
 
-		return twoBeforeLevel;
+		return lowerStars;
 	}
 
 	/// <summary>
