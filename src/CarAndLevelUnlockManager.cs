@@ -102,13 +102,13 @@ public class CarAndLevelUnlockManager : MonoBehaviour {
 	/// </summary>
 	public int GetNextHigherStars(int curStars)
 	{
-		int beforeLevel = 10000;
+		int higherStars = 10000;
 		for(int i=carStars.Length-1;i >= 0;i--)
 		{
-			if(carStars[i] != curStars && carStars[i] > curStars && carStars[i] < beforeLevel)
-				beforeLevel = carStars[i];
+			if(carStars[i] != curStars && carStars[i] > curStars && carStars[i] < higherStars)
+				higherStars = carStars[i];
 		}
-		return beforeLevel;
+		return higherStars;
 	}
 
 	public int GetLatestUnlockedCar2()
