@@ -113,8 +113,7 @@ public class CarAndLevelUnlockManager : MonoBehaviour {
 
 	public int GetLatestUnlockedCar2()
 	{
-		int latestWithSomething = 0;
-		return latestWithSomething;
+		return 0;
 	}
 
 	/// <summary>
@@ -122,8 +121,6 @@ public class CarAndLevelUnlockManager : MonoBehaviour {
 	/// </summary>
 	public int GetLatestUnlockedCar()
 	{
-		int latestCarNum = 0;
-
-		return carStats[latestCarNum].carNumber;
+		return carStats[0].carNumber;
 	}
 }
