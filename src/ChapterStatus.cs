@@ -68,20 +68,20 @@ public class ChapterStatus : MonoBehaviour {
 	public void toastedMsg(){
 		if (PlayerPrefs.GetInt (playerprefs_name) != 1) {
 			// Prevents stacking toasts while one is showing.
-			if (!endcoroutine) {
+			if (!isToastShowing) {
 				StartCoroutine ("showtoast", 1.0f);
 			}
 			print (playerprefs_name);
 		}
 	}
 
-	bool endcoroutine = false;
+	bool isToastShowing = false;
 	IEnumerator showtoast(float time){
 		toast.SetActive (true);
-		endcoroutine = true;
+		isToastShowing = true;
 		yield return new WaitForSeconds (time);
 		toast.SetActive (false);
-		endcoroutine = false;
+		isToastShowing = false;
 		StopCoroutine ("showtoast");
 	}
 
@@ -91,7 +91,7 @@ public class ChapterStatus : MonoBehaviour {
 	{
 		// Stops a waiting showtoast before clearing the flag, so a new toast is not hidden early.
 		StopCoroutine ("showtoast");
-		endcoroutine = false;
+		isToastShowing = false;
 		toast.SetActive (false);
 	}
 
