@@ -18,7 +18,7 @@ public class LevelSelect : MonoBehaviour
     public Image CarOnGarageBtn;
     public Sprite[] carImages;
 
-    string tempLevelNo;
+    string chosenLevelName;
 	public GameObject noInternetPopup;
 	public Text noInternetText;
 	public GameObject levelStartPopup;
@@ -241,7 +241,7 @@ public class LevelSelect : MonoBehaviour
 			else {
 				currentLevelCode = numeric_2;
 				currentLevelName = levelName;
-				tempLevelNo = levelName;
+				chosenLevelName = levelName;
 				levelStartDialogue.ShowLevelText(Convert.ToInt32(currentLevelCode));
 				levelStartPopup.SetActive (true);
 				foreach (GameObject buttonObjects in levelStartPopupButtons) {
@@ -446,7 +446,7 @@ public class LevelSelect : MonoBehaviour
 		PlayerPrefs.SetString ("CurrentCar", CarProperties._instance.Cars[index]._CarName);
 		SceneManager.LoadScene ("Loading", LoadSceneMode.Additive);
 		RALVENIXGameConstants.gameState = GameStates.GAME_PLAY;
-		StartCoroutine ("StartSceneCo", tempLevelNo);
+		StartCoroutine ("StartSceneCo", chosenLevelName);
 	}
 
 	public void CarLockPopupClose()
