@@ -91,8 +91,7 @@ public class LevelSelect : MonoBehaviour
 	{
 		Texture2D _t = Resources.Load(name) as Texture2D;
 		// Pivot is the texture's centre, in normalized 0..1 coordinates.
-		Sprite _s = Sprite.Create(_t, new Rect(0, 0, _t.width, _t.height), new Vector2(0.5f, 0.5f), 100);
-		return _s;
+		return Sprite.Create(_t, new Rect(0, 0, _t.width, _t.height), new Vector2(0.5f, 0.5f), 100);
 	}
 
     void Update()
