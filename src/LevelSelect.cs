@@ -89,9 +89,9 @@ public class LevelSelect : MonoBehaviour
 
 	private Sprite GetSpriteFromResources(String name)
 	{
-		Texture2D _t = Resources.Load(name) as Texture2D;
+		Texture2D texture = Resources.Load(name) as Texture2D;
 		// Pivot is the texture's centre, in normalized 0..1 coordinates.
-		return Sprite.Create(_t, new Rect(0, 0, _t.width, _t.height), new Vector2(0.5f, 0.5f), 100);
+		return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
 	}
 
     void Update()
