@@ -197,13 +197,13 @@ public class GameConstants : MonoBehaviour
 		/// </summary>
 		public int _gamePlayCount {
 				get {
-						int local = PlayerPrefs.GetInt ("gameplaycount");
+						int playCount = PlayerPrefs.GetInt ("gameplaycount");
 
-						local = gameplayCount + local;
+						playCount = gameplayCount + playCount;
 						gameplayCount = 0;
-						PlayerPrefs.SetInt ("gameplaycount", local);
+						PlayerPrefs.SetInt ("gameplaycount", playCount);
 
-						return local;
+						return playCount;
 				}
 		}
 		private static float screenWidth;
