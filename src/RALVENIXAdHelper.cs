@@ -131,18 +131,18 @@ public class RALVENIXAdHelper : MonoBehaviour
 
         // Builds the combined sets of banner and interstitial unit ids across networks. Union
         // removes duplicates.
-        string[] keysA = new string[0], keysI = new string[0];
+        string[] allBannerAdUnits = new string[0], allInterstitialAdUnits = new string[0];
 
         // Banner
-        foreach (var items in _bannerDict.Values)
+        foreach (var adUnits in _bannerDict.Values)
         {
-            keysA = keysA.Union(items).ToArray();
+            allBannerAdUnits = allBannerAdUnits.Union(adUnits).ToArray();
         }
 
         // Interstitial only
-        foreach (var items in _interstitialDict.Values)
+        foreach (var adUnits in _interstitialDict.Values)
         {
-            keysI = keysI.Union(items).ToArray();
+            allInterstitialAdUnits = allInterstitialAdUnits.Union(adUnits).ToArray();
         }
     }
 
@@ -181,10 +181,10 @@ public class RALVENIXAdHelper : MonoBehaviour
         AndroidJavaObject currentActivity =
              new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaObject obj = new AndroidJavaClass("com.google.android.gms.ads.identifier.AdvertisingIdClient").CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", currentActivity);
+        AndroidJavaObject advertisingIdInfo = new AndroidJavaClass("com.google.android.gms.ads.identifier.AdvertisingIdClient").CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", currentActivity);
 
-        advertisingID = obj.Call<string>("getId").ToString();
-        limitTracking = obj.Call<bool>("isLimitAdTrackingEnabled");
+        advertisingID = advertisingIdInfo.Call<string>("getId").ToString();
+        limitTracking = advertisingIdInfo.Call<bool>("isLimitAdTrackingEnabled");
     }
 
     void OnApplicationPause(bool isPaused)
