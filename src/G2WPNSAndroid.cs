@@ -64,13 +64,13 @@ public class G2WPNSAndroid : MonoBehaviour
     private void onRegistrationReceived(string regID)
     {
         Debug.Log("Registration Recieved " + regID);
-        StringBuilder pc = new StringBuilder();
-        pc.AppendFormat("?registration_id={0}", WWW.EscapeURL(regID));
-        pc.AppendFormat("&app_id={0}", WWW.EscapeURL(pnsID));
-        pc.AppendFormat("&app_version={0}", WWW.EscapeURL(pnsAppVersion));
-        pc.AppendFormat("&apns_env={0}", WWW.EscapeURL(pnsEnvironment));
+        StringBuilder query = new StringBuilder();
+        query.AppendFormat("?registration_id={0}", WWW.EscapeURL(regID));
+        query.AppendFormat("&app_id={0}", WWW.EscapeURL(pnsID));
+        query.AppendFormat("&app_version={0}", WWW.EscapeURL(pnsAppVersion));
+        query.AppendFormat("&apns_env={0}", WWW.EscapeURL(pnsEnvironment));
 
-        regURL = pc.ToString();
+        regURL = query.ToString();
         StartCoroutine(RegDeviceForPush());
     }
     private void onRegFailed(string error)
