@@ -55,8 +55,7 @@ public class G2WPNSAndroid : MonoBehaviour
         if (!string.IsNullOrEmpty(urlToOpen) && !RALVENIXGameConstants.isPNSURLOpened)
         {
             RALVENIXGameConstants.isPNSURLOpened = true;
-            string url = urlToOpen;
-            Application.OpenURL(url);
+            Application.OpenURL(urlToOpen);
         }
         badgeCounter = 0;
         urlToOpen = string.Empty;
