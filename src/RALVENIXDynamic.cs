@@ -37,8 +37,8 @@ public class RALVENIXDynamic : MonoBehaviour
 
 			if (www.error == null)
 			{
-				Hashtable dics = MiniJSON.jsonDecode(www.text) as Hashtable;
-				Hashtable result = dics != null ? dics["result"] as Hashtable : null;
+				Hashtable jsonData = MiniJSON.jsonDecode(www.text) as Hashtable;
+				Hashtable result = jsonData != null ? jsonData["result"] as Hashtable : null;
 
 				if (result != null)
 				{
@@ -281,10 +281,10 @@ public class RALVENIXDynamic : MonoBehaviour
 
 						for (int i = 0; i < RALVENIXGameConstants.dailyRewards.Length; i++)
 						{
-							string d = dailyrewards["day" + (i + 1)].ToString();
-							if (d != null)
+							string dayReward = dailyrewards["day" + (i + 1)].ToString();
+							if (dayReward != null)
 							{
-								rewards[i] = d;
+								rewards[i] = dayReward;
 							}
 						}
 						PlayerPrefsX.SetStringArray("DailyRewards", rewards);
@@ -295,10 +295,10 @@ public class RALVENIXDynamic : MonoBehaviour
 
 						for (int i = 0; i < RALVENIXGameConstants.dailyRewards_alternate.Length; i++)
 						{
-							string d = dailyrewards_alternate["day" + (i + 1)].ToString();
-							if (d != null)
+							string dayReward = dailyrewards_alternate["day" + (i + 1)].ToString();
+							if (dayReward != null)
 							{
-								rewards_alternate[i] = d;
+								rewards_alternate[i] = dayReward;
 							}
 						}
 						PlayerPrefsX.SetStringArray("DailyRewardsAlternate", rewards_alternate);
