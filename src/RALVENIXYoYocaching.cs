@@ -66,24 +66,24 @@ public class RALVENIXYoYocaching : MonoBehaviour
                 {
                     for (i = 0; i < jsonOutput.Count; i++)
                     {
-                        Hashtable df = jsonOutput[(i + 1).ToString()] as Hashtable;
+                        Hashtable promo = jsonOutput[(i + 1).ToString()] as Hashtable;
 
-                        if (df != null && PlayerPrefs.GetString("yoyo_image_url" + i) != df["image_url"].ToString())
+                        if (promo != null && PlayerPrefs.GetString("yoyo_image_url" + i) != promo["image_url"].ToString())
                         {
-                            WWW www1 = new WWW(df["image_url"].ToString());
-                            yield return www1;
-                            WWW www2 = new WWW(df["click_url"].ToString());
-                            yield return www2;
-                            if (string.IsNullOrEmpty(www1.error))
+                            WWW imageWWW = new WWW(promo["image_url"].ToString());
+                            yield return imageWWW;
+                            WWW clickWWW = new WWW(promo["click_url"].ToString());
+                            yield return clickWWW;
+                            if (string.IsNullOrEmpty(imageWWW.error))
                             {
                                 yoyoLoaded = true;
                                 PlayerPrefs.SetInt("yoyoCount", jsonOutput.Count);
 
-                                PlayerPrefs.SetString("yoyo_image_url" + i, df["image_url"].ToString());
-                                PlayerPrefs.SetString("yoyo_click_url" + i, df["click_url"].ToString());
+                                PlayerPrefs.SetString("yoyo_image_url" + i, promo["image_url"].ToString());
+                                PlayerPrefs.SetString("yoyo_click_url" + i, promo["click_url"].ToString());
 
                                 savedYoYos.Clear();
-                                savedYoYos.Add(i, www1.texture.EncodeToPNG());
+                                savedYoYos.Add(i, imageWWW.texture.EncodeToPNG());
                                 File.WriteAllBytes(Application.persistentDataPath + "/yoyoImg_" + i + ".yoyo", savedYoYos[i]);
                             }
                             else
