@@ -66,7 +66,7 @@ public class DynamicAlsoPlay : MonoBehaviour
 								Hashtable ht_one = ht_more_games ["one"] as Hashtable;
 								// Downloads only when the stored URL for this slot differs from
 								// the new one, so an unchanged image is not fetched again.
-								if (ht_one != null && PlayerPrefs.GetString ("also_play_image_url_1") != (string)ht_one ["image_url"].ToString ()) {
+								if (ht_one != null && PlayerPrefs.GetString ("also_play_image_url_1") != ht_one ["image_url"].ToString ()) {
 										imgLink01 = new WWW (ht_one ["image_url"].ToString ());
 										yield return imgLink01;
 
@@ -88,7 +88,7 @@ public class DynamicAlsoPlay : MonoBehaviour
 								Hashtable ht_two = ht_more_games ["two"] as Hashtable;
 								// Slots 2 to 6 follow the same rules as slot 1, each with its own
 								// keys and file name.
-								if (ht_two != null && PlayerPrefs.GetString ("also_play_image_url_2") != (string)ht_two ["image_url"].ToString ()) {
+								if (ht_two != null && PlayerPrefs.GetString ("also_play_image_url_2") != ht_two ["image_url"].ToString ()) {
 										imgLink02 = new WWW (ht_two ["image_url"].ToString ());
 										yield return imgLink02;
 					
@@ -104,7 +104,7 @@ public class DynamicAlsoPlay : MonoBehaviour
 								}
 					
 								Hashtable ht_three = ht_more_games ["three"] as Hashtable;
-								if (ht_three != null && PlayerPrefs.GetString ("also_play_image_url_3") != (string)ht_three ["image_url"].ToString ()) {
+								if (ht_three != null && PlayerPrefs.GetString ("also_play_image_url_3") != ht_three ["image_url"].ToString ()) {
 										imgLink03 = new WWW (ht_three ["image_url"].ToString ());
 										yield return imgLink03;
 					
@@ -120,7 +120,7 @@ public class DynamicAlsoPlay : MonoBehaviour
 								}
 					
 								Hashtable ht_four = ht_more_games ["four"] as Hashtable;
-								if (ht_four != null && PlayerPrefs.GetString ("also_play_image_url_4") != (string)ht_four ["image_url"].ToString ()) {
+								if (ht_four != null && PlayerPrefs.GetString ("also_play_image_url_4") != ht_four ["image_url"].ToString ()) {
 										imgLink04 = new WWW (ht_four ["image_url"].ToString ());
 										yield return imgLink04;
 					
@@ -136,7 +136,7 @@ public class DynamicAlsoPlay : MonoBehaviour
 								}
 					
 								Hashtable ht_five = ht_more_games ["five"] as Hashtable;
-								if (ht_five != null && PlayerPrefs.GetString ("also_play_image_url_5") != (string)ht_five ["image_url"].ToString ()) {
+								if (ht_five != null && PlayerPrefs.GetString ("also_play_image_url_5") != ht_five ["image_url"].ToString ()) {
 										imgLink05 = new WWW (ht_five ["image_url"].ToString ());
 										yield return imgLink05;
 					
@@ -152,7 +152,7 @@ public class DynamicAlsoPlay : MonoBehaviour
 								}
 					
 								Hashtable ht_six = ht_more_games ["six"] as Hashtable;
-								if (ht_six != null && PlayerPrefs.GetString ("also_play_image_url_6") != (string)ht_six ["image_url"].ToString ()) {
+								if (ht_six != null && PlayerPrefs.GetString ("also_play_image_url_6") != ht_six ["image_url"].ToString ()) {
 										imgLink06 = new WWW (ht_six ["image_url"].ToString ());
 										yield return imgLink06;
 					
