@@ -1161,14 +1161,14 @@ public class GameManager : MonoBehaviour
                         endLevel.loseScreen.transform.GetChild(0).GetComponent<Text>().text = "RETRY!";
                         endLevel.loseScreen.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                         endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().text = "FOLLOW THE RULES!";
-                        ((RectTransform)endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform).localScale = new Vector2(0.8f, 0.8f);
+                        endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform.localScale = new Vector2(0.8f, 0.8f);
                     }
                     else if (endLevel != null)
                     {
                         endLevel.loseScreen.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                         endLevel.loseScreen.transform.GetChild(0).GetComponent<Text>().text = "CRASHED!";
                         endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().text = "TOO MANY ACCIDENTS!";
-                        ((RectTransform)endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform).localScale = new Vector2(0.8f, 0.8f);
+                        endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform.localScale = new Vector2(0.8f, 0.8f);
                     }
                 }
                 else
@@ -1179,7 +1179,7 @@ public class GameManager : MonoBehaviour
                         endLevel.loseScreen.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                         endLevel.loseScreen.transform.GetChild(0).GetComponent<Text>().text = "CRASHED!";
                         endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().text = "TOO MANY ACCIDENTS!";
-                        ((RectTransform)endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform).localScale = new Vector2(0.8f, 0.8f);
+                        endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform.localScale = new Vector2(0.8f, 0.8f);
                     }
                 }
 
@@ -1218,7 +1218,7 @@ public class GameManager : MonoBehaviour
                             endLevel.loseScreen.transform.GetChild(0).GetComponent<Text>().text = "RETRY!";
                             endLevel.loseScreen.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                             endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().text = "FOLLOW THE RULES!";
-                            ((RectTransform)endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform).localScale = new Vector2(0.8f, 0.8f);
+                            endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform.localScale = new Vector2(0.8f, 0.8f);
                         }
                         else
                         {
@@ -1226,7 +1226,7 @@ public class GameManager : MonoBehaviour
                             endLevel.loseScreen.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                             endLevel.loseScreen.transform.GetChild(0).GetComponent<Text>().text = "CRASHED!";
                             endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().text = "TOO MANY ACCIDENTS!";
-                            ((RectTransform)endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform).localScale = new Vector2(0.8f, 0.8f);
+                            endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform.localScale = new Vector2(0.8f, 0.8f);
                         }
                     }
                     else
