@@ -286,14 +286,14 @@ public class GameManager : MonoBehaviour
             }
             // The prefab is placed on the pose of the first car in AllCarsContainer and then
             // lifted 0.55 units. The lift keeps the wheels from starting inside the ground.
-            GameObject temp1 = (GameObject)Instantiate(Resources.Load("CarsPrefab/" + PlayerPrefs.GetString("CurrentCar")),
+            GameObject spawnedCar = (GameObject)Instantiate(Resources.Load("CarsPrefab/" + PlayerPrefs.GetString("CurrentCar")),
             carsContainer.allCars[0].transform.position, carsContainer.allCars[0].transform.rotation);
-            temp1.transform.parent = carsContainer.gameObject.transform;
-            temp1.transform.position = new Vector3(temp1.transform.position.x, temp1.transform.position.y + 0.55f, temp1.transform.position.z);
-            temp1.SetActive(true);
-            myCar = temp1.GetComponent<VehicleControl>();
+            spawnedCar.transform.parent = carsContainer.gameObject.transform;
+            spawnedCar.transform.position = new Vector3(spawnedCar.transform.position.x, spawnedCar.transform.position.y + 0.55f, spawnedCar.transform.position.z);
+            spawnedCar.SetActive(true);
+            myCar = spawnedCar.GetComponent<VehicleControl>();
 
-            curCar = temp1.GetComponent<Cars>();
+            curCar = spawnedCar.GetComponent<Cars>();
 
             myCarRigidbody = myCar.GetComponent<Rigidbody>();
         }
@@ -318,20 +318,20 @@ public class GameManager : MonoBehaviour
         print("Max damage " + maxDamage);
 
         GameObject traffic = GameObject.Find("TrafficCarsContainer");
-        GameObject traffic1 = GameObject.Find("trafficlights");
+        GameObject trafficLights = GameObject.Find("trafficlights");
         GameObject cameraHolder = GameObject.Find("Camera");
 
         GameObject itsManager = GameObject.Find("iTSManager");
-        if (traffic1 == null)
+        if (trafficLights == null)
         {
-            traffic1 = GameObject.Find("trafficlights (1)");
+            trafficLights = GameObject.Find("trafficlights (1)");
         }
         if (traffic != null && thisLevelNumber != 40 && thisLevelNumber != 42)//Added check for London 1 and London 2 day same day level they are getting unloaded
         {
             // Moving traffic into a separate scene means it is not unloaded along with the level
             // scenes that get unloaded.
-            Scene Parent = SceneManager.CreateScene("traffic");
-            SceneManager.MoveGameObjectToScene(traffic, Parent);
+            Scene trafficScene = SceneManager.CreateScene("traffic");
+            SceneManager.MoveGameObjectToScene(traffic, trafficScene);
         }
 
         print(maxDamage + " health");
