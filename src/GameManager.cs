@@ -512,16 +512,16 @@ public class GameManager : MonoBehaviour
                 {
                     if (myCar != null)
                     {
-						int f = 0;
+						int sensitivityIndex = 0;
 						if (RALVENIXGameConstants.tiltSensitivity >= 4) {
-							f = 4;
+							sensitivityIndex = 4;
 						} else {
-							f = RALVENIXGameConstants.tiltSensitivity;
+							sensitivityIndex = RALVENIXGameConstants.tiltSensitivity;
 						}
 						// With 2·deltaTime below 1, Lerp reduces to
 						// buttonSensitivity·10·2·deltaTime. For example, sensitivity 1 at 60 fps
 						// gives about 0.33 per frame, scaled by the sensitivity entry.
-						myCar.CarSteer(Mathf.Lerp(0, buttonSensitivity * 10f, 2f * Time.deltaTime) * RALVENIXGameConstants.sensitivity[f]);
+						myCar.CarSteer(Mathf.Lerp(0, buttonSensitivity * 10f, 2f * Time.deltaTime) * RALVENIXGameConstants.sensitivity[sensitivityIndex]);
                         if (curCar != null && curCar.steeringWheel != null)
                         {
                             curCar.steeringWheel.localEulerAngles = new Vector3(curCar.steeringWheel.localEulerAngles.x,
