@@ -63,7 +63,7 @@ public class GameManager : MonoBehaviour
     public bool manualSelect;
     public int carCounter;
     public GameObject pointercompass;
-    GameObject tempObject;
+    GameObject pointerCar;
     [HideInInspector]
     public GameObject currentParkingspot; //last Parking Spot
 
@@ -1419,13 +1419,13 @@ public class GameManager : MonoBehaviour
                             tt.carchanging(successCount = successCount + 1);
                         }
 
-                        temp_ref_obj = allParkings[parkingNumber + 1].GetComponent<MainParker>().refrence_for_compass;
+                        compassReference = allParkings[parkingNumber + 1].GetComponent<MainParker>().refrence_for_compass;
 
                         if (allParkings[parkingNumber + 1].GetComponent<MainParker>().showReversePointer)
                         {
-                            if (temp_ref_obj != null)
+                            if (compassReference != null)
                             {
-                                _displayPointer(temp_ref_obj.transform);
+                                _displayPointer(compassReference.transform);
                             }
                             else
                             {
@@ -1556,20 +1556,20 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Passes the pointer target to the car. Without manual selection it goes through tempObject,
+    /// Passes the pointer target to the car. Without manual selection it goes through pointerCar,
     /// set here to the player's current car, and with it, to the selected car in AllCarsContainer.
     /// </summary>
-    public void _displayPointer(Transform obj)
+    public void _displayPointer(Transform target)
     {
         Debug.Log("it came to display");
         if (!manualSelect)
         {
-            tempObject = myCar.gameObject;
-            tempObject.SendMessage("EnablePointer", obj);
+            pointerCar = myCar.gameObject;
+            pointerCar.SendMessage("EnablePointer", target);
         }
         else
         {
-            carsContainer.allCars[carCounter].SendMessage("EnablePointer", obj);
+            carsContainer.allCars[carCounter].SendMessage("EnablePointer", target);
         }
     }
 
@@ -1670,7 +1670,7 @@ public class GameManager : MonoBehaviour
 
     public static bool gameOver;
     public int oldCoinsBalance;
-    GameObject temp_ref_obj;
+    GameObject compassReference;
     private int firstThreeLevelStarCounter;
     private bool comboPurchased;
     [HideInInspector]
