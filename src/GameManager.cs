@@ -1658,12 +1658,12 @@ public class GameManager : MonoBehaviour
     public void SwitchCar(int num)
     {
         carNumber = PlayerPrefs.GetInt("Car", 0);
-        GameObject temp;
-        temp = FindObjectOfType<TimeTrail>().cars[num];
-        temp.transform.parent = carsContainer.gameObject.transform;
-        temp.SetActive(true);
-        temp.transform.localScale = Vector3.one;
-        myCar = temp.GetComponent<VehicleControl>();
+        GameObject car;
+        car = FindObjectOfType<TimeTrail>().cars[num];
+        car.transform.parent = carsContainer.gameObject.transform;
+        car.SetActive(true);
+        car.transform.localScale = Vector3.one;
+        myCar = car.GetComponent<VehicleControl>();
         myCarRigidbody = myCar.GetComponent<Rigidbody>();
 
     }
