@@ -1342,9 +1342,7 @@ public class GameManager : MonoBehaviour
 
     int totalstarsachieved()
     {
-        int tempTotalAvailableStars = 0;
-
-        return tempTotalAvailableStars;
+        return 0;
     }
 
     /// <summary>
