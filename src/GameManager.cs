@@ -128,7 +128,7 @@ public class GameManager : MonoBehaviour
     /// Once true, GAMELOSE skips the revive offer and goes straight to the final loss. It is set
     /// when neither a rewarded video nor enough coins are available.
     /// </summary>
-    private bool revived;
+    private bool reviveUnavailable;
 
     [HideInInspector]
     public bool addedNewHud;
@@ -631,9 +631,9 @@ public class GameManager : MonoBehaviour
                 // both, the offer is skipped for good.
                 if (IronSource.Agent.isRewardedVideoAvailable() == false && Prime31.P31Prefs.getInt(RALVENIXGameConstants.KEY_COINBALANCE,0) < RALVENIXGameConstants.Revive_Coins_1)
 				{
-                    revived = true;
+                    reviveUnavailable = true;
                 }
-                if (!revived)
+                if (!reviveUnavailable)
                 {
 					print("should show revive screen");
 					Time.timeScale = 1;
