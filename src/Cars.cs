@@ -255,32 +255,32 @@ public class Cars : MonoBehaviour {
 
 
 	/// <summary>
-	/// num indexes myMaterials and, when decals exist, myDecalMaterials too, so both arrays need at
-	/// least num+1 entries.
+	/// colorNumber indexes myMaterials and, when decals exist, myDecalMaterials too, so both arrays need at
+	/// least colorNumber+1 entries.
 	/// </summary>
-	public void SwitchColor(int num){
+	public void SwitchColor(int colorNumber){
 
 		// Renderer.materials returns a copy, so the edited array must be assigned back.
-		Material[] tempMaterials= body.GetComponent<Renderer>().materials;
+		Material[] bodyMaterials= body.GetComponent<Renderer>().materials;
 	
-		tempMaterials[myMaterialNumInOrder]=myMaterials[num];
+		bodyMaterials[myMaterialNumInOrder]=myMaterials[colorNumber];
 		if(myDecalMaterials.Length>0){
-			tempMaterials[myDecalMaterialNum]=myDecalMaterials[num];
+			bodyMaterials[myDecalMaterialNum]=myDecalMaterials[colorNumber];
 		}
-		body.GetComponent<Renderer>().materials=tempMaterials;
-		currentColor=num;
+		body.GetComponent<Renderer>().materials=bodyMaterials;
+		currentColor=colorNumber;
 
 
 
 		if(leftDoor!=null){
-			Material[] tempMaterials2= leftDoor.GetComponent<Renderer>().materials;
-			tempMaterials2[leftDoorMaterilNum]=myMaterials[num];
-			leftDoor.GetComponent<Renderer>().materials=tempMaterials2;
+			Material[] leftDoorMaterials= leftDoor.GetComponent<Renderer>().materials;
+			leftDoorMaterials[leftDoorMaterilNum]=myMaterials[colorNumber];
+			leftDoor.GetComponent<Renderer>().materials=leftDoorMaterials;
 		}
 		if(rightDoor!=null){
-			Material[] tempMaterials3= rightDoor.GetComponent<Renderer>().materials;
-			tempMaterials3[rightDoorMaterialNum]=myMaterials[num];
-			rightDoor.GetComponent<Renderer>().materials=tempMaterials3;
+			Material[] rightDoorMaterials= rightDoor.GetComponent<Renderer>().materials;
+			rightDoorMaterials[rightDoorMaterialNum]=myMaterials[colorNumber];
+			rightDoor.GetComponent<Renderer>().materials=rightDoorMaterials;
 		}	
 	}
 
