@@ -5,9 +5,9 @@ public class CustomPlayerController : MonoBehaviour {
 
 	bool blinked ;
 	Rigidbody myRigidbody;
-	string msg1;
-	string msg2;
-	string[] texts=new string[]{	"Uh, did someone pay you to kill me?",
+	string firstWarning;
+	string lastWarning;
+	string[] firstWarningTexts=new string[]{	"Uh, did someone pay you to kill me?",
 		"A traffic jam - that's what your crash did!",
 		"Did you forget your glasses this morning?",
 		"I'm happy we didn't run over anyone!",
@@ -18,7 +18,7 @@ public class CustomPlayerController : MonoBehaviour {
 	"Are you blind? oh wait, just silly!",
 	"Who gave you this license?"
 	};
-	string[] text2=new string[]{	"Argh, the car is damaged! One more & gone!",
+	string[] lastWarningTexts=new string[]{	"Argh, the car is damaged! One more & gone!",
 		"Shoot, another crash and we're done!",
 		"Let's just ask the cops to follow us now?",
 		"You just screwed up your last chance!",
@@ -47,11 +47,11 @@ public class CustomPlayerController : MonoBehaviour {
 		if(GameManager.gameManager!=null){
 			// Both branches pick from the same arrays.
 			if(GameManager.gameManager.CompanionSelect.justin==true){
-				msg1=texts[Random.Range(0,texts.Length)];
-				msg2=text2[Random.Range(0,text2.Length)];
+				firstWarning=firstWarningTexts[Random.Range(0,firstWarningTexts.Length)];
+				lastWarning=lastWarningTexts[Random.Range(0,lastWarningTexts.Length)];
 			}else{
-				msg1=texts[Random.Range(0,texts.Length)];
-				msg2=text2[Random.Range(0,text2.Length)];
+				firstWarning=firstWarningTexts[Random.Range(0,firstWarningTexts.Length)];
+				lastWarning=lastWarningTexts[Random.Range(0,lastWarningTexts.Length)];
 			}
 		}
 	}
@@ -177,11 +177,11 @@ public class CustomPlayerController : MonoBehaviour {
 					// remains.
 					if (GameManager.gameManager.currentDamage == GameManager.gameManager.maxDamage - 1) {
 
-						UIManager.ui.ShowNotificationPanel (msg1, false);
+						UIManager.ui.ShowNotificationPanel (firstWarning, false);
 
 	
 					} else if (GameManager.gameManager.currentDamage == 1) {
-						UIManager.ui.ShowNotificationPanel (msg2, false);
+						UIManager.ui.ShowNotificationPanel (lastWarning, false);
 
 					}
 				}
