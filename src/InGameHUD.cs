@@ -124,16 +124,16 @@ public class InGameHUD : MonoBehaviour
 	}
 
 
-    public void SelectControl(int num)
+    public void SelectControl(int control)
     {
-        PlayerPrefs.SetInt("drive", num);
+        PlayerPrefs.SetInt("drive", control);
         if (UIManager.ui != null)
         {
 			UIManager.ui.UpdateDrive();
         }
 
         // Control 1 means flipped controls, as in Settings; any other value clears the flag.
-        if(num == 1)
+        if(control == 1)
         {
             RALVENIXGameConstants.ControlsFlipped = true;
         }
