@@ -538,13 +538,13 @@ public class CarCameras : MonoBehaviour {
 	/// Wraps the angle by at most one turn and then clamps it, so an input such as 800 becomes 440
 	/// and is then clamped.
 	/// </summary>
-	static float ClampAngle(float yawAngle, float min, float max) {
-		if(yawAngle < -360) {
-			yawAngle += 360;
-		}else if(yawAngle > 360) {
-			yawAngle -= 360;
+	static float ClampAngle(float angle, float min, float max) {
+		if(angle < -360) {
+			angle += 360;
+		}else if(angle > 360) {
+			angle -= 360;
 		}
-		return Mathf.Clamp (yawAngle, min, max);
+		return Mathf.Clamp (angle, min, max);
 	}
 
 	/// <summary>
