@@ -606,10 +606,10 @@ public class CarCameras : MonoBehaviour {
 				curPos = CameraPoses.reverse;
 				transform.parent = null;
 			} else if (curPos == CameraPoses.reverse) {
-				GameObject go = GameObject.Find ("Front view");
-				transform.parent = go.transform;
-				transform.position = go.transform.position;
-				transform.localRotation = go.transform.localRotation;
+				GameObject frontView = GameObject.Find ("Front view");
+				transform.parent = frontView.transform;
+				transform.position = frontView.transform.position;
+				transform.localRotation = frontView.transform.localRotation;
 				curPos = CameraPoses.front;
 			} else {
 				curPos = CameraPoses.back;
