@@ -98,7 +98,7 @@ public class CameraDuck : MonoBehaviour {
     public IEnumerator LerpHeight(float from, float to)
 	{
 		float offset = Mathf.Abs(from - to);
-		const float num = 0.1f;
+		const float baseDelay = 0.1f;
 		// Ten steps of a tenth each, one every 0.025 s, about 0.25 s total; the last step can
 		// overshoot the target slightly.
 		float step = offset / 10.0f;
@@ -109,7 +109,7 @@ public class CameraDuck : MonoBehaviour {
 			while(cam.height < to)
 			{
 				cam.height += step;
-				yield return new WaitForSeconds(num/4); 
+				yield return new WaitForSeconds(baseDelay/4); 
 			}
 		}
 		else if (to < from)
@@ -117,7 +117,7 @@ public class CameraDuck : MonoBehaviour {
 			while(cam.height > to)
 			{
 				cam.height -= step;
-				yield return new WaitForSeconds(num/4); 
+				yield return new WaitForSeconds(baseDelay/4); 
 			}
 		}	
 	}
@@ -125,7 +125,7 @@ public class CameraDuck : MonoBehaviour {
 	public IEnumerator LerpDistance(float from, float to) 
 	{
 		float offset = Mathf.Abs(from - to);
-		const float num = 0.1f;
+		const float baseDelay = 0.1f;
 		float step = offset / 10.0f;
 
 		if (to > from)
@@ -133,7 +133,7 @@ public class CameraDuck : MonoBehaviour {
 			while(cam.distance < to)
 			{
 				cam.distance += step;
-				yield return new WaitForSeconds(num/4); 
+				yield return new WaitForSeconds(baseDelay/4); 
 			}
 		}
 		else if (to < from)
@@ -141,7 +141,7 @@ public class CameraDuck : MonoBehaviour {
 			while(cam.distance > to)
 			{
 				cam.distance -= step;
-				yield return new WaitForSeconds(num/4); 
+				yield return new WaitForSeconds(baseDelay/4); 
 			}
 		}	
 		
@@ -151,7 +151,7 @@ public class CameraDuck : MonoBehaviour {
 	public IEnumerator LerpPitch(float from, float to) 
 	{
 		float offset = Mathf.Abs(from - to);
-		const float num = 0.1f;
+		const float baseDelay = 0.1f;
 		float step = offset / 10.0f;
 
 		if (to > from)
@@ -159,7 +159,7 @@ public class CameraDuck : MonoBehaviour {
 			while(cam.pitchAngle < to)
 			{
 				cam.pitchAngle += step;
-				yield return new WaitForSeconds(num/4); 
+				yield return new WaitForSeconds(baseDelay/4); 
 			}
 		}
 		else if (to < from)
@@ -167,7 +167,7 @@ public class CameraDuck : MonoBehaviour {
 			while(cam.pitchAngle > to)
 			{
 				cam.pitchAngle -= step;
-				yield return new WaitForSeconds(num/4); 
+				yield return new WaitForSeconds(baseDelay/4); 
 			}
 		}		
 	}
