@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class Compass : MonoBehaviour
 {
     public Transform target = null;
-    Vector3 t;
+    Vector3 lookPoint;
     public CarCameras cam;
     public Text distance;
     float _distance = 0.0f;
@@ -45,8 +45,8 @@ public class Compass : MonoBehaviour
         {
             // The look point rises by a tenth of the last distance, so a 50 m distance aims 5 up;
             // this LookAt is overridden below.
-            t = new Vector3(T.position.x, T.position.y + _distance / 10, T.position.z);
-            transform.LookAt(t);
+            lookPoint = new Vector3(T.position.x, T.position.y + _distance / 10, T.position.z);
+            transform.LookAt(lookPoint);
             Vector3 targetPostition = new Vector3(T.position.x, this.transform.position.y, T.position.z);
 
             Quaternion rotation = Quaternion.LookRotation(targetPostition - transform.position);
