@@ -5,7 +5,7 @@ public class DisplayPointer : MonoBehaviour {
 
 	public GameObject pointingArrows;
 
-	Transform _object;
+	Transform _target;
 	bool lookat = false;
 	// Use this for initialization
 	void Start () {
@@ -15,19 +15,19 @@ public class DisplayPointer : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (_object != null) {
+		if (_target != null) {
 			// Faces the target only during the five-second window; afterwards it keeps its last
 			// rotation.
 			if(lookat)
-			transform.LookAt (_object.transform.position);
+			transform.LookAt (_target.transform.position);
 		}
 	
 	}
 
-    public void EnablePointer(Transform obj)
+    public void EnablePointer(Transform target)
     {
         pointingArrows.SetActive(true);
-        _object = obj;
+        _target = target;
         // A second call stops the earlier coroutine, so the five seconds count from the last call.
         StopCoroutine("directToward");
         StartCoroutine("directToward");
