@@ -9,7 +9,7 @@ using Prime31;
 public class ParkCheck : MonoBehaviour {
 
     MainParker mp;
-    Rigidbody r;
+    Rigidbody carRigidbody;
     public bool checkForAi;
     /// <summary>
     /// Static, so all zones share it, and each zone's Start sets it back to 0.
@@ -24,9 +24,9 @@ public class ParkCheck : MonoBehaviour {
     {
         if (c.gameObject.tag == "Car")
         {
-            if (r == null)
+            if (carRigidbody == null)
             {
-                r = c.gameObject.GetComponentInParent<Rigidbody>();
+                carRigidbody = c.gameObject.GetComponentInParent<Rigidbody>();
             }
             mp.checks++;
             // When all four zones hold the car, the bay counts as parked; a checkpoint needs only
@@ -37,7 +37,7 @@ public class ParkCheck : MonoBehaviour {
                 // Stopping by name does not stop a coroutine that was started from an IEnumerator,
                 // so earlier CheckVelo loops can keep running.
                 StopCoroutine("CheckVelo");
-                StartCoroutine(CheckVelo(r));
+                StartCoroutine(CheckVelo(carRigidbody));
             }
             else if (mp.checks == 1 && mp._checkpoint)
             {
@@ -77,17 +77,17 @@ public class ParkCheck : MonoBehaviour {
     /// Checks every 0.1 s whether the car is nearly stopped and stops looping once checks falls
     /// below 4.
     /// </summary>
-    IEnumerator CheckVelo(Rigidbody r)
+    IEnumerator CheckVelo(Rigidbody carRigidbody)
     {
         if (mp.checks == 4)
         {
-            if (r.velocity.magnitude < .4f)
+            if (carRigidbody.velocity.magnitude < .4f)
             {
                 mp.noVelo = true;
             }
 
             yield return new WaitForSeconds(.1f);
-            StartCoroutine(CheckVelo(r));
+            StartCoroutine(CheckVelo(carRigidbody));
         }
     }
 
