@@ -35,12 +35,12 @@ public class CoinCalculator : MonoBehaviour
     /// </summary>
     public static int LevelEndCoins(string carName, int starCount)
     {
-        int val;
+        int carIndex;
 
         // A null or unlisted name skips the switch and gets the Sedan table.
         if (carName != null)
-            if (carStarCoinCalculator.TryGetValue(carName, out val))
-                switch (val)
+            if (carStarCoinCalculator.TryGetValue(carName, out carIndex))
+                switch (carIndex)
                 {
                     case 0:
                        
