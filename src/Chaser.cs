@@ -9,18 +9,18 @@ public class Chaser : MonoBehaviour {
        cam = FindObjectOfType<CarCameras>();
     }
 
-    void OnTriggerEnter(Collider obj)
+    void OnTriggerEnter(Collider other)
     {
-        if(obj.gameObject.tag == "wall")
+        if(other.gameObject.tag == "wall")
         {
             // Freezes camera updates while this trigger touches a "wall", resuming on exit.
             cam.stopCameraUpdate = true;
         }
     }
 
-    void OnTriggerExit(Collider obj)
+    void OnTriggerExit(Collider other)
     {
-        if (obj.gameObject.tag == "wall")
+        if (other.gameObject.tag == "wall")
         {
             cam.stopCameraUpdate = false;
         }
