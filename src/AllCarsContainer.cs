@@ -20,10 +20,8 @@ public class AllCarsContainer : MonoBehaviour
 		positionOffsets = new float[]{0,0,	0.13f,	0.11f, 				0,0,				0,0,			0.13f,					0,0};
 		for(int i=0;i<allCars.Length;i++)
 		{
-			float diff = 0f;
-			diff = positionOffsets[i];
 			// Every car takes car 0's position and rotation, raised by its offset.
-			allCars[i].transform.position = new Vector3(allCars[0].transform.position.x, allCars[0].transform.position.y+diff, allCars[0].transform.position.z);
+			allCars[i].transform.position = new Vector3(allCars[0].transform.position.x, allCars[0].transform.position.y+positionOffsets[i], allCars[0].transform.position.z);
 			allCars[i].transform.localEulerAngles = allCars[0].transform.localEulerAngles;
 		}
 	}
