@@ -11,7 +11,7 @@ public class GenerateRandomCars : MonoBehaviour {
         if (myCar != null)
         {
             Destroy(myCar);
-            myCar = (GameObject)Instantiate(ParkedCarsContainer.instance.allCars[Random.Range(0, ParkedCarsContainer.instance.allCars.Length)], Vector3.zero, Quaternion.Euler(Vector3.zero));
+            myCar = Instantiate(ParkedCarsContainer.instance.allCars[Random.Range(0, ParkedCarsContainer.instance.allCars.Length)], Vector3.zero, Quaternion.Euler(Vector3.zero));
             // Parented first and then zeroed, so the car takes this object's position and
             // rotation.
             myCar.transform.parent = transform;
