@@ -11,71 +11,71 @@ public class RandomizeCars : MonoBehaviour {
     void Start()
     {
         int rand = Random.Range(0, 14);
-        string name = string.Empty;
+        string carName = string.Empty;
         if (rand == 0)
         {
-            name = "Bmw_M6_GT3";
+            carName = "Bmw_M6_GT3";
         }
         else if (rand == 1)
         {
-            name = "Ferrari_Enzo";
+            carName = "Ferrari_Enzo";
         }
         else if (rand == 2)
         {
-            name = "FordEcosport";
+            carName = "FordEcosport";
         }
         else if (rand == 3)
         {
-            name = "HindustanAmbassador";
+            carName = "HindustanAmbassador";
         }
         else if (rand == 4)
         {
-            name = "Honda_acord_phev";
+            carName = "Honda_acord_phev";
         }
         else if (rand == 5)
         {
-            name = "Hummer H3";
+            carName = "Hummer H3";
         }
         else if (rand == 6)
         {
-            name = "Hyundai_Santro_Xing";
+            carName = "Hyundai_Santro_Xing";
         }
         else if (rand == 7)
         {
-            name = "Jeep_Compass";
+            carName = "Jeep_Compass";
         }
         else if (rand == 8)
         {
-            name = "Lamborghini";
+            carName = "Lamborghini";
         }
         else if (rand == 9)
         {
-            name = "Mahindra_Scorpio_2009";
+            carName = "Mahindra_Scorpio_2009";
         }
         else if (rand == 10)
         {
-            name = "Suzuki_Lingyang_2010";
+            carName = "Suzuki_Lingyang_2010";
         }
         else if (rand == 11)
         {
-            name = "Suzuki_Maruti_800_1986";
+            carName = "Suzuki_Maruti_800_1986";
         }
         else if (rand == 12)
         {
-            name = "Suzuki_Maruti_Ertiga_2012";
+            carName = "Suzuki_Maruti_Ertiga_2012";
         }
         else if (rand == 13)
         {
-            name = "SuzukiMaruti";
+            carName = "SuzukiMaruti";
         }
         else
         {
-            name = "SuzukiMarutiSX4";
+            carName = "SuzukiMarutiSX4";
         }
 
         // The car spawns at this object's pose and is parented under ground.
-        GameObject go = Instantiate(Resources.Load("CarsPrefab/" + name), transform.position, transform.rotation) as GameObject;
-        go.transform.parent = ground.transform;
+        GameObject car = Instantiate(Resources.Load("CarsPrefab/" + carName), transform.position, transform.rotation) as GameObject;
+        car.transform.parent = ground.transform;
     }
 
     void Update()
