@@ -63,7 +63,7 @@ public class GameManager : MonoBehaviour
     public bool manualSelect;
     public int carCounter;
     public GameObject pointercompass;
-    GameObject tempObject;
+    GameObject pointerCar;
     [HideInInspector]
     public GameObject currentParkingspot; //last Parking Spot
 
@@ -128,7 +128,7 @@ public class GameManager : MonoBehaviour
     /// Once true, GAMELOSE skips the revive offer and goes straight to the final loss. It is set
     /// when neither a rewarded video nor enough coins are available.
     /// </summary>
-    private bool revived;
+    private bool reviveUnavailable;
 
     [HideInInspector]
     public bool addedNewHud;
@@ -286,14 +286,14 @@ public class GameManager : MonoBehaviour
             }
             // The prefab is placed on the pose of the first car in AllCarsContainer and then
             // lifted 0.55 units. The lift keeps the wheels from starting inside the ground.
-            GameObject temp1 = (GameObject)Instantiate(Resources.Load("CarsPrefab/" + PlayerPrefs.GetString("CurrentCar")),
+            GameObject spawnedCar = (GameObject)Instantiate(Resources.Load("CarsPrefab/" + PlayerPrefs.GetString("CurrentCar")),
             carsContainer.allCars[0].transform.position, carsContainer.allCars[0].transform.rotation);
-            temp1.transform.parent = carsContainer.gameObject.transform;
-            temp1.transform.position = new Vector3(temp1.transform.position.x, temp1.transform.position.y + 0.55f, temp1.transform.position.z);
-            temp1.SetActive(true);
-            myCar = temp1.GetComponent<VehicleControl>();
+            spawnedCar.transform.parent = carsContainer.gameObject.transform;
+            spawnedCar.transform.position = new Vector3(spawnedCar.transform.position.x, spawnedCar.transform.position.y + 0.55f, spawnedCar.transform.position.z);
+            spawnedCar.SetActive(true);
+            myCar = spawnedCar.GetComponent<VehicleControl>();
 
-            curCar = temp1.GetComponent<Cars>();
+            curCar = spawnedCar.GetComponent<Cars>();
 
             myCarRigidbody = myCar.GetComponent<Rigidbody>();
         }
@@ -318,20 +318,20 @@ public class GameManager : MonoBehaviour
         print("Max damage " + maxDamage);
 
         GameObject traffic = GameObject.Find("TrafficCarsContainer");
-        GameObject traffic1 = GameObject.Find("trafficlights");
+        GameObject trafficLights = GameObject.Find("trafficlights");
         GameObject cameraHolder = GameObject.Find("Camera");
 
         GameObject itsManager = GameObject.Find("iTSManager");
-        if (traffic1 == null)
+        if (trafficLights == null)
         {
-            traffic1 = GameObject.Find("trafficlights (1)");
+            trafficLights = GameObject.Find("trafficlights (1)");
         }
         if (traffic != null && thisLevelNumber != 40 && thisLevelNumber != 42)//Added check for London 1 and London 2 day same day level they are getting unloaded
         {
             // Moving traffic into a separate scene means it is not unloaded along with the level
             // scenes that get unloaded.
-            Scene Parent = SceneManager.CreateScene("traffic");
-            SceneManager.MoveGameObjectToScene(traffic, Parent);
+            Scene trafficScene = SceneManager.CreateScene("traffic");
+            SceneManager.MoveGameObjectToScene(traffic, trafficScene);
         }
 
         print(maxDamage + " health");
@@ -512,16 +512,16 @@ public class GameManager : MonoBehaviour
                 {
                     if (myCar != null)
                     {
-						int f = 0;
+						int sensitivityIndex = 0;
 						if (RALVENIXGameConstants.tiltSensitivity >= 4) {
-							f = 4;
+							sensitivityIndex = 4;
 						} else {
-							f = RALVENIXGameConstants.tiltSensitivity;
+							sensitivityIndex = RALVENIXGameConstants.tiltSensitivity;
 						}
 						// With 2·deltaTime below 1, Lerp reduces to
 						// buttonSensitivity·10·2·deltaTime. For example, sensitivity 1 at 60 fps
 						// gives about 0.33 per frame, scaled by the sensitivity entry.
-						myCar.CarSteer(Mathf.Lerp(0, buttonSensitivity * 10f, 2f * Time.deltaTime) * RALVENIXGameConstants.sensitivity[f]);
+						myCar.CarSteer(Mathf.Lerp(0, buttonSensitivity * 10f, 2f * Time.deltaTime) * RALVENIXGameConstants.sensitivity[sensitivityIndex]);
                         if (curCar != null && curCar.steeringWheel != null)
                         {
                             curCar.steeringWheel.localEulerAngles = new Vector3(curCar.steeringWheel.localEulerAngles.x,
@@ -631,9 +631,9 @@ public class GameManager : MonoBehaviour
                 // both, the offer is skipped for good.
                 if (IronSource.Agent.isRewardedVideoAvailable() == false && Prime31.P31Prefs.getInt(RALVENIXGameConstants.KEY_COINBALANCE,0) < RALVENIXGameConstants.Revive_Coins_1)
 				{
-                    revived = true;
+                    reviveUnavailable = true;
                 }
-                if (!revived)
+                if (!reviveUnavailable)
                 {
 					print("should show revive screen");
 					Time.timeScale = 1;
@@ -1161,14 +1161,14 @@ public class GameManager : MonoBehaviour
                         endLevel.loseScreen.transform.GetChild(0).GetComponent<Text>().text = "RETRY!";
                         endLevel.loseScreen.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                         endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().text = "FOLLOW THE RULES!";
-                        ((RectTransform)endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform).localScale = new Vector2(0.8f, 0.8f);
+                        endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform.localScale = new Vector2(0.8f, 0.8f);
                     }
                     else if (endLevel != null)
                     {
                         endLevel.loseScreen.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                         endLevel.loseScreen.transform.GetChild(0).GetComponent<Text>().text = "CRASHED!";
                         endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().text = "TOO MANY ACCIDENTS!";
-                        ((RectTransform)endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform).localScale = new Vector2(0.8f, 0.8f);
+                        endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform.localScale = new Vector2(0.8f, 0.8f);
                     }
                 }
                 else
@@ -1179,7 +1179,7 @@ public class GameManager : MonoBehaviour
                         endLevel.loseScreen.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                         endLevel.loseScreen.transform.GetChild(0).GetComponent<Text>().text = "CRASHED!";
                         endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().text = "TOO MANY ACCIDENTS!";
-                        ((RectTransform)endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform).localScale = new Vector2(0.8f, 0.8f);
+                        endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform.localScale = new Vector2(0.8f, 0.8f);
                     }
                 }
 
@@ -1218,7 +1218,7 @@ public class GameManager : MonoBehaviour
                             endLevel.loseScreen.transform.GetChild(0).GetComponent<Text>().text = "RETRY!";
                             endLevel.loseScreen.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                             endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().text = "FOLLOW THE RULES!";
-                            ((RectTransform)endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform).localScale = new Vector2(0.8f, 0.8f);
+                            endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform.localScale = new Vector2(0.8f, 0.8f);
                         }
                         else
                         {
@@ -1226,7 +1226,7 @@ public class GameManager : MonoBehaviour
                             endLevel.loseScreen.transform.GetChild(1).GetComponent<Text>().text = string.Empty;
                             endLevel.loseScreen.transform.GetChild(0).GetComponent<Text>().text = "CRASHED!";
                             endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().text = "TOO MANY ACCIDENTS!";
-                            ((RectTransform)endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform).localScale = new Vector2(0.8f, 0.8f);
+                            endLevel.loseScreen.transform.GetChild(3).GetComponent<Text>().rectTransform.localScale = new Vector2(0.8f, 0.8f);
                         }
                     }
                     else
@@ -1342,9 +1342,7 @@ public class GameManager : MonoBehaviour
 
     int totalstarsachieved()
     {
-        int tempTotalAvailableStars = 0;
-
-        return tempTotalAvailableStars;
+        return 0;
     }
 
     /// <summary>
@@ -1419,13 +1417,13 @@ public class GameManager : MonoBehaviour
                             tt.carchanging(successCount = successCount + 1);
                         }
 
-                        temp_ref_obj = allParkings[parkingNumber + 1].GetComponent<MainParker>().refrence_for_compass;
+                        compassReference = allParkings[parkingNumber + 1].GetComponent<MainParker>().refrence_for_compass;
 
                         if (allParkings[parkingNumber + 1].GetComponent<MainParker>().showReversePointer)
                         {
-                            if (temp_ref_obj != null)
+                            if (compassReference != null)
                             {
-                                _displayPointer(temp_ref_obj.transform);
+                                _displayPointer(compassReference.transform);
                             }
                             else
                             {
@@ -1556,20 +1554,20 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Passes the pointer target to the car. Without manual selection it goes through tempObject,
+    /// Passes the pointer target to the car. Without manual selection it goes through pointerCar,
     /// set here to the player's current car, and with it, to the selected car in AllCarsContainer.
     /// </summary>
-    public void _displayPointer(Transform obj)
+    public void _displayPointer(Transform target)
     {
         Debug.Log("it came to display");
         if (!manualSelect)
         {
-            tempObject = myCar.gameObject;
-            tempObject.SendMessage("EnablePointer", obj);
+            pointerCar = myCar.gameObject;
+            pointerCar.SendMessage("EnablePointer", target);
         }
         else
         {
-            carsContainer.allCars[carCounter].SendMessage("EnablePointer", obj);
+            carsContainer.allCars[carCounter].SendMessage("EnablePointer", target);
         }
     }
 
@@ -1658,19 +1656,19 @@ public class GameManager : MonoBehaviour
     public void SwitchCar(int num)
     {
         carNumber = PlayerPrefs.GetInt("Car", 0);
-        GameObject temp;
-        temp = FindObjectOfType<TimeTrail>().cars[num];
-        temp.transform.parent = carsContainer.gameObject.transform;
-        temp.SetActive(true);
-        temp.transform.localScale = Vector3.one;
-        myCar = temp.GetComponent<VehicleControl>();
+        GameObject car;
+        car = FindObjectOfType<TimeTrail>().cars[num];
+        car.transform.parent = carsContainer.gameObject.transform;
+        car.SetActive(true);
+        car.transform.localScale = Vector3.one;
+        myCar = car.GetComponent<VehicleControl>();
         myCarRigidbody = myCar.GetComponent<Rigidbody>();
 
     }
 
     public static bool gameOver;
     public int oldCoinsBalance;
-    GameObject temp_ref_obj;
+    GameObject compassReference;
     private int firstThreeLevelStarCounter;
     private bool comboPurchased;
     [HideInInspector]
