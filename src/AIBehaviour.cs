@@ -17,7 +17,7 @@ public class AIBehaviour : MonoBehaviour {
 	{
 		// The detector is a child of the car, so the car script and Rigidbody are read from the
 		// parent.
-		myCar = transform.parent.GetComponent<SAICSmartAICar>() as SAICSmartAICar;
+		myCar = transform.parent.GetComponent<SAICSmartAICar>();
 		rigid = transform.parent.GetComponent<Rigidbody>();
 		
 		// Each car starts frozen and disabled with zero motor input until a trigger releases it.
