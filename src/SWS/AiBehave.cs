@@ -26,9 +26,9 @@ namespace SWS
             }
         }
 
-        void OnTriggerEnter(Collider obj)
+        void OnTriggerEnter(Collider other)
         {
-            if (obj.gameObject.tag == "Car")
+            if (other.gameObject.tag == "Car")
             {
                 // The string form is needed because only coroutines started by name can be stopped
                 // by name, so leaving the trigger and re-entering within a second cancels the
@@ -40,9 +40,9 @@ namespace SWS
             }
         }
 
-        void OnTriggerExit(Collider obj)
+        void OnTriggerExit(Collider other)
         {
-            if (obj.gameObject.tag == "Car")
+            if (other.gameObject.tag == "Car")
             {
                 StartCoroutine("startcar");
             }
