@@ -22,12 +22,12 @@ public class GatePassScript : MonoBehaviour
         }
     }
 
-    void OnTriggerEnter(Collider obj)
+    void OnTriggerEnter(Collider other)
     {
         // autoOpen gates open on entry and return to idle on exit.
         if (autoOpen)
         {
-            if (obj.gameObject.tag == "Car")
+            if (other.gameObject.tag == "Car")
             {
                 if (!isEntryStopper)
                 {
@@ -43,7 +43,7 @@ public class GatePassScript : MonoBehaviour
         {
             // Otherwise the exit clip plays once and this trigger is destroyed, so it never opens
             // again; isEntryStopper is ignored here.
-            if (obj.gameObject.tag == "Car")
+            if (other.gameObject.tag == "Car")
             {
                 exitpass.GetComponent<Animator>().Play("Exit_Stoper_Animation");
                 // Destroying the trigger also stops OnTriggerExit from resetting it.
@@ -53,11 +53,11 @@ public class GatePassScript : MonoBehaviour
 
     }
 
-    void OnTriggerExit(Collider obj)
+    void OnTriggerExit(Collider other)
     {
         if (autoOpen)
         {
-            if (obj.gameObject.tag == "Car")
+            if (other.gameObject.tag == "Car")
             {
                 if (!isEntryStopper)
                 {
