@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class DisableOnTOuch : MonoBehaviour {
 
-	void OnTriggerEnter(Collider obj){
-		if (obj.gameObject.tag == "Car") {
+	void OnTriggerEnter(Collider other){
+		if (other.gameObject.tag == "Car") {
 
 			// Only hides the renderer; the collider and object stay active.
 			gameObject.GetComponent<MeshRenderer> ().enabled = false;
