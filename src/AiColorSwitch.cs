@@ -21,25 +21,25 @@ public class AiColorSwitch : MonoBehaviour {
 		SwitchColor(Random.Range(0,myMaterials.Length-1));
 	}
 	
-	public void SwitchColor(int num)
+	public void SwitchColor(int colorIndex)
 	{
 		if (body!= null) {
 			// Renderer.materials returns a copy, so the array is edited and then assigned back.
 			Material[] materials = body.GetComponent<Renderer>().materials;
-			materials [myMaterialNumInOrder] = myMaterials [num];
+			materials [myMaterialNumInOrder] = myMaterials [colorIndex];
 			if (myDecalMaterials.Length>0){
-				materials[myDecalMaterialNum] = myDecalMaterials[num];
+				materials[myDecalMaterialNum] = myDecalMaterials[colorIndex];
 			}
 			body.GetComponent<Renderer>().materials = materials;
 			if(leftDoor!=null){
-				Material[] mymaterial = leftDoor.GetComponent<Renderer>().materials;
-				mymaterial[leftDoorMaterilNum] = myMaterials[num];
-				leftDoor.GetComponent<Renderer>().materials = mymaterial; 
+				Material[] doorMaterials = leftDoor.GetComponent<Renderer>().materials;
+				doorMaterials[leftDoorMaterilNum] = myMaterials[colorIndex];
+				leftDoor.GetComponent<Renderer>().materials = doorMaterials; 
 			}
 			if(rightDoor!=null){
-				Material[] mymaterial = rightDoor.GetComponent<Renderer>().materials;
-				mymaterial[rightDoorMaterialNum] = myMaterials[num];
-				rightDoor.GetComponent<Renderer>().materials = mymaterial; 
+				Material[] doorMaterials = rightDoor.GetComponent<Renderer>().materials;
+				doorMaterials[rightDoorMaterialNum] = myMaterials[colorIndex];
+				rightDoor.GetComponent<Renderer>().materials = doorMaterials; 
 			}
 		}	
 	}
