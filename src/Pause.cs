@@ -420,12 +420,12 @@ public class Pause : MonoBehaviour
     {
         RALVENIXGameConstants.sfx = sfxSlider.value;
         AudioManager.aud.fx.volume = RALVENIXGameConstants.sfx;
-        ControlSFX[] _tempSFX = FindObjectsOfType<ControlSFX>();
-        if (_tempSFX.Length > 0)
+        ControlSFX[] sfxControls = FindObjectsOfType<ControlSFX>();
+        if (sfxControls.Length > 0)
         {
-            for (int i = 0; i < _tempSFX.Length; i++)
+            for (int i = 0; i < sfxControls.Length; i++)
             {
-                _tempSFX[i].UpdateVolume();
+                sfxControls[i].UpdateVolume();
             }
         }
     }
@@ -433,12 +433,12 @@ public class Pause : MonoBehaviour
     {
         RALVENIXGameConstants.music = musicSlider.value;
         AudioManager.aud.music.volume = RALVENIXGameConstants.music;
-        ControlMusic[] _tempmusic = FindObjectsOfType<ControlMusic>();
-        if (_tempmusic.Length > 0)
+        ControlMusic[] musicControls = FindObjectsOfType<ControlMusic>();
+        if (musicControls.Length > 0)
         {
-            for (int i = 0; i < _tempmusic.Length; i++)
+            for (int i = 0; i < musicControls.Length; i++)
             {
-                _tempmusic[i].UpdateVolume();
+                musicControls[i].UpdateVolume();
             }
         }
     }
@@ -464,12 +464,12 @@ public class Pause : MonoBehaviour
             PlayerPrefs.Save();
         }
 
-        ControlMusic[] _tempmusic = FindObjectsOfType<ControlMusic>();
-        if (_tempmusic.Length > 0)
+        ControlMusic[] musicControls = FindObjectsOfType<ControlMusic>();
+        if (musicControls.Length > 0)
         {
-            for (int i = 0; i < _tempmusic.Length; i++)
+            for (int i = 0; i < musicControls.Length; i++)
             {
-                _tempmusic[i].UpdateVolume();
+                musicControls[i].UpdateVolume();
             }
         }
     }
@@ -494,12 +494,12 @@ public class Pause : MonoBehaviour
             PlayerPrefs.Save();
         }
 
-        ControlSFX[] _tempSFX = FindObjectsOfType<ControlSFX>();
-        if (_tempSFX.Length > 0)
+        ControlSFX[] sfxControls = FindObjectsOfType<ControlSFX>();
+        if (sfxControls.Length > 0)
         {
-            for (int i = 0; i < _tempSFX.Length; i++)
+            for (int i = 0; i < sfxControls.Length; i++)
             {
-                _tempSFX[i].UpdateVolume();
+                sfxControls[i].UpdateVolume();
             }
         }
     }
