@@ -119,9 +119,9 @@ public class Pause : MonoBehaviour
     /// A value of 1 flips the controls (left hand, as in Settings), and any other value counts as the standard layout. The
     /// choice is written to PlayerPrefs and pushed to the on-screen UI when it exists.
     /// </summary>
-    public void SelectControl(int num)
+    public void SelectControl(int drive)
     {
-        if (num == 2)
+        if (drive == 2)
         {
             lhcSelectBtn.SetActive(true);
             lhcSelectedBtn.SetActive(false);
@@ -137,14 +137,14 @@ public class Pause : MonoBehaviour
             rhcSelectBtn.SetActive(true);
             rhcSelectedBtn.SetActive(false);
         }
-        PlayerPrefs.SetInt("drive", num);
+        PlayerPrefs.SetInt("drive", drive);
         if (UIManager.ui != null)
         {
             UIManager.ui.UpdateDrive();
 
         }
 
-        if (num == 1)
+        if (drive == 1)
         {
             RALVENIXGameConstants.ControlsFlipped = true;
         }
