@@ -94,7 +94,7 @@ public class Settings : MonoBehaviour
             if (GameManager.gameManager.currentGameState == GameManager.AllGameStates.OTHER)
             {
                 print("from here");
-                (UIManager.ui.levelEndPanel as GameObject).SetActive(false);
+                UIManager.ui.levelEndPanel.SetActive(false);
             }
             UIManager.ui.HideOnScreenUI();
         }
@@ -286,7 +286,7 @@ public class Settings : MonoBehaviour
             if (GameManager.gameManager.currentGameState == GameManager.AllGameStates.OTHER)
             {
                 print("from here");
-                (UIManager.ui.levelEndPanel as GameObject).SetActive(true);
+                UIManager.ui.levelEndPanel.SetActive(true);
             }
         }
         if (GameManager.gameManager != null&&GameManager.gameManager.currentGameState !=GameManager.AllGameStates.OTHER)
@@ -797,7 +797,7 @@ public class Settings : MonoBehaviour
         RALVENIXGameConstants.sfx = sfxSlider.value;
         AudioManager.aud.fx.volume = RALVENIXGameConstants.sfx;
         // Pushes the new volume to every live ControlSFX. An empty array is fine.
-        ControlSFX[] controls = FindObjectsOfType<ControlSFX>() as ControlSFX[];
+        ControlSFX[] controls = FindObjectsOfType<ControlSFX>();
         if (controls.Length > 0)
         {
             for (int i = 0; i < controls.Length; i++)
@@ -811,7 +811,7 @@ public class Settings : MonoBehaviour
         RALVENIXGameConstants.music = musicSlider.value;
         AudioManager.aud.music.volume = RALVENIXGameConstants.music;
 
-        ControlMusic[] controls = FindObjectsOfType<ControlMusic>() as ControlMusic[];
+        ControlMusic[] controls = FindObjectsOfType<ControlMusic>();
         if (controls.Length > 0)
         {
             for (int i = 0; i < controls.Length; i++)
@@ -836,7 +836,7 @@ public class Settings : MonoBehaviour
             PlayerPrefs.Save();
         }
 
-        ControlMusic[] controls = FindObjectsOfType<ControlMusic>() as ControlMusic[];
+        ControlMusic[] controls = FindObjectsOfType<ControlMusic>();
         if (controls.Length > 0)
         {
             for (int i = 0; i < controls.Length; i++)
@@ -861,7 +861,7 @@ public class Settings : MonoBehaviour
             PlayerPrefs.Save();
         }
 
-        ControlSFX[] controls = FindObjectsOfType<ControlSFX>() as ControlSFX[];
+        ControlSFX[] controls = FindObjectsOfType<ControlSFX>();
         if (controls.Length > 0)
         {
             for (int i = 0; i < controls.Length; i++)
