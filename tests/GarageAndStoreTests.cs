@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 4: the garage (browse, buy with coins or money, paint, select, leave), the deals screens
+/// The garage (browse, buy with coins or money, paint, select, leave), the deals screens
 /// and the store overlay.
 /// </summary>
 public class GarageAndStoreTests : GameTest, IDisposable
