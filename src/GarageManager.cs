@@ -30,7 +30,7 @@ public class GarageManager : MonoBehaviour {
         }
 
 		// counter starts at 0, so allCars[0] is the first car shown.
-		GameObject car = (GameObject)Instantiate(allCars[counter], transform.position, transform.rotation);
+		GameObject car = Instantiate(allCars[counter], transform.position, transform.rotation);
 		currentCar = car.GetComponent<Cars>();
 		car.SetActive(true);
 	}
@@ -48,7 +48,7 @@ public class GarageManager : MonoBehaviour {
 			// The old car is removed before the next one is spawned on the same spot.
 			Destroy(currentCar.gameObject);
 			
-			GameObject car = (GameObject)Instantiate(allCars[counter], transform.position, transform.rotation);
+			GameObject car = Instantiate(allCars[counter], transform.position, transform.rotation);
 			currentCar = car.GetComponent<Cars>();
 			car.SetActive(true);
 			
@@ -60,7 +60,7 @@ public class GarageManager : MonoBehaviour {
 			counter--;
 			Destroy(currentCar.gameObject);
 			
-			GameObject car = (GameObject)Instantiate(allCars[counter], transform.position, transform.rotation);
+			GameObject car = Instantiate(allCars[counter], transform.position, transform.rotation);
 			currentCar = car.GetComponent<Cars>();
 			car.SetActive(true);
 		}
