@@ -149,7 +149,7 @@ public class InterimScreen : MonoBehaviour
                 PNSManager.instance.EnablePNSScript();
             }
         }
-        DisplayCharacterInterimText((int)RALVENIXGameConstants.startLevelNo);
+        DisplayCharacterInterimText(RALVENIXGameConstants.startLevelNo);
 
         // Removed after the dialogue lookup, which still reads startLevelNo itself; this only
         // drops the entry from the position list.
