@@ -304,15 +304,15 @@ public class InterimScreen : MonoBehaviour
             }
             // Every car affordable at the current balance is saved as shown, and cars already shown
             // stay shown, so each affordable car is counted at most once across later visits.
-            bool[] s = new bool[CarProperties._instance.Cars.Length];
+            bool[] popUpShown = new bool[CarProperties._instance.Cars.Length];
             for (int i = 0; i < CarProperties._instance.Cars.Length; i++)
             {
                 if (_CarPopUpshown[i] || ScoreManager.GetCoinBalance() >= CarProperties._instance.Cars[i].CoinValue)
                 {
-                    s[i] = true;
+                    popUpShown[i] = true;
                 }
             }
-            PlayerPrefsX.SetBoolArray("isCarUnlockPopUpShown", s);
+            PlayerPrefsX.SetBoolArray("isCarUnlockPopUpShown", popUpShown);
         }
     }
 
