@@ -264,16 +264,16 @@ public class InterimScreen : MonoBehaviour
     {
         if (RALVENIXGameConstants.Level_win_lose)
         {
-            int value = 0;
+            int highestPrice = 0;
 
             for (int i = 0; i < CarProperties._instance.Cars.Length; i++)
             {
                 // First pass finds the highest coin price among cars the player can afford and has
                 // not yet been shown. For example, balance 5000 with unshown cars at 2000 and 4500
-                // gives value 4500; if none qualify, value stays 0.
-                if (ScoreManager.GetCoinBalance() >=  CarProperties._instance.Cars[i].CoinValue && !_CarPopUpshown[i] && CarProperties._instance.Cars[i].CoinValue >= value)
+                // gives highestPrice 4500; if none qualify, highestPrice stays 0.
+                if (ScoreManager.GetCoinBalance() >=  CarProperties._instance.Cars[i].CoinValue && !_CarPopUpshown[i] && CarProperties._instance.Cars[i].CoinValue >= highestPrice)
                 {
-                    value = CarProperties._instance.Cars[i].CoinValue;
+                    highestPrice = CarProperties._instance.Cars[i].CoinValue;
                 }
             }
 
@@ -284,7 +284,7 @@ public class InterimScreen : MonoBehaviour
                     if (CarProperties._instance.Cars[i]._UnlockByCoin && !CarProperties._instance.Cars[i]._UnlockByIAP && CarProperties._instance.Cars[i].CoinValue != 0)
                     {
 
-                        if (ScoreManager.GetCoinBalance() >= CarProperties._instance.Cars[i].CoinValue && !_CarPopUpshown[i] && CarProperties._instance.Cars[i].CoinValue == value)
+                        if (ScoreManager.GetCoinBalance() >= CarProperties._instance.Cars[i].CoinValue && !_CarPopUpshown[i] && CarProperties._instance.Cars[i].CoinValue == highestPrice)
                         {
                             RALVENIXGameConstants.CarUnlockPopUpNumber = CarProperties._instance.Cars[i]._CarNumbInGarage;
                             carCamera.SetActive(false);
@@ -293,7 +293,7 @@ public class InterimScreen : MonoBehaviour
                         }
 
                     }
-                    else if (CarProperties._instance.Cars[i]._UnlockByCoin && CarProperties._instance.Cars[i]._UnlockByIAP && CarProperties._instance.Cars[i].CoinValue == value)
+                    else if (CarProperties._instance.Cars[i]._UnlockByCoin && CarProperties._instance.Cars[i]._UnlockByIAP && CarProperties._instance.Cars[i].CoinValue == highestPrice)
                     {
                         if (ScoreManager.GetCoinBalance() >= CarProperties._instance.Cars[i].CoinValue && !_CarPopUpshown[i])
                         {
