@@ -59,7 +59,7 @@ public class CarUpsell : MonoBehaviour
                 chapterUpsellPopup.SetActive(true);
                 isFreeDriveUpSold = true;
             }
-            bool[] s = RALVENIXGameConstants.CarsUpsold;
+            bool[] upsold = RALVENIXGameConstants.CarsUpsold;
             // Starts at 1, so car 0 is never offered.
             for (int i = 1; i < CarProperties._instance.Cars.Length; i++)
             {
@@ -67,7 +67,7 @@ public class CarUpsell : MonoBehaviour
                 // stop early, so each qualifying car is flagged as offered, and index and the
                 // popup end on the highest qualifying car.
                 if (ScoreManager.GetCoinBalance() >= CarProperties._instance.Cars[i].CoinValue &&
-                s[i] == false && !CarProperties._instance.Cars[i]._IsCarUnlocked && !chapterUpsellPopup.activeSelf)
+                upsold[i] == false && !CarProperties._instance.Cars[i]._IsCarUnlocked && !chapterUpsellPopup.activeSelf)
                 {
                     carImage.sprite = carSprites[i];
                     carPurchasedImage.sprite = carSprites[i];
@@ -76,11 +76,11 @@ public class CarUpsell : MonoBehaviour
                     carCoins.text = CarProperties._instance.Cars[i].CoinValue.ToString();
                     index = i;
                     upsellPopup.SetActive(true);
-                    s[i] = true;
+                    upsold[i] = true;
                 }
             }
             // Writing the flags back keeps offered cars from being offered again.
-            RALVENIXGameConstants.CarsUpsold = s;
+            RALVENIXGameConstants.CarsUpsold = upsold;
 
             if (upsellPopup.activeSelf)
             {
