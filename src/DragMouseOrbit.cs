@@ -56,16 +56,16 @@ public class DragMouseOrbit : MonoBehaviour
 			_rotation.y = (_mouseOffset.x*_sensitivity);
 			_rotation.x = (-_mouseOffset.y*_sensitivity);
 		
-			Vector3 rokOffsets = transform.eulerAngles;
+			Vector3 targetAngles = transform.eulerAngles;
 
-			rokOffsets += _rotation;
+			targetAngles += _rotation;
 
 
 			// Pitch is held between 0 and 30 degrees.
-			rokOffsets.x = Mathf.Clamp (rokOffsets.x, 0, 30);
+			targetAngles.x = Mathf.Clamp (targetAngles.x, 0, 30);
 
 			// Lerping toward the offset target smooths the turn; higher smoothing follows faster.
-			transform.eulerAngles =  Vector3.Lerp (transform.eulerAngles, rokOffsets, smoothing * Time.deltaTime);
+			transform.eulerAngles =  Vector3.Lerp (transform.eulerAngles, targetAngles, smoothing * Time.deltaTime);
 
 			_mouseReference = Input.mousePosition;
 
