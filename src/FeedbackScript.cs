@@ -241,7 +241,7 @@ public class FeedbackScript : MonoBehaviour
         form.AddField("feedback", feedback);
         form.AddField("age_group", GetAge());
         form.AddField("gender", GetGender());
-        form.AddField("v", "1.0".ToString());
+        form.AddField("v", "1.0");
         form.AddField("device", SystemInfo.deviceModel);
         WWW www = new WWW(uploadurl, form);
 
