@@ -41,7 +41,7 @@ public class FeedbackScript : MonoBehaviour
         submitButton.GetComponent<Image>().color = new Color(1, 1, 1, 0.25f);
         SubmitButtonText.GetComponent<Text>().color = new Color(0, 0, 0, 0.25f);
 
-        List<Dropdown.OptionData> list = new List<Dropdown.OptionData>();
+        List<Dropdown.OptionData> genders = new List<Dropdown.OptionData>();
         Dropdown.OptionData dataBoy = new Dropdown.OptionData();
         dataBoy.text = "Boy";
         Dropdown.OptionData dataGirl = new Dropdown.OptionData();
@@ -54,13 +54,13 @@ public class FeedbackScript : MonoBehaviour
 
 
         // Option order sets the indices GetGender reads: 0 placeholder, 1 Girl, 2 Boy.
-        list.Add(dataDefault);
-        list.Add(dataGirl);
-        list.Add(dataBoy);
+        genders.Add(dataDefault);
+        genders.Add(dataGirl);
+        genders.Add(dataBoy);
         // Value is set before options are added, so RefreshShownValue is what shows the "<CHOOSE>"
         // placeholder.
         gender.value = 0;
-        gender.AddOptions(list);
+        gender.AddOptions(genders);
         gender.RefreshShownValue();
 
 
