@@ -646,8 +646,8 @@ public class BaseGarage : MonoBehaviour
             {
                 if (RALVENIXGameConstants.IsColorPickerPurchased)
                 {
-                    string temp = LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName;
-                    if (publicVehicles.Contains(temp))
+                    string carName = LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName;
+                    if (publicVehicles.Contains(carName))
                     {
                         {
                             ColorButtonParent.SetActive(false);
@@ -675,8 +675,8 @@ public class BaseGarage : MonoBehaviour
             {
                 if (RALVENIXGameConstants.IsColorPickerPurchased)
                 {
-                    string temp = LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName;
-                    if (publicVehicles.Contains(temp))
+                    string carName = LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName;
+                    if (publicVehicles.Contains(carName))
                     {
                         {
                             ColorButtonParent.SetActive(false);
