@@ -1351,9 +1351,9 @@ public class BaseGarage : MonoBehaviour
     {
         ColorButtonParent.SetActive(true);
         ColorSliderPurchase.SetActive(false);
-        int tempInt = PlayerPrefs.GetInt("CurrentColorOf_" + LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName);
-        Debug.Log("Color code : " + tempInt);
-        FindObjectOfType<Cars>().SwitchColor(tempInt);
+        int currentColor = PlayerPrefs.GetInt("CurrentColorOf_" + LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName);
+        Debug.Log("Color code : " + currentColor);
+        FindObjectOfType<Cars>().SwitchColor(currentColor);
     }
     public void ColorSliderPurchaseButton()
     {
