@@ -29,20 +29,20 @@ public class CarProperties : MonoBehaviour
 	void SortItOut(){
 		for (int i = 0; i < Cars.Length; i++) {
 			_CarProperties temp = new _CarProperties ();
-			_CarProperties predefTemp = new _CarProperties ();
+			_CarProperties carForSlot = new _CarProperties ();
 			int swapIndex = i;
 			// Puts into slot i the car whose _CarNumbInGarage is i+1, swapping the current
 			// occupant out. If no car has that number, swapIndex stays i and slot i keeps its car.
 			if (Cars [i]._CarNumbInGarage != i+1) {
 				for (int j = 0; j < Cars.Length; j++) {
 					if (Cars [j]._CarNumbInGarage == i+1) {
-						predefTemp = Cars [j];
+						carForSlot = Cars [j];
 						swapIndex = j;
 						break;
 					} 
 				}
 				temp = Cars [i];
-				Cars [i] = predefTemp;
+				Cars [i] = carForSlot;
 				Cars [swapIndex] = temp;
 			} 
 		}
